@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class iG_LineWidth : MonoBehaviour {
+    public int LineWidth = 8;
+}
