@@ -51,7 +51,7 @@ public class iG_RatioCtrl {
         }
 
         // The cast truncates toward zero. For example, ratio 100 times 1.239 gives 123.
-        return (int)(ratio * _credit);
+        return (int)(ratio * (decimal)_credit);
         #endregion
     }
 
@@ -89,7 +89,7 @@ public class iG_RatioCtrl {
     /// <param name="ratio">換算比</param>
     /// <returns></returns>
     public static int creditToCent(float _credit, int ratio) {
-        return (int)(ratio * _credit);
+        return (int)(ratio * (decimal)_credit);
     }
 
     /// <summary>
