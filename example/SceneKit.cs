@@ -109,5 +109,43 @@ namespace Example
             }
             return new AnimationCurve(keys);
         }
+        /// <summary>The platform's top bar prefab: Money, HomeBtn, InfoBtn.</summary>
+        public static IG_TopBar TopBar(GameObject parent)
+        {
+            GameObject go = Node("TopBar", parent);
+            IG_TopBar bar = go.AddComponent<IG_TopBar>();
+            bar.m_money = Label("Money", go, "0").gameObject.AddComponent<IG_NumberAnimation>();
+            bar.m_btnHome = Button("HomeBtn", go, null);
+            bar.m_btnInfo = Button("InfoBtn", go, null);
+            return bar;
+        }
+
+        /// <summary>The platform's slot bar prefab: Bet, TotalBet, WinMoney and its buttons.</summary>
+        public static IG_SlotBar SlotBar(GameObject parent, int lineCount)
+        {
+            GameObject go = Node("SlotBar", parent);
+            IG_SlotBar bar = go.AddComponent<IG_SlotBar>();
+            bar.m_iLineCount = lineCount;
+            bar.m_lbBet = Label("Bet", go, "0");
+            bar.m_lbTotalBet = Label("TotalBet", go, "0");
+            bar.m_winMoney = Label("WinMoney", go, "0").gameObject.AddComponent<IG_NumberAnimation>();
+            bar.m_btnSpin = Button("SpinBtn", go, null);
+            bar.m_btnAutoSpin = Button("AutoSpinBtn", go, null);
+            bar.m_btnAutoStop = Button("AutoStopBtn", go, null);
+            bar.m_btnPositive = Button("PlusBtn", go, null);
+            bar.m_btnNegative = Button("MinusBtn", go, null);
+            bar.m_btnStart = Button("StartBtn", go, null);
+            bar.m_btnTake = Button("TakeBtn", go, null);
+            return bar;
+        }
+
+        /// <summary>The platform's cheat panel prefab; its items are added at run time.</summary>
+        public static IG_CheatPanel_Scroll CheatPanel(GameObject parent)
+        {
+            GameObject go = Node("CheatPanel", parent);
+            IG_CheatPanel_Scroll panel = go.AddComponent<IG_CheatPanel_Scroll>();
+            panel.m_grid = Node("Grid", go);
+            return panel;
+        }
     }
 }

@@ -61,7 +61,11 @@ namespace UnityEngine
             PlayerLoop.ScheduleDestroy(obj, t);
         }
         public static void DestroyImmediate(Object obj) { if (obj) PlayerLoop.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
+        public static void DontDestroyOnLoad(Object obj)
+        {
+            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.m_dontDestroyOnLoad = true;
+        }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object FindObjectOfType(Type type)
@@ -90,6 +94,7 @@ namespace UnityEngine
         internal readonly List<Component> m_components = new List<Component>();
         internal bool m_activeSelf = true;
         internal bool m_isAsset;
+        internal bool m_dontDestroyOnLoad;
         Transform m_transform;
         public string tag = "Untagged";
         public int layer;

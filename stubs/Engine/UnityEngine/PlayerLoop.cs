@@ -238,6 +238,16 @@ namespace UnityEngine
                 s_destroyQueue.Remove(pair);
                 DestroyNow(pair.Key);
             }
+
+            if (Application.s_pendingLevel != null)
+            {
+                string level = Application.s_pendingLevel;
+                Application.s_pendingLevel = null;
+                foreach (GameObject go in s_objects.ToArray())
+                    if (go.transform.parent == null && !go.m_dontDestroyOnLoad) DestroyNow(go);
+                Application.loadedLevelName = level;
+                Debug.Log("Loaded level " + level);
+            }
         }
 
         /// <summary>Steps frames for the given game seconds; paced to real time when RealTimeScale is set.</summary>
@@ -290,6 +300,8 @@ namespace UnityEngine
             Input.Clear();
             GUI.Clear();
             Application.s_quit = false;
+            Application.s_pendingLevel = null;
+            Application.loadedLevelName = "";
         }
     }
 }

@@ -120,7 +120,10 @@ namespace UnityEngine
             return path;
         }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
-        public static void LoadLevel(string name) { Debug.Log("Application.LoadLevel " + name); }
+        internal static string s_pendingLevel;
+        /// <summary>Loads the level at the end of the frame: the scene's objects are unloaded, but for
+        /// those kept with DontDestroyOnLoad. The level itself is not built here.</summary>
+        public static void LoadLevel(string name) { s_pendingLevel = name; }
         public static string loadedLevelName = "";
     }
 
