@@ -169,6 +169,7 @@ namespace UnityEngine
     public static class Resources
     {
         public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -178,7 +179,8 @@ namespace UnityEngine
             if (!Directory.Exists(dir)) return null;
             foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
             {
-                Object asset = FromFile(file);
+                // One asset per file, as the engine keeps it, until the scene that used it is gone.
+                if (!s_loaded.TryGetValue(file, out Object asset) || !asset) s_loaded[file] = asset = FromFile(file);
                 if (asset != null && type.IsInstanceOfType(asset)) return asset;
             }
             return null;
