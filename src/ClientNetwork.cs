@@ -105,6 +105,12 @@ public class ClientNetwork : MonoBehaviour
         return defaultValue;
     }
 
+    /// <summary>Logs in without joining a game, as the lobby does before a game is picked.</summary>
+    public void Login() {
+        if (m_userClient.IsDisconnected() && !Connect())
+            m_bLostConnection = true;
+    }
+
     /// <summary>Joins the game for this client: every game command the server sends goes to it.</summary>
     public void RegistGameClient(GameClient client, int gameId, string gameName) {
         m_gameClient = client;

@@ -27,7 +27,7 @@ public class iG_ResABLoad : MonoBehaviour {
             || (Application.platform == RuntimePlatform.IPhonePlayer))
             Assetbundles = AssetBundle.CreateFromFile(Application.persistentDataPath + "/" + GameName_Android + "/Resources/" + GameName_Android + ".unity3d");
         else
-            Assetbundles = AssetBundle.CreateFromFile(Application.dataPath + "/" + GameName_editor + "/Assetbundle/" + GameName_Android + ".unity3d");
+            Assetbundles = AssetBundle.CreateFromFile(Application.dataPath + "/" + GameName_editor + "/AssetBundle/" + GameName_Android + ".unity3d");
     }
 
     //使用要有gname和path，切割path的 '/'符號可以取出檔名

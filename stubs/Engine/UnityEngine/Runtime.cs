@@ -184,7 +184,7 @@ namespace UnityEngine
             return null;
         }
 
-        internal static Object FromFile(string file)
+        internal static Object FromFile(string file, byte[] bytes = null)
         {
             string name = Path.GetFileNameWithoutExtension(file);
             switch (Path.GetExtension(file).ToLowerInvariant())
@@ -194,7 +194,7 @@ namespace UnityEngine
                     return go;
                 case ".png": case ".jpg": return new Texture2D(2, 2) { name = name };
                 case ".wav": case ".mp3": case ".ogg": return new AudioClip { name = name };
-                default: return new TextAsset(File.ReadAllBytes(file)) { name = name };
+                default: return new TextAsset(bytes ?? File.ReadAllBytes(file)) { name = name };
             }
         }
         public static void UnloadUnusedAssets() { }
