@@ -10,6 +10,7 @@ namespace Example
         {
             { "Utilities", UtilitiesScene.Build },
             { "BRILALIN", BrilalinScene.Build },
+            { "Lobby", LobbyScene.Build },
         };
     }
 }
