@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Gt2.Common;
+using igamingslib;
 using iG06;
 
 /// <summary>
@@ -132,6 +133,7 @@ public class OK2_Join_Send
             var strTxt = GameErrorCode.instance.GetMsg( errCode ) + "\n(" + errCode + ")";
             TopViewModel.Instance().ShowMessageUI(TopViewModel.MessageUI_Priority.Critical, TopViewModel.MessageUI_BtnType.OnlyConfirm, strTxt, GlobalResource.MainGame.onBtnHomeClick );
             OK2.OK2_Client.Instance.Leave();
+            return;
         }
 
         Command data = new Command( (byte)OK2_PkCmdType.OK2_PK_BLAST_REQ );
