@@ -10,6 +10,7 @@ namespace Example
         {
             { "Utilities", UtilitiesScene.Build },
             { "OK2", OK2Scene.Build },
+            { "RLSP", RLSPScene.Build },
         };
     }
 }

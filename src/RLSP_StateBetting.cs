@@ -641,7 +641,7 @@ public class RLSP_StateBetting : MonoBehaviour
 
         // An area already at its max returns betAdd 0, which callers treat as "no change" and
         // reject.
-        if (curBetValue == max)
+        if (max > 0 && curBetValue >= max)
         {
             return r;
         }
