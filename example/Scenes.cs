@@ -11,6 +11,8 @@ namespace Example
             { "Utilities", UtilitiesScene.Build },
             { "BRILALIN", BrilalinScene.Build },
             { "Lobby", LobbyScene.Build },
+            { "OK2", OK2Scene.Build },
+            { "RLSP", RLSPScene.Build },
         };
     }
 }
