@@ -31,7 +31,8 @@ namespace GameServer
             }
             server.Start(port);
             string line;
-            while ((line = Console.ReadLine()) != null)
+            // Without a console (stdin at its end) the server runs on until it is stopped.
+            while ((line = Console.ReadLine() ?? WaitForever()) != null)
             {
                 string[] a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (a.Length == 0) continue;
@@ -40,6 +41,12 @@ namespace GameServer
             }
             server.Stop();
             return 0;
+        }
+
+        static string WaitForever()
+        {
+            System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+            return null;
         }
 
         /// <summary>Runs one console command.</summary>
