@@ -13,6 +13,7 @@ namespace Example
             { "Lobby", LobbyScene.Build },
             { "OK2", OK2Scene.Build },
             { "RLSP", RLSPScene.Build },
+            { "AmazonStar", AmazonStarScene.Build },
         };
     }
 }

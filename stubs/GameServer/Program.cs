@@ -17,6 +17,7 @@ namespace GameServer
                 new OK2Game(),
                 new RLSPGame(),
             };
+            return new Game[] { new AmazonStarGame() };
         }
 
         public static int Main(string[] args)
