@@ -16,8 +16,8 @@ namespace GameServer
             {
                 new OK2Game(),
                 new RLSPGame(),
+                new AmazonStarGame(),
             };
-            return new Game[] { new AmazonStarGame() };
         }
 
         public static int Main(string[] args)
