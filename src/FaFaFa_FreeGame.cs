@@ -463,6 +463,8 @@ public class FaFaFa_FreeGame : MonoBehaviour
                 StartCoroutine(ieDelayToNextState(State.ADD_FREE_GAME, 0.5f));
                 msgTrace("█ ShowFeature OK -> AddFreeGame");
             }
+            else
+                m_stu = State.WAIT_LOOP_CB;
         }
     }
 
@@ -501,7 +503,7 @@ public class FaFaFa_FreeGame : MonoBehaviour
         {
             GlobalResource.ReelCtrl.StartScatterPlay(FaFaFa_GameData.mScatterIndex[i]);
         }
-        FGCounterBonusAddObj.GetComponent<UISprite>().name = "FGPlus" + FaFaFa_GameData.mMainHitFGTimes.ToString();
+        FGCounterBonusAddObj.GetComponent<UISprite>().spriteName = "FGPlus" + FaFaFa_GameData.mMainHitFGTimes.ToString();
         FGCounterBonusAddObj.GetComponent<UISprite>().alpha = 0f;
         FGCounterBonusAddObj.GetComponent<UISprite>().transform.localScale = Vector3.one * 5f;
         FGCounterBonusAddObj.GetComponent<TweenAlpha>().enabled = true;

@@ -9,6 +9,12 @@ public class FaFaFa_GlobalResource : MonoBehaviour {
   // Static params.
   static private FaFaFa_GlobalResource m_Instance;
 
+  // The game status the server names next (FaFaFa_Protocol.GAME_STU_*).
+  public enum CallbackStatus {
+    MAIN_GAME = FaFaFa_Protocol.GAME_STU_MAINGAME,
+    FREE_GAME = FaFaFa_Protocol.GAME_STU_FREEGAME,
+  }
+
   // ====================================================================================
   // Public params.
   public FaFaFa_BtnController BtnCtrl;

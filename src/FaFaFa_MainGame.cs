@@ -388,8 +388,6 @@ public class FaFaFa_MainGame : MonoBehaviour
 	
 	void ShowFeature()
 	{
-        // There is no branch when none of the later conditions hold, so after a spread with no win
-        // the state stays at WAIT.
         if( GlobalResource.ReelCtrl.GoldFaSpreadFin)
 		{
 			m_preStu = m_stu;
@@ -413,6 +411,8 @@ public class FaFaFa_MainGame : MonoBehaviour
 				StartCoroutine(ieDelayToNextState(State.SHOW_FREE_GAME, 0.5f));
 				msgTrace("█ ShowFeature OK -> ShowFreeGame");
 			}
+			else
+				m_stu = State.INIT;
 		}
 	}
 
