@@ -91,6 +91,8 @@ public class FaFaFa_FreeGame : MonoBehaviour
     private bool m_bFreeSpinAck = false;
     private bool m_bFreeSettleAck = false;
 
+    private bool m_bNewTexture = false;
+
     void Awake()
     {
 
@@ -904,6 +906,7 @@ public class FaFaFa_FreeGame : MonoBehaviour
 
             NewTexture[i] = tempTex;
         }
+        m_bNewTexture = !m_bNewTexture;
     }
 
     // Button Callback.
@@ -976,6 +979,10 @@ public class FaFaFa_FreeGame : MonoBehaviour
     /// </summary>
     public void onReconnectNotify()
     {
+        StopAllCoroutines();
+        if (m_bNewTexture)
+            switchTexture();
+        FaFaFa_GameData.m_bFreeGameStart = false;
         m_stu = State.WAIT_FREE_GAME_START;
     }
 }

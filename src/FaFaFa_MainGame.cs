@@ -820,6 +820,7 @@ public class FaFaFa_MainGame : MonoBehaviour
     /// </summary>
     public void onReconnectNotify()
     {
+        StopAllCoroutines();
         FaFaFa_GameData.m_bJoinLobbyComplete = false;
 
         ClientNetwork.Instance.RegistGameClient(FaFaFaClient.Instance, m_iGameID, m_sGameName);

@@ -15,7 +15,7 @@ namespace GameServer
     {
         public override int GameId { get { return 3213; } }
 
-        public readonly iG13_ThemeInfo Theme = new iG13_ThemeInfo
+        readonly iG13_ThemeInfo Theme = new iG13_ThemeInfo
         {
             m_Ratio = 1,
             m_vecLineBetRange = new List<ushort> { 1, 2, 5, 10, 20, 50, 100 },

@@ -261,11 +261,13 @@ namespace Games.Tests
             Start();
             Spin("Fux3");
             WaitFor(() => Money == "99991", what: "the spin's answer");
-            // Slower frames: the game joins again long before its reels stop.
+            WaitFor(() => !Open("SpinBtn"), 10, "the reels' stop");
+            // Slower frames: the game joins again before its settle was due.
             PlayerLoop.RealTimeScale = 5f;
             server.Drop("player1");
             WaitFor(() => Ready && Money == "100011", 10, "the join again, with the spin settled");
             PlayerLoop.RealTimeScale = 100f;
+            host.Wait(1f);
             Spin();
             RoundEnd();
             Assert.Equal(2, Received(201).Count);
@@ -273,6 +275,29 @@ namespace Games.Tests
             server.ExitTheme("player1");
             WaitFor(() => !Shown("FaFaFa"), what: "the scene's unloading");
             Assert.False(FaFaFa_GameData.m_bJoinLobbyComplete);
+        }
+
+        [Fact]
+        public void ReconnectInTheFreeGameStartsItAgainWithItsWinCountAndTextures()
+        {
+            Start();
+            Spin("FreeSpins_1x10");
+            WaitFor(() => Open("StartBtn"), 60, "the free game's Start");
+            host.Click("Fux3");
+            host.Click("StartBtn");
+            WaitFor(() => host.Text("SlotBar/WinMoney") == "20", 30, "the first free win");
+            server.Drop("player1");
+            WaitFor(() => Open("StartBtn"), 60, "the free game's Start again");
+            Assert.Equal("20", host.Text("SlotBar/WinMoney"));
+            Assert.Equal(new[] { "1", "10" }, new[] { host.Text("FGCountNow"), host.Text("FGCountAll") });
+            Assert.Equal("ReelBack_Free", Find<UITexture>("ReelBack").mainTexture.name);
+            host.Click("StartBtn");
+            WaitFor(() => Open("TakeBtn"), 300, "the summary");
+            Assert.Equal(server.GetMoney("player1") - 100000 + 9, int.Parse(host.Text("WinNumber")));
+            host.Click("TakeBtn");
+            RoundEnd(20);
+            Assert.Equal("ReelBack", Find<UITexture>("ReelBack").mainTexture.name);
+            Assert.Equal(10, Received(212).Count);
         }
 
         [Fact]
