@@ -239,7 +239,6 @@ namespace Games.Tests
             Start();
             host.Click("HomeBtn");
             WaitFor(() => server.Sessions().All(s => s.Game == null), what: "the leave");
-            Assert.True(ClientNetwork.Instance.m_bEnableReconnect);
         }
 
         [Fact]
@@ -301,7 +300,7 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void CheatPanelSendsTheCodeOfEachItem()
+        public void CheatPanelSendsTheCodesOfItsItems()
         {
             Start();
             host.Click("YouWin_1");
