@@ -14,6 +14,7 @@ namespace Example
             { "OK2", OK2Scene.Build },
             { "RLSP", RLSPScene.Build },
             { "AmazonStar", AmazonStarScene.Build },
+            { "FaFaFa", FaFaFaScene.Build },
         };
     }
 }

@@ -91,6 +91,8 @@ public class FaFaFa_FreeGame : MonoBehaviour
     private bool m_bFreeSpinAck = false;
     private bool m_bFreeSettleAck = false;
 
+    private bool m_bNewTexture = false;
+
     void Awake()
     {
 
@@ -463,6 +465,8 @@ public class FaFaFa_FreeGame : MonoBehaviour
                 StartCoroutine(ieDelayToNextState(State.ADD_FREE_GAME, 0.5f));
                 msgTrace("█ ShowFeature OK -> AddFreeGame");
             }
+            else
+                m_stu = State.WAIT_LOOP_CB;
         }
     }
 
@@ -501,7 +505,7 @@ public class FaFaFa_FreeGame : MonoBehaviour
         {
             GlobalResource.ReelCtrl.StartScatterPlay(FaFaFa_GameData.mScatterIndex[i]);
         }
-        FGCounterBonusAddObj.GetComponent<UISprite>().name = "FGPlus" + FaFaFa_GameData.mMainHitFGTimes.ToString();
+        FGCounterBonusAddObj.GetComponent<UISprite>().spriteName = "FGPlus" + FaFaFa_GameData.mMainHitFGTimes.ToString();
         FGCounterBonusAddObj.GetComponent<UISprite>().alpha = 0f;
         FGCounterBonusAddObj.GetComponent<UISprite>().transform.localScale = Vector3.one * 5f;
         FGCounterBonusAddObj.GetComponent<TweenAlpha>().enabled = true;
@@ -902,6 +906,7 @@ public class FaFaFa_FreeGame : MonoBehaviour
 
             NewTexture[i] = tempTex;
         }
+        m_bNewTexture = !m_bNewTexture;
     }
 
     // Button Callback.
@@ -974,6 +979,10 @@ public class FaFaFa_FreeGame : MonoBehaviour
     /// </summary>
     public void onReconnectNotify()
     {
+        StopAllCoroutines();
+        if (m_bNewTexture)
+            switchTexture();
+        FaFaFa_GameData.m_bFreeGameStart = false;
         m_stu = State.WAIT_FREE_GAME_START;
     }
 }

@@ -17,6 +17,7 @@ namespace GameServer
                 new OK2Game(),
                 new RLSPGame(),
                 new AmazonStarGame(),
+                new FaFaFaGame(),
             };
         }
 
