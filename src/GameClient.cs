@@ -43,8 +43,10 @@ public abstract class GameClient
         DebugConsole.Log(GetType().Name + ": loading bar ready");
     }
 
+    /// <summary>Leaves the game and goes back to the game selection.</summary>
     public void Leave() {
         ClientNetwork.Instance.LeaveGame(this);
+        OnReturnSelectGame();
     }
 
     /// <summary>Back to the lobby's game selection: the game's scene is unloaded.</summary>

@@ -154,6 +154,8 @@ public class IG_SlotBar : MonoBehaviour
         m_iBetIndex = index;
         m_iLineBet = m_iBetLevel[index];
         ShowBet();
+        m_bCannotAfford = m_iMoney < TotalBet;
+        RefreshSpinBtn();
         if (cb != null)
             cb();
     }

@@ -145,6 +145,12 @@ namespace Games.Tests
             Assert.False(canSpin);
             host.Click("SpinBtn");
             Assert.Single(spins);
+            host.Click("MinusBtn");
+            host.Click("SpinBtn");
+            Assert.Equal(new[] { 90, 45 }, spins);
+            host.Click("PlusBtn");
+            host.Click("SpinBtn");
+            Assert.Equal(2, spins.Count);
             bar.SetPositiveNegativeBtnsDisable(true);
             host.Click("MinusBtn");
             Assert.Equal("10", host.Text("SlotBar/Bet"));
