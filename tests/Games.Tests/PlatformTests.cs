@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using Example;
 using GameServer;
 using Gt2.Common;
@@ -8,13 +7,13 @@ using Xunit;
 
 namespace Games.Tests
 {
-    /// <summary>The shared platform driven directly, through a test game on the server stand-in.</summary>
+    /// <summary>The shared platform's rules and branches that the games' scenes do not take.</summary>
     public class PlatformTests : SceneTest
     {
         const int TestGameId = 9001;
 
-        /// <summary>Answers a join with the player's money, and echoes each command with one added.</summary>
-        class EchoGame : Game
+        /// <summary>Answers a join with the player's money.</summary>
+        class JoinGame : Game
         {
             public override int GameId { get { return TestGameId; } }
             public override void OnJoin(Session s)
@@ -23,12 +22,7 @@ namespace Games.Tests
                 c.WriteInt32(s.Money);
                 s.Send(c);
             }
-            public override void OnCommand(Session s, Command cmd)
-            {
-                Command c = new Command((byte)(cmd.type + 1));
-                c.WriteInt32(cmd.ReadInt32() + 1);
-                s.Send(c);
-            }
+            public override void OnCommand(Session s, Command cmd) { }
         }
 
         class TestClient : GameClient
@@ -39,7 +33,7 @@ namespace Games.Tests
 
         TestClient Join()
         {
-            StartServer(new EchoGame());
+            StartServer(new JoinGame());
             TestClient client = new TestClient();
             ClientNetwork.Instance.RegistGameClient(client, TestGameId, "IG_Test");
             WaitFor(() => client.Got.Count == 1, what: "the join answer");
@@ -47,71 +41,16 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void AClientJoinsThroughTheNetworkReceivesItsAnswerAndLeaves()
-        {
-            TestClient client = Join();
-            Assert.Equal(((byte)1, 100000), client.Got[0]);
-            Assert.Equal(100000, client.m_userClient.money);
-            Command cmd = new Command(5);
-            cmd.WriteInt32(41);
-            client.SendCommand(cmd);
-            WaitFor(() => client.Got.Count == 2);
-            Assert.Equal(((byte)6, 42), client.Got[1]);
-
-            client.Leave();
-            WaitFor(() => server.Sessions().All(s => s.Game == null), what: "the leave");
-            client.SendCommand(cmd);
-            host.Wait(0.5f);
-            Assert.Single(server.Received);
-        }
-
-        [Fact]
-        public void ALostConnectionReconnectsAndTellsTheClient()
+        public void WithReconnectSwitchedOffALostConnectionStaysLost()
         {
             TestClient client = Join();
             int notices = 0;
             client.dgOnReconnectNotify += () => notices++;
-            server.Drop("player1");
-            WaitFor(() => notices == 1, what: "the reconnect notice");
-            Assert.False(client.m_userClient.IsDisconnected());
-
             ClientNetwork.Instance.m_bEnableReconnect = false;
             server.Drop("player1");
             host.Wait(3f);
             Assert.True(client.m_userClient.IsDisconnected());
-            Assert.Equal(1, notices);
-        }
-
-        [Fact]
-        public void MoneyPushedByTheServerReachesTheDelegateAndTheTopBar()
-        {
-            GameObject root = Kit.Root("Scene");
-            IG_TopBar bar = Kit.TopBar(root);
-            Kit.Load(root);
-            TestClient client = Join();
-            bar.SetMoneyNow(client.m_userClient.money);
-            client.dgOnMoneyAdded += (money, add) => bar.AddMoney(add);
-            List<int> live = new List<int>();
-            client.dgOnLiveMoneyAdded += (money, add) => live.Add(add);
-
-            server.PushMoney("player1", 500, false);
-            WaitFor(() => host.Text("TopBar/Money") == "100500", what: "the pushed money on the top bar");
-            Assert.Equal(100500, client.m_userClient.money);
-            server.PushMoney("player1", 7, true);
-            WaitFor(() => live.Count == 1);
-            Assert.Equal(100507, client.m_userClient.money);
-        }
-
-        [Fact]
-        public void ExitThemeTellsTheGameAndReturnsToTheSelection()
-        {
-            TestClient client = Join();
-            int exits = 0;
-            client.m_dgExitThemeCB += () => exits++;
-            server.ExitTheme("player1");
-            WaitFor(() => exits == 1);
-            host.Wait(0.1f);
-            Assert.Equal("Lobby", Application.loadedLevelName);
+            Assert.Equal(0, notices);
         }
 
         IG_SlotBar SlotBar(List<int> spins)
@@ -227,15 +166,11 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void CmdSenderSendsToTheServerOrInLocalModeToTheLocalServer()
+        public void CmdSenderInLocalModeHandsTheCommandToTheLocalServer()
         {
-            TestClient client = Join();
-            List<Command> local = new List<Command>();
-            iG_cmdSender.Instance.setSendFunc(client.SendCommand, local.Add);
+            List<Command> sent = new List<Command>(), local = new List<Command>();
+            iG_cmdSender.Instance.setSendFunc(sent.Add, local.Add);
             Command cmd = new Command(3);
-            cmd.WriteInt32(1);
-            iG_cmdSender.Instance.SendToServerCommand(cmd);
-            WaitFor(() => client.Got.Count == 2);
             try
             {
                 iG_cmdSender.Instance.isLocalMode = true;
@@ -243,7 +178,7 @@ namespace Games.Tests
             }
             finally { iG_cmdSender.Instance.isLocalMode = false; }
             Assert.Same(cmd, Assert.Single(local));
-            Assert.Single(server.Received);
+            Assert.Empty(sent);
         }
     }
 }
