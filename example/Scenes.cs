@@ -9,6 +9,8 @@ namespace Example
         public static readonly Dictionary<string, Action<string[]>> All = new Dictionary<string, Action<string[]>>(StringComparer.OrdinalIgnoreCase)
         {
             { "Utilities", UtilitiesScene.Build },
+            { "Alice", AliceScene.Build },
+            { "Aladdin", AladdinScene.Build },
         };
     }
 }

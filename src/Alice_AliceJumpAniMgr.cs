@@ -301,6 +301,7 @@ public class Alice_AliceJumpAniMgr : MonoBehaviour
 
 	void _WildLoop()
 	{
+		m_RabbitFinish = true;
 		// 開啟下一關 跳來跳去Loop 的驚嘆號
 		m_WildLoop[m_AliceStep + 1].ResetToBeginning(false);
 		m_WildLoop[m_AliceStep + 1].gameObject.SetActive(true);
@@ -316,6 +317,8 @@ public class Alice_AliceJumpAniMgr : MonoBehaviour
 	public void PlayRecoverAnimation(int Step)
 	{
 		m_Step = Step;
+		// The recovered stage is shown once its rabbit has landed or its Alice's "!" appeared (_WildLoop).
+		m_RabbitFinish = false;
 		switch(m_Step)
 		{
 		case 0:

@@ -210,9 +210,7 @@ public class Alice_MainGame : MonoBehaviour
         Alice.Alice_Client.Instance.delegateJoinOK -= onRecvJoin;
         Alice_Join_Recv.Instance.dgJoinLobbyComplete -= onRecvJoinLobbyComplete;
         Alice_Join_Recv.Instance.dgSpinAck -= onRecvSpinAck;
-        // Unlike the other lines here, this one assigns the settle handler with = instead of
-        // removing it with -=.
-        Alice_Join_Recv.Instance.dgSpinSettleAck = onRecvSpinSettleAck;
+        Alice_Join_Recv.Instance.dgSpinSettleAck -= onRecvSpinSettleAck;
         Alice.Alice_Client.Instance.dgOnMoneyChange -= onMoneyChange;
         Alice.Alice_Client.Instance.dgOnMoneyAdded -= onMoneyAdded;
         Alice.Alice_Client.Instance.dgOnLiveMoneyAdded -= onLiveMoneyAdded;
@@ -671,7 +669,7 @@ public class Alice_MainGame : MonoBehaviour
 
     /// <summary>
     /// The tier is based on the total bet: 50 times or more gives the big win, from 20 up to below
-    /// 50 times gives the middle win, and anything else that is at least 0 gives the plain win.
+    /// 50 times gives the middle win, and anything else above 0 gives the plain win; no win plays none.
     /// With a total bet of 30, a fever win of 1500 is a big win and 600 is a middle win.
     /// </summary>
     void ShowFeverWin()
@@ -689,7 +687,7 @@ public class Alice_MainGame : MonoBehaviour
             //聲音
             SoundMgr.Play( SoundMgr.BGM_MIDWIN, true, -1f );
         }
-        else if ( GlobalResource.FeverGameMgr.GetFeverWin() >= 0 )                                                       ///> 大於0倍、 小於20倍YouWin
+        else if ( GlobalResource.FeverGameMgr.GetFeverWin() > 0 )                                                        ///> 大於0倍、 小於20倍YouWin
         {
             GlobalResource.YouWinMgr.PlayYouWinAni( GlobalResource.FeverGameMgr.GetFeverWin() , onShowYouWinOK );
             //聲音
