@@ -11,7 +11,7 @@ public static class Alice_GameData
 	/// <summary>Set by the game's join answer; cleared when the game leaves or must join again.</summary>
 	public static bool m_bJoinLobbyComplete = false;
 	public static iG20_ThemeSetting m_themeSetting = new iG20_ThemeSetting();
-	/// <summary>The line bet of the last spin (the fever plays on it).</summary>
+	/// <summary>The line bet of the last spin, as the join tells it (a recovered fever plays on it).</summary>
 	public static int MainGameBet;
 
 	/// <summary>The spin's board as drawn.</summary>
