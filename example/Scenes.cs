@@ -15,6 +15,8 @@ namespace Example
             { "RLSP", RLSPScene.Build },
             { "AmazonStar", AmazonStarScene.Build },
             { "FaFaFa", FaFaFaScene.Build },
+            { "Alice", AliceScene.Build },
+            { "Aladdin", AladdinScene.Build },
         };
     }
 }

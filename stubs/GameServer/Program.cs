@@ -18,6 +18,7 @@ namespace GameServer
                 new RLSPGame(),
                 new AmazonStarGame(),
                 new FaFaFaGame(),
+                new AliceGame(),
             };
         }
 
