@@ -194,7 +194,7 @@ public class Sicbo3D_MainGame : MonoBehaviour {
                 break;
             case Sicbo3DProtocol.SICBO_G2U_GAME_BETTING:
                 UnityEngine.Debug.Log(" OnCommand ----------- Sicbo3DProtocol.SICBO_G2U_GAME_BETTING !!  --- m_rcBefRecvStu = " + m_rcBefRecvStu + " , m_iStu = " + m_iStu);
-                if (m_rcBefRecvStu == RecvCmd.JOIN_ROOM || (m_rcBefRecvStu==RecvCmd.RESULT && m_iStu == 1 || m_iStu == 4))
+                if (m_rcBefRecvStu == RecvCmd.JOIN_ROOM || (m_rcBefRecvStu==RecvCmd.RESULT && (m_iStu == 1 || m_iStu == 4)))
                 {
                     m_rcBefRecvStu = RecvCmd.BETTING;
                     // Each betting round must get its own bet ack before DRAWING is accepted.
@@ -454,6 +454,7 @@ public class Sicbo3D_MainGame : MonoBehaviour {
         Sicbo3D_GameData.m_bJoinLobbyComplete = false;
         ClientNetwork.Instance.RegistGameClient(Sicbo3DClient.Instance, 3804, "IG_SicBo3D");
         m_bJoinRoom = false;
+        m_stateWait.enabled = m_stateBetting.enabled = m_statePlay.enabled = m_stateResult.enabled = false;
         
         m_rcBefRecvStu = RecvCmd.NONE;
         m_iStu = 0;

@@ -110,14 +110,14 @@ public class Sicbo3D_ResultControl : MonoBehaviour {
         if ((int)Sicbo3D_GameData.m_uiTotalWin < m_iYouWinTarget && (int)Sicbo3D_GameData.m_uiTotalWin > 0)
         {
             // BGM volume is set to 0 for the win sound and comes back only in _waitToCloseBigWin.
-            SndMgr.setVolume(0);
+            SndMgr.setVolume(0, true);
             SndMgr.Play(SndMgr._youWin, false);
             m_youWinRoot.SetActive(true);
             m_youWinNum.gameObject.SetActive(true);
         }
         else if ((int)Sicbo3D_GameData.m_uiTotalWin >= m_iYouWinTarget && (int)Sicbo3D_GameData.m_uiTotalWin < m_iBigWinTarget)
         {
-            SndMgr.setVolume(0);
+            SndMgr.setVolume(0, true);
             SndMgr.Play(SndMgr._bigAndMegaWin, false);
             m_bigWinRoot.SetActive(true);
             // Big and mega wins share m_bigWinNum and the sound; they differ only in the flash
@@ -126,7 +126,7 @@ public class Sicbo3D_ResultControl : MonoBehaviour {
         }
         else if ((int)Sicbo3D_GameData.m_uiTotalWin >= m_iBigWinTarget)
         {
-            SndMgr.setVolume(0);
+            SndMgr.setVolume(0, true);
             SndMgr.Play(SndMgr._bigAndMegaWin, false);
             m_megaWinRoot.SetActive(true);
             m_bigWinNum.gameObject.SetActive(true);
@@ -195,7 +195,7 @@ public class Sicbo3D_ResultControl : MonoBehaviour {
         // The banner closes 7.5 s after CloseBigWin, which also brings the BGM back to its default
         // volume.
         yield return new WaitForSeconds(DEF_CLOSE_BIG_WIN_TIME);
-        SndMgr.setVolume(SndMgr.DEF_BGM_VOLUME);
+        SndMgr.setVolume(SndMgr.DEF_BGM_VOLUME, true);
         clear();
     }
     /// <summary>
