@@ -17,6 +17,7 @@ namespace Example
             { "FaFaFa", FaFaFaScene.Build },
             { "Alice", AliceScene.Build },
             { "Aladdin", AladdinScene.Build },
+            { "Sicbo3D", Sicbo3DScene.Build },
         };
     }
 }

@@ -19,6 +19,7 @@ namespace GameServer
                 new AmazonStarGame(),
                 new FaFaFaGame(),
                 new AliceGame(),
+                new Sicbo3DGame(),
             };
         }
 
