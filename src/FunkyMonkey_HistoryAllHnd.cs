@@ -245,9 +245,7 @@ public class FunkyMonkey_HistoryAllHnd : MonoBehaviour
 
 	void ChangeData()
 	{	
-		// Walks m_iHistoryCount entries. Bet pair, odds, free spins and bonus come from
-		// m_vecHistoryData, while the banker/player/tie switch reads m_vecGameHistory at the same
-		// index. Both lists and the rows must be at least that long.
+		// Walks m_iHistoryCount entries of m_vecHistoryData; the rows must be at least that many.
 		for(int i=0; i<FunkyMonkeyGameData.Instance.m_iHistoryCount; i++)
 		{
 			
@@ -264,7 +262,7 @@ public class FunkyMonkey_HistoryAllHnd : MonoBehaviour
 			m_vecHistoryShow[i].m_lBetResultOdds.gameObject.SetActive(true);
 			
 			//Bank?Player?Tie?
-			switch(FunkyMonkeyGameData.Instance.m_vecGameHistory[i].m_iBaccaratResult)
+			switch(FunkyMonkeyGameData.Instance.m_vecHistoryData[i].m_iBaccaratResult)
 			{
 			case 15://FKM_CacurateResult.FKM_CR_BANKER:
 				m_vecHistoryShow[i].m_uilBTP_Result.text = _hisBank;

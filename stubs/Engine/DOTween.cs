@@ -1,5 +1,5 @@
 // DOTween (outside code): the scripts import these namespaces and use none of their members, so the
-// namespaces are only declared.
-namespace DG.Tweening { }
+// namespaces are only declared (another assembly sees a namespace only through a type in it).
+namespace DG.Tweening { internal static class DOTween { } }
 namespace DG.Tweening.Core { }
 namespace DG.Tweening.Plugins.Options { }
