@@ -69,14 +69,6 @@ public class FunkyMonkey_BetMainGameCtrl : MonoBehaviour
 		StartCoroutine( GameLoop() );
 	}
 
-	void OnDestroy()
-	{
-		if( m_Instance == this )
-		{
-			m_Instance = null;
-		}
-	}
-
 	void Update()
 	{
 		// The server's answer to a bet or a clear: the player's stakes as it holds them.

@@ -34,14 +34,6 @@ public class FunkyMonkey_MonkeyGameCtrl : MonoBehaviour
 		m_Instance = this;
 	}
 
-	void OnDestroy()
-	{
-		if( m_Instance == this )
-		{
-			m_Instance = null;
-		}
-	}
-
 	/// <summary>
 	/// A new round: the last show's winners and Monkey King go.
 	/// </summary>

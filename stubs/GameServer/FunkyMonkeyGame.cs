@@ -83,6 +83,7 @@ namespace GameServer
 
         public override void OnJoin(Session s)
         {
+            if (m_dPhaseEnd < 0) Tick(Server.Now);
             SendState(s, FunkyMonkey_PkCmdType.FKM_PK_JOIN_INFO);
             PushMultiBet();
         }

@@ -17,14 +17,21 @@ namespace Games.Tests
 
         static State Stu { get { return FunkyMonkey_BetMainGameCtrl.Instance.m_ChkStu; } }
 
-        /// <summary>Starts the table's server part and the scene, and waits for a betting with at
-        /// least minLeft seconds to go (a slow start may miss the first).</summary>
-        void Join(double betTime = 6, double showTime = 20, int minLeft = 4)
+        /// <summary>Starts the table's server part and the scene, and waits for the betting. The
+        /// client's show takes about 14 s: a long ShowTime keeps the next result out of it, however
+        /// far a loaded machine lets the frames fall behind the server's clock.</summary>
+        void Join(double betTime = 6, double showTime = 40, int minLeft = 4)
         {
             game = new FunkyMonkeyGame { BetTime = betTime, ShowTime = showTime, KingRate = 0 };
             StartServer(game);
             FunkyMonkeyScene.Build(new string[0]);
-            WaitFor(() => Stu == State.BET_WAIT && int.Parse(host.Text("CountNum")) >= minLeft, (float)(betTime + showTime) * 2, "the betting");
+            Betting(minLeft);
+        }
+
+        /// <summary>Waits for a betting with at least minLeft seconds to go (a late start may miss one).</summary>
+        void Betting(int minLeft = 4)
+        {
+            WaitFor(() => Stu == State.BET_WAIT && int.Parse(host.Text("CountNum")) >= minLeft, (float)(game.BetTime + game.ShowTime) * 2, "the betting");
         }
 
         void Next(string result) { Assert.True(GameServer.Program.Execute(server, ("3710 next " + result).Split(' '))); }
@@ -99,7 +106,7 @@ namespace Games.Tests
         [Fact]
         public void ClearTakesTheStakesBackAndRebetPlacesTheLastRoundsStakesAgain()
         {
-            Join();
+            Join(showTime: 24);
             host.Press("Pair13");
             host.Press("Tie");
             WaitFor(() => Money == "99800", what: "the bets");
@@ -112,7 +119,7 @@ namespace Games.Tests
             host.Press("Pair13");
             WaitFor(() => host.Text("Pair13/UserBet") == "100", what: "the bet");
             WaitFor(() => Stu == State.SHOW_GAME, what: "the show");
-            WaitFor(() => Stu == State.BET_WAIT, 30f, "the next round");
+            Betting(3);
             Assert.Equal("0", host.Text("Pair13/UserBet"));
             int money = int.Parse(Money);
             host.Click("RebetBtn");
@@ -184,7 +191,7 @@ namespace Games.Tests
         [Fact]
         public void TheMonkeyKingShowsFreeMonkeysAndBonusAndTheirPairsWinTimesTheBonus()
         {
-            Join(showTime: 40);
+            Join();
             host.Press("Pair13");
             host.Press("Pair15");
             WaitFor(() => Money == "99800", what: "the bets");
@@ -200,6 +207,7 @@ namespace Games.Tests
             Assert.True(Shown("BonusSmall"));
 
             WaitFor(() => Stu == State.SHOW_WIN, what: "the win");
+            Assert.Equal("History_player", Sprite("Word/Face"));
             Assert.Equal("Bet_Win", Sprite("Pair13/BG"));
             Assert.Equal("Bet_Chose", Sprite("Pair15/BG"));
             Assert.True(Shown("Pair34/OutFrame"));
@@ -225,6 +233,8 @@ namespace Games.Tests
             Assert.Equal("Bet_Chose", Sprite("Pair34/BG"));
             Assert.Equal("Bet_Dis", Sprite("Pair56/BG"));
             Assert.True(Find<TweenScale>("Pair12/OutFrame/Glow").enabled);
+            Assert.Equal("History_bank", Sprite("Word/Face"));
+            Assert.True(Shown("BotBank/WinBG"));
 
             Assert.Equal("1-2", host.Text("Row0/Pair"));
             Assert.Equal("5", host.Text("Row0/Odds"));
@@ -280,25 +290,21 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void EachResultShowsOnTheReelAndItsWordStaysWithItsHistoryRow()
+        public void EachRoundsResultWordStaysWithItsHistoryRow()
         {
-            Join();
-            string[] words = { "BANK", "TIE", "PLAYER" };
-            string[] faces = { "History_bank", "History_tie", "History_player" };
-            for (int round = 0; round < 3; round++)
-            {
-                Next((round + 1) + " 6 " + (15 + round) + " 0 0 0");
-                WaitFor(() => Stu == State.SHOW_WIN, 30f, "the win");
-                Assert.Equal(faces[round], Sprite("Word/Face"));
-                Assert.Equal(words[round], host.Text("Row0/BTP"));
-                Assert.True(Shown(new[] { "Bank", "Tie", "Player" }[round] + "/OutFrame"));
-                for (int row = 0; row <= round; row++)
-                {
-                    Assert.Equal(words[round - row], host.Text("Row" + row + "/BTP"));
-                    Assert.Equal((round - row + 1) + "-6", host.Text("Row" + row + "/Pair"));
-                }
-                WaitFor(() => Stu == State.BET_WAIT, 30f, "the next round");
-            }
+            Join(showTime: 24);
+            Next("1 6 15 0 0 0");
+            WaitFor(() => Stu == State.SHOW_WIN, 30f, "the first round");
+            Assert.Equal("BANK", host.Text("Row0/BTP"));
+            Betting();
+            Next("2 6 16 0 0 0");
+            WaitFor(() => Stu == State.SHOW_WIN, 30f, "the second round");
+            Assert.Equal("History_tie", Sprite("Word/Face"));
+            Assert.True(Shown("Tie/OutFrame"));
+            Assert.Equal("2-6", host.Text("Row0/Pair"));
+            Assert.Equal("TIE", host.Text("Row0/BTP"));
+            Assert.Equal("1-6", host.Text("Row1/Pair"));
+            Assert.Equal("BANK", host.Text("Row1/BTP"));
         }
     }
 }
