@@ -18,6 +18,7 @@ namespace Example
             { "Alice", AliceScene.Build },
             { "Aladdin", AladdinScene.Build },
             { "Sicbo3D", Sicbo3DScene.Build },
+            { "FunkyMonkey", FunkyMonkeyScene.Build },
         };
     }
 }

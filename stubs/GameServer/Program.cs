@@ -20,6 +20,7 @@ namespace GameServer
                 new FaFaFaGame(),
                 new AliceGame(),
                 new Sicbo3DGame(),
+                new FunkyMonkeyGame(),
             };
         }
 
