@@ -9,6 +9,7 @@ namespace Example
         public static readonly Dictionary<string, Action<string[]>> All = new Dictionary<string, Action<string[]>>(StringComparer.OrdinalIgnoreCase)
         {
             { "Utilities", UtilitiesScene.Build },
+            { "Shark", SharkScene.Build },
         };
     }
 }

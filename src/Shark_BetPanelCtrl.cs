@@ -443,6 +443,7 @@ public class Shark_BetPanelCtrl : MonoBehaviour
 		BetTotalNum.text = getCurrentTotalBet().ToString();
 		// Deducted after the label update; the total equals the restored previousBet sum.
 		TopBar.AddMoneyNow(-CurrentTotalBetMoney);
+		bIsBetChange = true;
 		updateBetTable();
 	}
 

@@ -44,6 +44,10 @@ public class Shark_HistoryCtrl : MonoBehaviour {
 			return;
 		}
 		
+		// Slots start again from the pool's order, whatever earlier rounds moved.
+		for (int i = 0; i < HsItemList.Count; i++) {
+			HsItemList[i].SetIndex(i);
+		}
 		// Assumes at most 40 entries. More would run past the pool.
 		for (int i = 0; i < HsFish.Count; i++) {
 			HsItemList[i].SetInfo((uint)HsFish[i], (uint)HsShark[i], true);

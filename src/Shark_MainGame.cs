@@ -103,9 +103,9 @@ public class Shark_MainGame : MonoBehaviour
 		Shark.SharkClient instance2 = Shark.SharkClient.Instance;
 		instance2.dgOnMoneyChange = (Shark.SharkClient.dgMoneyChange)Delegate.Combine(instance2.dgOnMoneyChange, new Shark.SharkClient.dgMoneyChange(this.onMoneyChange));
 		Shark.SharkClient instance3 = Shark.SharkClient.Instance;
-		instance3.dgOnMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Combine(instance3.dgOnMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onMoneyAdded));
+		instance3.dgOnMoneyAdded = (Shark.SharkClient.dgMoneyAdded)Delegate.Combine(instance3.dgOnMoneyAdded, new Shark.SharkClient.dgMoneyAdded(this.onMoneyAdded));
 		Shark.SharkClient instance4 = Shark.SharkClient.Instance;
-		instance4.dgOnLiveMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Combine(instance4.dgOnLiveMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onLiveMoneyAdded));
+		instance4.dgOnLiveMoneyAdded = (Shark.SharkClient.dgMoneyAdded)Delegate.Combine(instance4.dgOnLiveMoneyAdded, new Shark.SharkClient.dgMoneyAdded(this.onLiveMoneyAdded));
 		Shark.SharkClient instance5 = Shark.SharkClient.Instance;
 		instance5.dgOnReconnectNotify = (Shark.SharkClient.delegateDef)Delegate.Combine(instance5.dgOnReconnectNotify, new Shark.SharkClient.delegateDef(this.onReconnectNotify));
 		Shark.SharkClient instance6 = Shark.SharkClient.Instance;
@@ -125,9 +125,9 @@ public class Shark_MainGame : MonoBehaviour
 		Shark.SharkClient instance2 = Shark.SharkClient.Instance;
 		instance2.dgOnMoneyChange = (Shark.SharkClient.dgMoneyChange)Delegate.Remove(instance2.dgOnMoneyChange, new Shark.SharkClient.dgMoneyChange(this.onMoneyChange));
 		Shark.SharkClient instance3 = Shark.SharkClient.Instance;
-		instance3.dgOnMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Remove(instance3.dgOnMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onMoneyAdded));
+		instance3.dgOnMoneyAdded = (Shark.SharkClient.dgMoneyAdded)Delegate.Remove(instance3.dgOnMoneyAdded, new Shark.SharkClient.dgMoneyAdded(this.onMoneyAdded));
 		Shark.SharkClient instance4 = Shark.SharkClient.Instance;
-		instance4.dgOnLiveMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Remove(instance4.dgOnLiveMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onLiveMoneyAdded));
+		instance4.dgOnLiveMoneyAdded = (Shark.SharkClient.dgMoneyAdded)Delegate.Remove(instance4.dgOnLiveMoneyAdded, new Shark.SharkClient.dgMoneyAdded(this.onLiveMoneyAdded));
 		Shark.SharkClient instance5 = Shark.SharkClient.Instance;
 		instance5.dgOnReconnectNotify = (Shark.SharkClient.delegateDef)Delegate.Remove(instance5.dgOnReconnectNotify, new Shark.SharkClient.delegateDef(this.onReconnectNotify));
 		Shark.SharkClient instance6 = Shark.SharkClient.Instance;
@@ -295,7 +295,7 @@ public class Shark_MainGame : MonoBehaviour
 		if (flag)
 		{
 			// The server's confirmed total decides success. A local bet with a zero confirmed
-			// total is taken as rejected and cleared.
+			// total is taken as rejected, given back on the top bar and cleared.
 			bool flag2 = Shark_GameData.mTotalBet > 0;
 			if (flag2)
 			{
@@ -307,6 +307,7 @@ public class Shark_MainGame : MonoBehaviour
 				bool flag3 = this.BetPanelCtrl.CurrentTotalBetMoney > 0;
 				if (flag3)
 				{
+					this.BetPanelCtrl.TopBar.AddMoneyNow(this.BetPanelCtrl.CurrentTotalBetMoney);
 					this.BetPanelCtrl.ClearAllBet();
 					this.EffectCtrl.SetMsgBoardInfo(Shark_EffectCtrl.MsgType.BET_SENT_FAILED);
 					TopViewModel.Instance().ShowMessageUI(TopViewModel.MessageUI_Priority.Critical, TopViewModel.MessageUI_BtnType.OnlyConfirm, igamingslib.GameErrorCode.instance.GetMsg((uint)igamingslib.GameErrorCode.ERRORID_CLIENT_MONEY_ERROR), null, null, 0, null);

@@ -12,7 +12,7 @@ namespace GameServer
         /// <summary>Every game's part, as registered here.</summary>
         public static Game[] AllGames()
         {
-            return new Game[] { };
+            return new Game[] { new SharkGame() };
         }
 
         public static int Main(string[] args)
