@@ -114,6 +114,7 @@ namespace Example
                 Shark_BetItem item = Kit.Add<Shark_BetItem>(go);
                 panel.BetItemList.Add(item);
                 item.BetBtn = Kit.Add<UIButton>(go);
+                item.BetBtn.isEnabled = false;
                 item.BetNum = Kit.Label("Bet", go);
                 item.OddsNum = Kit.Label("Odds", go);
                 item.RecordNum = Kit.Label("Record", go);
@@ -127,6 +128,7 @@ namespace Example
             panel.BetClearBtn = Kit.Button("ClearBtn", p, null);
             panel.BetRangeBtn = Kit.Button("RangeBtn", p, null);
             panel.BetRebetBtn = Kit.Button("RebetBtn", p, null);
+            panel.BetClearBtn.isEnabled = panel.BetRangeBtn.isEnabled = panel.BetRebetBtn.isEnabled = false;
             panel.BetRatioLabel = Kit.Label("BetRatio", p);
             panel.BetRangeNum = Kit.Label("BetRange", p);
             panel.BetTotalNum = Kit.Label("BetTotal", p, "0");
@@ -149,23 +151,11 @@ namespace Example
             win.YouWinNum = Kit.Add<IG_NumberAnimation>(Kit.Label("YouWinNum", win.YouWin.gameObject, "0").gameObject);
 
             Shark_SoundMgr sound = Kit.Node<Shark_SoundMgr>("SoundMgr", root);
-            sound.BGM_Wait = Kit.Clip("BGM_Wait");
+            // Each single clip is named after its field.
+            foreach (System.Reflection.FieldInfo clip in typeof(Shark_SoundMgr).GetFields())
+                if (clip.FieldType == typeof(AudioClip)) clip.SetValue(sound, Kit.Clip(clip.Name));
             sound.BGM_Bet = new[] { Kit.Clip("BGM_Bet0"), Kit.Clip("BGM_Bet1"), Kit.Clip("BGM_Bet2") };
             sound.BGM_Play = new[] { Kit.Clip("BGM_Play0"), Kit.Clip("BGM_Play1"), Kit.Clip("BGM_Play2") };
-            sound.BGM_SharkPlay = Kit.Clip("BGM_SharkPlay");
-            sound.BGM_WinNormal = Kit.Clip("BGM_WinNormal");
-            sound.BGM_WinShark = Kit.Clip("BGM_WinShark");
-            sound.Eat = Kit.Clip("Eat");
-            sound.Swim = Kit.Clip("Swim");
-            sound.Emit = Kit.Clip("Emit");
-            sound.ClearBtnClick = Kit.Clip("ClearBtnClick");
-            sound.BetClick = Kit.Clip("BetClick");
-            sound.BetRangeClick = Kit.Clip("BetRangeClick");
-            sound.TimeUp = Kit.Clip("TimeUp");
-            sound.TimePre = Kit.Clip("TimePre");
-            sound.Ready = Kit.Clip("Ready");
-            sound.Go = Kit.Clip("Go");
-            sound.MoneyRolling = Kit.Clip("MoneyRolling");
             sound.Word = new AudioClip[14];
             for (int k = 0; k < 14; k++) sound.Word[k] = Kit.Clip("Word" + k);
             sound.Die = new AudioClip[8];

@@ -97,11 +97,13 @@ namespace GameServer
         /// the limits and the wallet, and the confirmed stake (0: refused) is taken from the wallet.</summary>
         void Roll(Session s, bool final, int total, List<uint> ids, List<uint> amounts)
         {
-            bool valid = ids.Count == 13 && amounts.Count == 13 && total == amounts.Sum(a => (long)a)
-                && amounts.Select((a, i) => a == 0 || (a >= MinBet[i] && a <= MaxBet[i])).All(ok => ok);
+            List<uint> stake = Enumerable.Repeat(0u, 13).ToList();
+            bool valid = ids.Count == amounts.Count && ids.All(i => i < 13) && total == amounts.Sum(a => (long)a);
+            for (int j = 0; valid && j < ids.Count; j++) stake[(int)ids[j]] += amounts[j];
+            valid &= stake.Select((a, i) => a == 0 || (a >= MinBet[i] && a <= MaxBet[i])).All(ok => ok);
             if (!final)
             {
-                if (m_phase == Phase.Betting && valid) m_stakes[s] = amounts;
+                if (m_phase == Phase.Betting && valid) m_stakes[s] = stake;
             }
             else
             {
@@ -111,7 +113,7 @@ namespace GameServer
                 if (confirmed)
                 {
                     s.Money -= total;
-                    m_stakes[s] = amounts;
+                    m_stakes[s] = stake;
                     m_confirmed.Add(s);
                 }
                 Command ack = new Command((byte)Cmd.SHARK_PK_FINAL_ROLL_ACK);

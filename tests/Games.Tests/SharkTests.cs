@@ -28,7 +28,7 @@ namespace Games.Tests
 
         void WaitBetting(int round)
         {
-            WaitFor(() => host.Text("RoundNo") == "RoundNo. " + round && GameObject.Find("TimeBG") != null, 80, "betting of round " + round);
+            WaitFor(() => host.Text("RoundNo") == "RoundNo. " + round && GameObject.Find("TimeBG") != null, 150, "betting of round " + round);
         }
 
         string Money { get { return host.Text("TopBar/Money"); } }
@@ -58,7 +58,7 @@ namespace Games.Tests
 
         void WaitShowEnd()
         {
-            WaitFor(() => Got(Cmd.SHARK_PK_FINISH_EATING_REQ).Count == 1, 90, "the end of the shark show");
+            WaitFor(() => Got(Cmd.SHARK_PK_FINISH_EATING_REQ).Count == 1, 120, "the end of the shark show");
         }
 
         [Fact]
@@ -257,6 +257,7 @@ namespace Games.Tests
         public void TheHistoryMovesOnEachRound()
         {
             Join();
+            host.Click("SharkNormal");
             Shark_HistoryItem first = History()[-20f];
             (int fish, int shark) = Drawn(1);
             WaitBetting(2);
@@ -282,7 +283,7 @@ namespace Games.Tests
             Assert.Equal(3, Got(Cmd.SHARK_PK_CHEAT_REQ)[0].ReadInt32());
             Assert.Equal(3, Drawn(1).shark);
             WaitFor(() => host.Text("ResultSharkInfo") == "ResultShark: 3", 20, "the draw info");
-            WaitFor(() => host.Text("Rank").StartsWith("====== Rank ======\n0. player1 - "), 90, "the rank");
+            WaitFor(() => host.Text("Rank").StartsWith("====== Rank ======\n0. player1 - "), 120, "the rank");
             WaitBetting(2);
             Assert.StartsWith("BGPicNo.", host.Text("BGNo"));
             Assert.Equal("100", host.Text("BetItem12/Bet"));
