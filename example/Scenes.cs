@@ -19,6 +19,7 @@ namespace Example
             { "Aladdin", AladdinScene.Build },
             { "Sicbo3D", Sicbo3DScene.Build },
             { "FunkyMonkey", FunkyMonkeyScene.Build },
+            { "Shark", SharkScene.Build },
         };
     }
 }

@@ -21,6 +21,7 @@ namespace GameServer
                 new AliceGame(),
                 new Sicbo3DGame(),
                 new FunkyMonkeyGame(),
+                new SharkGame(),
             };
         }
 
