@@ -266,7 +266,7 @@ public class ClientNetwork : MonoBehaviour
                 int added = cmd.ReadInt32();
                 if (m_gameClient == null)
                     break;
-                GameClient.dgMoneyAdded dg = cmd.type == (byte)LobbyCmd.MONEY_ADDED ? m_gameClient.dgOnMoneyAdded : m_gameClient.dgOnLiveMoneyAdded;
+                GameClient.dgMoneyAdd dg = cmd.type == (byte)LobbyCmd.MONEY_ADDED ? m_gameClient.dgOnMoneyAdded : m_gameClient.dgOnLiveMoneyAdded;
                 if (dg != null)
                     dg(m_userClient.money, added);
                 break;

@@ -11,14 +11,14 @@ public abstract class GameClient
     public delegate void delegateDef();
     public delegate void dgExitThemeCB();
     public delegate void dgMoneyChange(int money);
-    public delegate void dgMoneyAdded(int money, int addMoney);
+    public delegate void dgMoneyAdd(int money, int addMoney);
     public delegate void dgCommand(Command command);
 
     /// <summary>The lobby accepted the join (the game's own join answer follows).</summary>
     public delegateDef delegateJoinOK;
     public dgMoneyChange dgOnMoneyChange;
-    public dgMoneyAdded dgOnMoneyAdded;
-    public dgMoneyAdded dgOnLiveMoneyAdded;
+    public dgMoneyAdd dgOnMoneyAdded;
+    public dgMoneyAdd dgOnLiveMoneyAdded;
     public delegateDef dgOnReconnectNotify;
     public dgExitThemeCB m_dgExitThemeCB;
     /// <summary>Receives the game's commands, where the game's main script takes them itself.</summary>

@@ -103,9 +103,9 @@ public class Shark_MainGame : MonoBehaviour
 		Shark.SharkClient instance2 = Shark.SharkClient.Instance;
 		instance2.dgOnMoneyChange = (Shark.SharkClient.dgMoneyChange)Delegate.Combine(instance2.dgOnMoneyChange, new Shark.SharkClient.dgMoneyChange(this.onMoneyChange));
 		Shark.SharkClient instance3 = Shark.SharkClient.Instance;
-		instance3.dgOnMoneyAdded = (Shark.SharkClient.dgMoneyAdded)Delegate.Combine(instance3.dgOnMoneyAdded, new Shark.SharkClient.dgMoneyAdded(this.onMoneyAdded));
+		instance3.dgOnMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Combine(instance3.dgOnMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onMoneyAdded));
 		Shark.SharkClient instance4 = Shark.SharkClient.Instance;
-		instance4.dgOnLiveMoneyAdded = (Shark.SharkClient.dgMoneyAdded)Delegate.Combine(instance4.dgOnLiveMoneyAdded, new Shark.SharkClient.dgMoneyAdded(this.onLiveMoneyAdded));
+		instance4.dgOnLiveMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Combine(instance4.dgOnLiveMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onLiveMoneyAdded));
 		Shark.SharkClient instance5 = Shark.SharkClient.Instance;
 		instance5.dgOnReconnectNotify = (Shark.SharkClient.delegateDef)Delegate.Combine(instance5.dgOnReconnectNotify, new Shark.SharkClient.delegateDef(this.onReconnectNotify));
 		Shark.SharkClient instance6 = Shark.SharkClient.Instance;
@@ -125,9 +125,9 @@ public class Shark_MainGame : MonoBehaviour
 		Shark.SharkClient instance2 = Shark.SharkClient.Instance;
 		instance2.dgOnMoneyChange = (Shark.SharkClient.dgMoneyChange)Delegate.Remove(instance2.dgOnMoneyChange, new Shark.SharkClient.dgMoneyChange(this.onMoneyChange));
 		Shark.SharkClient instance3 = Shark.SharkClient.Instance;
-		instance3.dgOnMoneyAdded = (Shark.SharkClient.dgMoneyAdded)Delegate.Remove(instance3.dgOnMoneyAdded, new Shark.SharkClient.dgMoneyAdded(this.onMoneyAdded));
+		instance3.dgOnMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Remove(instance3.dgOnMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onMoneyAdded));
 		Shark.SharkClient instance4 = Shark.SharkClient.Instance;
-		instance4.dgOnLiveMoneyAdded = (Shark.SharkClient.dgMoneyAdded)Delegate.Remove(instance4.dgOnLiveMoneyAdded, new Shark.SharkClient.dgMoneyAdded(this.onLiveMoneyAdded));
+		instance4.dgOnLiveMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Remove(instance4.dgOnLiveMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onLiveMoneyAdded));
 		Shark.SharkClient instance5 = Shark.SharkClient.Instance;
 		instance5.dgOnReconnectNotify = (Shark.SharkClient.delegateDef)Delegate.Remove(instance5.dgOnReconnectNotify, new Shark.SharkClient.delegateDef(this.onReconnectNotify));
 		Shark.SharkClient instance6 = Shark.SharkClient.Instance;
