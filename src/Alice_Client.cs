@@ -17,12 +17,5 @@ namespace Alice
 		{
 			Alice_Join_Recv.Instance.OnCommand(cmd);
 		}
-
-		/// <summary>Leaves the game: the join is over, so the game's next start joins again.</summary>
-		public new void Leave()
-		{
-			Alice_GameData.m_bJoinLobbyComplete = false;
-			base.Leave();
-		}
 	}
 }

@@ -58,8 +58,6 @@ public class ClientNetwork : MonoBehaviour
     readonly Queue<KeyValuePair<byte, Command>> m_queRecv = new Queue<KeyValuePair<byte, Command>>();
     readonly object m_sendLock = new object();
     GameClient m_gameClient = null;
-    int m_iGameID = 0;
-    string m_sGameName = null;
     bool m_bLostConnection = false;
     bool m_bReconnecting = false;
     float m_fNextReconnect = 0f;
@@ -114,8 +112,6 @@ public class ClientNetwork : MonoBehaviour
     /// <summary>Joins the game for this client: every game command the server sends goes to it.</summary>
     public void RegistGameClient(GameClient client, int gameId, string gameName) {
         m_gameClient = client;
-        m_iGameID = gameId;
-        m_sGameName = gameName;
         if (m_userClient.IsDisconnected() && !Connect()) {
             m_bLostConnection = true;
             return;
@@ -131,7 +127,6 @@ public class ClientNetwork : MonoBehaviour
         if (m_gameClient != client)
             return;
         m_gameClient = null;
-        m_iGameID = 0;
         if (!m_userClient.IsDisconnected())
             SendLobby(new Command((byte)LobbyCmd.LEAVE));
     }
@@ -195,8 +190,6 @@ public class ClientNetwork : MonoBehaviour
             while (true) {
                 byte channel;
                 Command cmd = ReadFrame(stream, out channel);
-                if (cmd == null)
-                    break;
                 lock (m_queRecv)
                     m_queRecv.Enqueue(new KeyValuePair<byte, Command>(channel, cmd));
             }
@@ -271,16 +264,10 @@ public class ClientNetwork : MonoBehaviour
                     dg(m_userClient.money, added);
                 break;
             }
-            case LobbyCmd.EXIT_THEME: {
-                GameClient client = m_gameClient;
-                m_gameClient = null;
-                if (client != null) {
-                    if (client.m_dgExitThemeCB != null)
-                        client.m_dgExitThemeCB();
-                    client.OnReturnSelectGame();
-                }
+            case LobbyCmd.EXIT_THEME:
+                if (m_gameClient != null)
+                    m_gameClient.Leave();
                 break;
-            }
         }
     }
 
@@ -296,30 +283,15 @@ public class ClientNetwork : MonoBehaviour
         stream.Flush();
     }
 
-    /// <summary>Reads one frame; null at the end of the stream.</summary>
+    /// <summary>Reads one frame; at the end of the stream it throws EndOfStreamException.</summary>
     public static Command ReadFrame(Stream stream, out byte channel) {
-        channel = 0;
-        byte[] head = ReadExactly(stream, 4);
-        if (head == null)
-            return null;
-        byte[] rest = ReadExactly(stream, BitConverter.ToInt32(head, 0));
-        if (rest == null || rest.Length < 2)
-            return null;
+        byte[] head = new byte[4];
+        stream.ReadExactly(head);
+        byte[] rest = new byte[BitConverter.ToInt32(head, 0)];
+        stream.ReadExactly(rest);
         channel = rest[0];
         byte[] body = new byte[rest.Length - 2];
         Array.Copy(rest, 2, body, 0, body.Length);
         return new Command(rest[1], body);
-    }
-
-    static byte[] ReadExactly(Stream stream, int count) {
-        byte[] buffer = new byte[count];
-        int read = 0;
-        while (read < count) {
-            int n = stream.Read(buffer, read, count - read);
-            if (n <= 0)
-                return null;
-            read += n;
-        }
-        return buffer;
     }
 }

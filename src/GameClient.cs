@@ -43,9 +43,12 @@ public abstract class GameClient
         DebugConsole.Log(GetType().Name + ": loading bar ready");
     }
 
-    /// <summary>Leaves the game and goes back to the game selection.</summary>
+    /// <summary>Leaves the game: the game resets through its exit-theme callback, and the player goes
+    /// back to the game selection.</summary>
     public void Leave() {
         ClientNetwork.Instance.LeaveGame(this);
+        if (m_dgExitThemeCB != null)
+            m_dgExitThemeCB();
         OnReturnSelectGame();
     }
 

@@ -41,9 +41,7 @@ public class IG_SlotBar : MonoBehaviour
     StartBtnClickedCB m_cbStart;
     TakeBtnClickedCB m_cbTake;
 
-    public int LineBet { get { return m_iLineBet; } }
     public int TotalBet { get { return m_iLineBet * m_iLineCount; } }
-    public bool IsAutoSpin { get { return m_bAutoSpin; } }
 
     void Awake() {
         m_btnSpin.onClick.Add(new EventDelegate(onSpinClick));
@@ -144,20 +142,26 @@ public class IG_SlotBar : MonoBehaviour
             m_fAutoSpinAt = Time.time;
     }
 
-    void onPositiveClick() { StepBet(1, m_cbPositive == null ? null : new EventDelegate.Callback(m_cbPositive)); }
-    void onNegativeClick() { StepBet(-1, m_cbNegative == null ? null : new EventDelegate.Callback(m_cbNegative)); }
+    void onPositiveClick() {
+        if (StepBet(1) && m_cbPositive != null)
+            m_cbPositive();
+    }
+    void onNegativeClick() {
+        if (StepBet(-1) && m_cbNegative != null)
+            m_cbNegative();
+    }
 
-    void StepBet(int step, EventDelegate.Callback cb) {
+    /// <summary>Moves the line bet one level; false at the end of the levels.</summary>
+    bool StepBet(int step) {
         int index = m_iBetIndex + step;
         if (index < 0 || index >= m_iBetLevel.Length)
-            return;
+            return false;
         m_iBetIndex = index;
         m_iLineBet = m_iBetLevel[index];
         ShowBet();
         m_bCannotAfford = m_iMoney < TotalBet;
         RefreshSpinBtn();
-        if (cb != null)
-            cb();
+        return true;
     }
 
     /// <summary>Auto spin: spins again once its delay has passed, while the balance pays for it.</summary>

@@ -21,9 +21,6 @@ public class IG_TopBar : MonoBehaviour
         m_btnInfo.onClick.Add(new EventDelegate(onInfoClick));
     }
 
-    /// <summary>The balance the bar is showing, or rolling to.</summary>
-    public int Money { get { return m_iMoney; } }
-
     public void SetHomeBtnClickedCB(HomeBtnClickedCB cb) { m_cbHome = cb; }
     public void SetInfoBtnClickedCB(InfoBtnClickedCB cb) { m_cbInfo = cb; }
     public void SetFinishRollingCB(FinishRollingCB cb) { m_money.SetFinishRollingCB(cb); }

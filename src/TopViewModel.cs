@@ -3,21 +3,20 @@ using UnityEngine;
 
 /// <summary>
 /// The platform's top layer: a modal message box. Messages wait in order of priority (then of
-/// arrival); the box shows the first (MessageBox/MessageText) until its OK (MessageOK) or Cancel
-/// (MessageCancel) is clicked, which runs that button's callback and shows the next.
+/// arrival); the box shows the first (MessageBox/MessageText) until its OK (MessageOK) is clicked,
+/// which runs its callback and shows the next.
 /// </summary>
 public class TopViewModel : MonoBehaviour
 {
-    public enum MessageUI_Priority { Normal, High, Critical }
-    public enum MessageUI_BtnType { OnlyConfirm, ConfirmCancel }
+    public enum MessageUI_Priority { Normal, Critical }
+    public enum MessageUI_BtnType { OnlyConfirm }
     public delegate void TopMenuEventDelegate();
 
     class Message
     {
         public MessageUI_Priority priority;
-        public MessageUI_BtnType btnType;
         public string text;
-        public TopMenuEventDelegate onConfirm, onCancel;
+        public TopMenuEventDelegate onConfirm;
     }
 
     static TopViewModel m_Instance = null;
@@ -25,7 +24,6 @@ public class TopViewModel : MonoBehaviour
     readonly List<Message> m_vecMessage = new List<Message>();
     GameObject m_goBox;
     UILabel m_lbText;
-    GameObject m_goCancel;
 
     public static TopViewModel Instance() {
         if (m_Instance == null) {
@@ -45,10 +43,6 @@ public class TopViewModel : MonoBehaviour
         UIButton ok = new GameObject("MessageOK").AddComponent<UIButton>();
         ok.transform.parent = m_goBox.transform;
         ok.onClick.Add(new EventDelegate(onConfirmClick));
-        UIButton cancel = new GameObject("MessageCancel").AddComponent<UIButton>();
-        cancel.transform.parent = m_goBox.transform;
-        cancel.onClick.Add(new EventDelegate(onCancelClick));
-        m_goCancel = cancel.gameObject;
         m_goBox.SetActive(false);
     }
 
@@ -57,16 +51,12 @@ public class TopViewModel : MonoBehaviour
             m_Instance = null;
     }
 
-    /// <summary>The message shown now, or null.</summary>
-    public string ShownMessage {
-        get { return m_vecMessage.Count > 0 ? m_vecMessage[0].text : null; }
-    }
-
-    /// <summary>iParam and oParam are passed on by some callers (as 0 and null) and not used.</summary>
+    /// <summary>btnType has one kind; onCancel, iParam and oParam are passed on by some callers (as null,
+    /// 0 and null) and not used.</summary>
     public void ShowMessageUI(MessageUI_Priority priority, MessageUI_BtnType btnType, string msg,
                               TopMenuEventDelegate onConfirm = null, TopMenuEventDelegate onCancel = null,
                               int iParam = 0, object oParam = null) {
-        Message m = new Message { priority = priority, btnType = btnType, text = msg, onConfirm = onConfirm, onCancel = onCancel };
+        Message m = new Message { priority = priority, text = msg, onConfirm = onConfirm };
         int at = m_vecMessage.Count;
         // Never ahead of the one on screen; ahead of every waiting message of lower priority.
         while (at > 1 && m_vecMessage[at - 1].priority < priority)
@@ -78,24 +68,18 @@ public class TopViewModel : MonoBehaviour
 
     void Refresh() {
         bool any = m_vecMessage.Count > 0;
-        if (any) {
+        if (any)
             m_lbText.text = m_vecMessage[0].text;
-            m_goCancel.SetActive(m_vecMessage[0].btnType != MessageUI_BtnType.OnlyConfirm);
-        }
         m_goBox.SetActive(any);
     }
 
-    void onConfirmClick() { Close(true); }
-    void onCancelClick() { Close(false); }
-
-    void Close(bool confirmed) {
+    void onConfirmClick() {
         if (m_vecMessage.Count == 0)
             return;
         Message m = m_vecMessage[0];
         m_vecMessage.RemoveAt(0);
         Refresh();
-        TopMenuEventDelegate cb = confirmed ? m.onConfirm : m.onCancel;
-        if (cb != null)
-            cb();
+        if (m.onConfirm != null)
+            m.onConfirm();
     }
 }

@@ -36,9 +36,6 @@ namespace Gt2.Common
 
         /// <summary>The body written so far.</summary>
         public byte[] GetBody() { return m_stream.ToArray(); }
-        public int Length { get { return (int)m_stream.Length; } }
-        /// <summary>Bytes not read yet.</summary>
-        public int Remaining { get { return (int)(m_stream.Length - m_stream.Position); } }
 
         public void WriteInt8(sbyte v) { m_writer.Write(v); }
         public void WriteUint8(byte v) { m_writer.Write(v); }

@@ -211,7 +211,6 @@ namespace GameServer
                 while (true)
                 {
                     Command cmd = ClientNetwork.ReadFrame(s.Stream, out byte channel);
-                    if (cmd == null) break;
                     lock (Lock)
                     {
                         if (channel == ClientNetwork.CHANNEL_LOBBY) OnLobby(s, cmd);

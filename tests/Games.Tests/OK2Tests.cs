@@ -29,7 +29,7 @@ namespace Games.Tests
         }
 
         int Count(OK2_PkCmdType type) { lock (server.Lock) return server.Received.Count(r => r.type == (byte)type); }
-        string Message { get { return TopViewModel.Instance().ShownMessage; } }
+        string Message { get { return host.Text("MessageBox/MessageText"); } }
 
         void Shoot(string bullet)
         {

@@ -25,7 +25,7 @@ namespace Games.Tests
         string Chip(int area) { return host.Text("Table/Area" + area + "/Chip"); }
         string Total { get { return host.Text("BetBar/TotalBet"); } }
         string Money { get { return host.Text("TopBar/Money"); } }
-        string Message { get { return TopViewModel.Instance().ShownMessage; } }
+        string Message { get { return host.Text("MessageBox/MessageText"); } }
         bool Enabled(string button) { return Find<UIButton>(button).isEnabled; }
         bool Shown(string name) { return GameObject.Find(name) != null; }
         int BetRequests() { lock (server.Lock) return server.Received.Count(r => r.type == iG29_Join_Send.RLSP_U2G_BET_REQ); }

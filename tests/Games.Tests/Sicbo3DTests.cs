@@ -41,7 +41,7 @@ namespace Games.Tests
             WaitFor(() => Sicbo3D_MainGame.Instance.stu != 4, 30f, "the end of the result");
         }
 
-        string Shown { get { return TopViewModel.Instance().ShownMessage; } }
+        string Shown { get { return host.Text("MessageBox/MessageText"); } }
 
         int Sent(uint type) { lock (server.Lock) return server.Received.Count(r => r.type == type); }
 

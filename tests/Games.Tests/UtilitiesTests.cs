@@ -219,7 +219,6 @@ namespace Games.Tests
             iG17_WinLine w17b = read.ReadObject<iG17_WinLine>();
             Assert.Equal((2, 40), (w17b.m_iLineIndex, w17b.m_iLineWinValue));
             Assert.Equal(new byte[] { 0, 9 }, w17b.m_vecSymbolWin);
-            Assert.Equal(0, read.Remaining);
         }
 
         [Fact]

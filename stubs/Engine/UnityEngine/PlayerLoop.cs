@@ -251,23 +251,10 @@ namespace UnityEngine
         }
 
         /// <summary>Steps frames for the given game seconds; paced to real time when RealTimeScale is set.</summary>
-        public static void Wait(float seconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
-            for (int i = 0; i < frames && !Application.s_quit; i++)
-            {
-                if (RealTimeScale > 0)
-                {
-                    double due = i * FrameTime / RealTimeScale * 1000.0;
-                    int sleep = (int)(due - watch.Elapsed.TotalMilliseconds);
-                    if (sleep > 0) Thread.Sleep(sleep);
-                }
-                Step();
-            }
-        }
+        public static void Wait(float seconds) { WaitUntil(() => Application.s_quit, Math.Max(FrameTime, seconds)); }
 
-        /// <summary>Steps frames until the condition holds; false if the game seconds run out first.</summary>
+        /// <summary>Steps frames until the condition holds; false if the game seconds run out first.
+        /// The frames are paced to real time when RealTimeScale is set.</summary>
         public static bool WaitUntil(Func<bool> condition, float maxSeconds)
         {
             Stopwatch watch = Stopwatch.StartNew();
