@@ -176,7 +176,7 @@ public class LobbyDownloader : MonoBehaviour
                     m_fProcess = fTempProgress;
                 }
             }
-            else if(m_bLaunchAssetbundleFromLocal && m_DownloadState != DOWNLOAD_STATE.STATE_COMBINED)
+            else if(m_bLaunchAssetbundleFromLocal && m_DownloadState == DOWNLOAD_STATE.STATE_INIT_LOADING_ASSETBUNDLE)
             {
                 if (m_isDownloadResource)
                 {

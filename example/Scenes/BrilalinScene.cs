@@ -15,7 +15,14 @@ namespace Example
         {
             GameObject root = Kit.Root("BRILALIN");
             Kit.Add<FightGameDefine>(Kit.Node("FightGameDefine", root));
-            UIAtlas atlas = Kit.Atlas("FightAtlas", "Monkey_Normal", "Dragon_Normal", "fire", "flash");
+            // The fighters' frames, "<fighter>_<move>", as FightGameFlow names them.
+            List<string> frames = new List<string> { "fire", "flash", "Spider_Poison" };
+            foreach (string move in new[] { "Normal", "Stick", "StickMore", "Rock", "ScratchR", "ScratchL", "Hit", "Lose", "Win", "Mad", "MadRewind" })
+                frames.Add("Monkey_" + move);
+            foreach (string enemy in System.Enum.GetNames(typeof(State_OpenGameObject.ObjectName)))
+                foreach (string move in new[] { "Normal", "Shock", "Wind", "ThreeWind", "Ice", "Hit", "Lose" })
+                    frames.Add(enemy + "_" + move);
+            UIAtlas atlas = Kit.Atlas("FightAtlas", frames.ToArray());
 
             GameObject fight = Kit.Node("FightScript", root);
             FightGameFlow flow = Kit.Add<FightGameFlow>(fight);

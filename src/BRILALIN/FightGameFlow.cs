@@ -21,7 +21,7 @@ namespace BRILALIN
 		public TweenRotation m_EnemyRotate;
 
 		private State_OpenGameObject.ObjectName m_ShowEnemyName = State_OpenGameObject.ObjectName.Dragon;
-		private string m_sReadyMove = null;
+		private System.Action m_ReadyMove = null;
 
 		/// <summary>The enemy of the fight; it stands ready when chosen.</summary>
 		public State_OpenGameObject.ObjectName ShowEnemyName
@@ -34,28 +34,23 @@ namespace BRILALIN
 			}
 		}
 
-		public void FightIn()		{ m_sReadyMove = "FightIn"; }
-		public void MonkeyStick()	{ m_sReadyMove = "Stick"; }
-		public void SpiderPoison()	{ m_sReadyMove = "Poison"; }
+		public void FightIn()		{ m_ReadyMove = PlayFightIn; }
+		public void MonkeyStick()	{ m_ReadyMove = () => MonkeyBlow("Stick"); }
+		public void SpiderPoison()	{ m_ReadyMove = () => { m_Enemy.spriteName = "Spider_Poison"; Flash(m_MonkeyFlash); }; }
 
 		/// <summary>Plays the move set up last.</summary>
 		public void Play()
 		{
-			switch (m_sReadyMove)
-			{
-			case "FightIn":
-				TweenPosition.Begin(m_Monkey.gameObject, DEF_FIGHT_IN_TIME, new Vector3(FightGameDefine.MonkeyFightInPos, m_Monkey.transform.localPosition.y, 0));
-				TweenPosition.Begin(m_Enemy.gameObject, DEF_FIGHT_IN_TIME, new Vector3(FightGameDefine.EnemyFightInPos, m_Enemy.transform.localPosition.y, 0));
-				break;
-			case "Stick":
-				MonkeyBlow("Stick");
-				break;
-			case "Poison":
-				m_Enemy.spriteName = "Spider_Poison";
-				Flash(m_MonkeyFlash);
-				break;
-			}
-			m_sReadyMove = null;
+			if (m_ReadyMove != null)
+				m_ReadyMove();
+			m_ReadyMove = null;
+		}
+
+		/// <summary>The fighters come in to their fight positions.</summary>
+		void PlayFightIn()
+		{
+			TweenPosition.Begin(m_Monkey.gameObject, DEF_FIGHT_IN_TIME, new Vector3(FightGameDefine.MonkeyFightInPos, m_Monkey.transform.localPosition.y, 0));
+			TweenPosition.Begin(m_Enemy.gameObject, DEF_FIGHT_IN_TIME, new Vector3(FightGameDefine.EnemyFightInPos, m_Enemy.transform.localPosition.y, 0));
 		}
 
 		public void Stop()

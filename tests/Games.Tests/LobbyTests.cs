@@ -176,6 +176,12 @@ namespace Games.Tests
             Assert.True(File.Exists(Path.Combine(Application.dataPath, "FaFaFa", "AssetBundle", Scene + "_Resources.unity3d")));
             TextAsset coin = iG_ResABLoad.Instance.ResourcesLoad<TextAsset>("FaFaFa", "Textures/Coin");
             Assert.Equal("gold coin", coin.text);
+
+            // With the zip cached and a new bundle, the progress only rises.
+            Publish(Dir, Scene, Scene + "_version.bin", Bytes(1500), 1000);
+            UnityEngine.Object.DestroyImmediate(GameObject.Find("Lobby"));
+            seen = DownloadScene(Scene, "resources");
+            Assert.All(seen.Zip(seen.Skip(1)), p => Assert.True(p.Second >= p.First - 1e-6f));
         }
 
         [Fact]
