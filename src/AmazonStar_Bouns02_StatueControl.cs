@@ -77,7 +77,7 @@ public class AmazonStar_Bouns02_StatueControl : AmazonStar_Bouns_SymbolControlTe
         bIsPlayingAnim = false;
     }
 
-    public override void PlaySymbolAnime(bool isLoop, AmazonStar_AnimeInfo animeInfo, bool needCallBackWhenEnd = false, bool needPlay = true, int startFrame = 0, int loopTime = 0)
+    public void PlaySymbolAnime(bool isLoop, AmazonStar_AnimeInfo animeInfo, bool needCallBackWhenEnd = false, bool needPlay = true, int startFrame = 0, int loopTime = 0)
     {
         m_spriteAnimeTool.Pause();
         m_animeOfPlaying = animeInfo;

@@ -78,7 +78,7 @@ public class AmazonStar_Bouns03_StatueControl : AmazonStar_Bouns_SymbolControlTe
 	/// needCallBackWhenEnd is true, its end fires CallBackWhenAnimeEnd. With needPlay false, only
 	/// the frames are loaded, so callers can then set a fixed frame.
 	/// </summary>
-	public override void PlaySymbolAnime(bool isLoop, AmazonStar_AnimeInfo animeInfo, bool needCallBackWhenEnd = false, bool needPlay = true, int startFrame = 0, int loopTime = 0)
+	public void PlaySymbolAnime(bool isLoop, AmazonStar_AnimeInfo animeInfo, bool needCallBackWhenEnd = false, bool needPlay = true, int startFrame = 0, int loopTime = 0)
 	{
         m_spriteAnimeTool.Pause();
         m_animeOfPlaying = animeInfo;

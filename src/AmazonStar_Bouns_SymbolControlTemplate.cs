@@ -17,8 +17,8 @@ public abstract class AmazonStar_Bouns_SymbolControlTemplate : MonoBehaviour
     public AmazonStar_UISpriteAnimation m_spriteAnimeTool;
     public AmazonStar_AnimeInfo m_animeOfPlaying;
 
-    public abstract void PlaySymbolAnime(bool isLoop, AmazonStar_AnimeInfo animeInfo,
-        bool needCallBack = false, bool needPlay = true, int startFrame = 0, int loopTime = 0);
+    public virtual void PlaySymbolAnime(bool isLoop, AmazonStar_AnimeInfo animeInfo,
+        bool needCallBack = false, bool needPlay = true, int startFrame = 0, int loopTime = 0) { }
 
     public void OnSymbolClick()
     {

@@ -89,7 +89,10 @@ public class AmazonStar_GameManager : MonoBehaviour
         if (mWinThisTime > 0)
         {
             int index = wheels.FindIndex(id => id != AmazonStar_Define.SYMBOL_WIZARD);
-            m_WheelsControl.ShowSymbolEffect(index < 0 ? AmazonStar_Define.SYMBOL_WIZARD : wheels[index]);
+            if (index >= 0)
+            {
+                m_WheelsControl.ShowSymbolEffect(wheels[index]);
+            }
             if (wheels.Contains(AmazonStar_Define.SYMBOL_WIZARD))
             {
                 m_WheelsControl.ShowSymbolEffect(AmazonStar_Define.SYMBOL_WIZARD);

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -42,9 +41,6 @@ public class AmazonStar_SoundMgr : MonoBehaviour
     public AudioClip _mainGameLastWheelPreWinStop;
     public AudioClip _mainGameWheelsStop;
 
-    //每個頻道正在播的符號音效與結束時間
-    private Dictionary<int, KeyValuePair<AudioClip, float>> m_symbolSoundOfChannel = new Dictionary<int, KeyValuePair<AudioClip, float>>();
-
     /// <summary>
     /// A looping clip plays on the music channel. A volume below 0 keeps the channel's volume.
     /// </summary>
@@ -67,7 +63,6 @@ public class AmazonStar_SoundMgr : MonoBehaviour
     public void StopSound()
     {
         igamingslib.SoundManager.Instance().StopSound(false);
-        m_symbolSoundOfChannel.Clear();
     }
 
     public void StopMusic()
@@ -81,17 +76,10 @@ public class AmazonStar_SoundMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// One symbol sound at a time on a channel: the same clip asked for again while it still plays is
-    /// not layered over itself, as when several cells start the same animation together.
+    /// A symbol's sound on the wheels' channel; the platform has one sound channel, so it just plays.
     /// </summary>
     public void PlaySymbolAnimeSound(AudioClip clip, int channel)
     {
-        KeyValuePair<AudioClip, float> playing;
-        if (m_symbolSoundOfChannel.TryGetValue(channel, out playing) && playing.Key == clip && Time.time < playing.Value)
-        {
-            return;
-        }
-        m_symbolSoundOfChannel[channel] = new KeyValuePair<AudioClip, float>(clip, Time.time + clip.length);
         Play(clip, false, -1f);
     }
 }

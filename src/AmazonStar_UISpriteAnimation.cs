@@ -16,12 +16,9 @@ public class AmazonStar_UISpriteAnimation : iG_UISpriteAnimation
     public int m_spFrame = -1;
     public KeyFrameCb m_keyFrameCallback;
 
-    private int m_iLoopCount = 0;
-
     /// <summary>
-    /// A null atlas keeps the sprite's atlas, and an fps of 0 keeps m_FPS. On a looping animation a
-    /// loopTime above 1 calls endCb only every loopTime loops. The sprite shows the start frame at
-    /// once, clamped to the frame range.
+    /// A null atlas keeps the sprite's atlas; m_FPS is the caller's to set. The sprite shows the start
+    /// frame at once, clamped to the frame range.
     /// </summary>
     public void ChangePlayInfo(bool isLoop, int loopTime, UIAtlas atlas, string prefix, int minFrame, int maxFrame,
         int spFrame, int startFrame, int fps, KeyFrameCb keyFrameCb, cbFunc endCb)
@@ -31,25 +28,13 @@ public class AmazonStar_UISpriteAnimation : iG_UISpriteAnimation
         {
             sprite.atlas = atlas;
         }
-        if (fps > 0)
-        {
-            m_FPS = fps;
-        }
         m_Prefix = prefix;
         RebuildSpriteList();
         m_iStartIndex = minFrame;
         m_iEndIndex = maxFrame;
         m_spFrame = spFrame;
         m_keyFrameCallback = keyFrameCb;
-        m_iLoopCount = 0;
-        if (isLoop && loopTime > 1 && endCb != null)
-        {
-            m_callback = () => { if (++m_iLoopCount % loopTime == 0) endCb(); };
-        }
-        else
-        {
-            m_callback = endCb;
-        }
+        m_callback = endCb;
         mIndex = Mathf.Clamp(startFrame, minFrame, maxFrame);
         ChangeSprite(mIndex);
     }

@@ -34,7 +34,7 @@ public class FunkyMonkey_BetPanelShow : MonoBehaviour
 
 	public void BetBtnPress( GameObject go, bool bPressed )
 	{
-		if( bPressed && m_uibBetBG.isEnabled )
+		if( bPressed )
 		{
 			FunkyMonkey_BetMainGameCtrl.Instance.PlaceBet( this );
 		}

@@ -64,7 +64,6 @@ public class OK2_MainGame : MonoBehaviour
         OK2_Join_Send.Instance.clear();
         OK2_Join_Recv.Instance.clear();
         OK2_GameData.Instance.clear();
-        OK2.OK2_Client.Instance.OnReturnSelectGame();
     }
 
     /// <summary>A request went unanswered (iWaitTime seconds) or was answered with bad data (0).</summary>

@@ -28,8 +28,7 @@ namespace GameServer
             public Session s;
             public sbyte id;
             public bool cheat;
-            public readonly Dictionary<int, int> bets = new Dictionary<int, int>();     // bullet ID -> bet
-            public readonly Dictionary<int, sbyte> types = new Dictionary<int, sbyte>();
+            public readonly Dictionary<int, (int bet, sbyte type)> bullets = new Dictionary<int, (int bet, sbyte type)>();  // by bullet ID
         }
         readonly List<Seat> m_seats = new List<Seat>();
         readonly List<int> m_dead = new List<int>();
@@ -108,8 +107,7 @@ namespace GameServer
             }
             s.Money -= bet;
             int bulletID = m_iNextBullet++;
-            seat.bets[bulletID] = bet;
-            seat.types[bulletID] = type;
+            seat.bullets[bulletID] = (bet, type);
             s.SyncMoney();
             Command a = Packet(OK2_PkCmdType.OK2_PK_SHOOT_ACK);
             a.WriteInt32(bet);
@@ -125,7 +123,7 @@ namespace GameServer
             cmd.ReadInt8();
             iG06_BlastResultInfo r = new iG06_BlastResultInfo { m_cPlayerID = seat.id, m_iBulletID = cmd.ReadInt32(), m_cBulletProperty = cmd.ReadInt8() };
             iG06_BlastInfo info = cmd.ReadObject<iG06_BlastInfo>();
-            if (!seat.bets.TryGetValue(r.m_iBulletID, out int bet))
+            if (!seat.bullets.Remove(r.m_iBulletID, out (int bet, sbyte type) bullet))
             {
                 // Already blasted (or never shot): answered, but nothing is paid.
                 r.m_iCredit = s.Money;
@@ -134,13 +132,11 @@ namespace GameServer
                 s.Send(old);
                 return;
             }
-            seat.bets.Remove(r.m_iBulletID);
-            seat.types.Remove(r.m_iBulletID);
             foreach (iG06_HitFishInfo fish in info.m_vecHitFishInfo)
             {
                 int odds = 2 + fish.m_iFishIndexID;
                 if (fish.m_iMainScriptID != m_iScriptID || (!seat.cheat && Server.Random.Next(odds) != 0)) continue;
-                r.m_iWin += bet * odds;
+                r.m_iWin += bullet.bet * odds;
                 r.m_vecDieFishInfo.Add(fish);
                 m_dead.Add(fish.m_iGroupIndexID * 10000 + fish.m_iLineID * 100 + fish.m_iFishIndexID);
             }
@@ -206,8 +202,8 @@ namespace GameServer
         {
             List<iG06_BulletInfo> bullets = new List<iG06_BulletInfo>();
             foreach (Seat x in m_seats)
-                foreach (KeyValuePair<int, sbyte> b in x.types)
-                    bullets.Add(new iG06_BulletInfo { m_cPlayerID = x.id, m_iBulletID = b.Key, m_cBulletProperty = b.Value });
+                foreach (KeyValuePair<int, (int bet, sbyte type)> b in x.bullets)
+                    bullets.Add(new iG06_BulletInfo { m_cPlayerID = x.id, m_iBulletID = b.Key, m_cBulletProperty = b.Value.type });
             Command c = Packet(OK2_PkCmdType.OK2_PK_BULLET_UPDATE);
             c.WriteVector(bullets);
             ToRoom(c);

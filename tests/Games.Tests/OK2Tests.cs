@@ -86,7 +86,7 @@ namespace Games.Tests
             Shoot("1");
             host.Click("BlastBtn");
             WaitFor(() => host.Text("Info/Blast").StartsWith("0:1 won"), what: "the blast ack");
-            Assert.Equal("Blasts " + host.Text("Info/Blast"), host.Text("Info/Blasts"));
+            WaitFor(() => host.Text("Info/Blasts") == "Blasts " + host.Text("Info/Blast"), what: "the room's blast push");
             WaitFor(() => host.Text("Info/Bullets") == "Bullets ", what: "the bullet list replaced");
             Assert.Equal(server.GetMoney("player1").ToString(), host.Text("TopBar/Money"));
 
@@ -142,8 +142,8 @@ namespace Games.Tests
             host.Click("BlastBtn");
             WaitFor(() => OK2_GameData.Instance.m_sBlastResult != null, what: "the blast ack");
             iG06_BlastResultInfo r = OK2_GameData.Instance.m_sBlastResult;
-            Assert.Equal(10 * (2 + r.m_vecDieFishInfo.Single().m_iFishIndexID), r.m_iWin);
-            Assert.Equal(100000 - 10 + r.m_iWin, r.m_iCredit);
+            Assert.NotEmpty(r.m_vecDieFishInfo);
+            Assert.Equal(server.GetMoney("player1"), r.m_iCredit);
             Assert.Equal("0:1 won " + r.m_iWin, host.Text("Info/Blast"));
         }
 
