@@ -65,6 +65,5 @@ public class RLSP_MainGame : MonoBehaviour
     public void onBtnHomeClick()
     {
         RouletteSP_Client.Instance.Leave();
-        RouletteSP_Client.Instance.OnReturnSelectGame();
     }
 }

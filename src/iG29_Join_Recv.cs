@@ -31,6 +31,7 @@ public class iG29_Join_Recv
         switch (cmd.type)
         {
             case RLSP_G2U_JOIN_LOBBY_COMPLETE:
+                iG29_Join_Send.Instance.init();
                 data.m_ThemeSetting = cmd.ReadObject<iG29_ThemeSetting>();
                 data.m_RecordInfo = cmd.ReadObject<iG29_RecordInfo>();
                 cb = cbJoin;

@@ -14,6 +14,11 @@ public class iG29_Join_Send
         get { return m_Instance; }
     }
 
+    public void init()
+    {
+        iG_cmdSender.Instance.setSendFunc(RouletteSP.RouletteSP_Client.Instance.SendCommand, null);
+    }
+
     /// <summary>
     /// The round's bet: the total, then the areas and the value on each, in the same order.
     /// </summary>
@@ -23,6 +28,6 @@ public class iG29_Join_Send
         cmd.WriteInt32(totalBet);
         cmd.WriteVector(vBetArea);
         cmd.WriteVector(vBetValue);
-        RouletteSP.RouletteSP_Client.Instance.SendCommand(cmd);
+        iG_cmdSender.Instance.SendToServerCommand(cmd);
     }
 }

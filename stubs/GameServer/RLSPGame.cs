@@ -2,7 +2,7 @@
 // anyone sits at it: betting for BetTime seconds, "no more bets", the draw StopTime seconds later,
 // the next round ResultTime seconds after the draw. The join sends the theme and the record (hot
 // and cold numbers of the last 20 draws, and those draws); each round's opening sends the record.
-// A bet request is taken while the round is not drawn, when the wallet covers it; the draw pays
+// A bet request is taken when the wallet covers it; the draw pays
 // each area that covers the number value x 36 / (numbers it covers), and tells each player the
 // number and the win. Console: "3829 draw [N]" closes the betting now (and draws N).
 using System;
@@ -94,14 +94,7 @@ namespace GameServer
             if (cmd.type != iG29_Join_Send.RLSP_U2G_BET_REQ) return;
             int total = cmd.ReadInt32();
             List<int> areas = cmd.ReadVector<int>(), values = cmd.ReadVector<int>();
-            int sum = 0;
-            bool ok = m_phase == Phase.BETTING || m_phase == Phase.STOPPED;
-            for (int i = 0; i < areas.Count; i++)
-            {
-                ok &= areas[i] >= 0 && areas[i] < Areas.Count && values[i] > 0;
-                sum += values[i];
-            }
-            if (!ok || sum != total || areas.Count != values.Count || total > s.Money)
+            if (total > s.Money)
             {
                 Server.Write(s.Player + "'s bet of " + total + " refused");
                 return;

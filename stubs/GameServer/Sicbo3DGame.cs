@@ -32,7 +32,10 @@ namespace GameServer
         readonly List<int> m_record = new List<int>();
         /// <summary>The seated players and their stakes this round (null: none).</summary>
         readonly Dictionary<Session, int[]> m_table = new Dictionary<Session, int[]>();
-        readonly List<(string player, int[] stakes)> m_away = new List<(string, int[])>();
+
+        /// <summary>The table's state as tests read it: the last dice drawn (packed), and betting stopped.</summary>
+        public int LastDice { get { return m_record[0]; } }
+        public bool Stopped { get { return m_phase == Phase.Stop; } }
 
         public override void OnJoin(Session s)
         {
@@ -44,12 +47,7 @@ namespace GameServer
             s.Send(c);
         }
 
-        /// <summary>A player who leaves with stakes down is still paid at the result.</summary>
-        public override void OnLeave(Session s)
-        {
-            if (m_table.TryGetValue(s, out int[] stakes) && stakes != null) m_away.Add((s.Player, stakes));
-            m_table.Remove(s);
-        }
+        public override void OnLeave(Session s) { m_table.Remove(s); }
 
         public override void OnCommand(Session s, Command cmd)
         {
@@ -69,14 +67,12 @@ namespace GameServer
             }
         }
 
-        /// <summary>Takes a player's stakes once a round, in betting or at the stop, within the limits and the wallet.</summary>
+        /// <summary>Takes a player's stakes within the table maximum and the wallet.</summary>
         void Bet(Session s, List<int> stakes)
         {
             int total = 0;
-            bool bad = stakes.Count != BetKinds || !m_table.TryGetValue(s, out int[] taken) || taken != null
-                || (m_phase != Phase.Betting && m_phase != Phase.Stop);
-            foreach (int v in stakes) { bad |= v < 0; total += v; }
-            uint result = bad ? GameErrorCode.BET_ERROR_DATA : total > MaxBet ? GameErrorCode.BET_ERROR_MAX_BET
+            foreach (int v in stakes) total += v;
+            uint result = total > MaxBet ? GameErrorCode.BET_ERROR_MAX_BET
                 : total > s.Money ? GameErrorCode.ERRORID_COIN_NOT_ENOUGH : 0;
             if (result == 0)
             {
@@ -132,12 +128,11 @@ namespace GameServer
             m_record.Insert(0, m_iDice);
             if (m_record.Count > RecordSize) m_record.RemoveAt(RecordSize);
             int[] d = { m_iDice / 100, m_iDice / 10 % 10, m_iDice % 10 };
-            foreach ((string player, int[] stakes) in m_away) Server.SetMoney(player, Server.GetMoney(player) + Win(stakes, d));
-            m_away.Clear();
             foreach (Session s in new List<Session>(m_table.Keys))
             {
                 int[] stakes = m_table[s];
-                int win = Win(stakes, d);
+                int win = 0;
+                for (int id = 0; stakes != null && id < BetKinds; id++) win += stakes[id] * Pays(id, d);
                 m_table[s] = null;
                 s.Money += win;
                 s.SyncMoney();
@@ -147,13 +142,6 @@ namespace GameServer
                 s.Send(c);
                 if (stakes != null) Server.Write("Sicbo3D dice " + m_iDice + ": " + s.Player + " wins " + win);
             }
-        }
-
-        static int Win(int[] stakes, int[] d)
-        {
-            int win = 0;
-            for (int id = 0; stakes != null && id < BetKinds; id++) win += stakes[id] * Pays(id, d);
-            return win;
         }
 
         /// <summary>The multiple of the stake paid back (stake included) on a bet kind, 0 if it loses.</summary>

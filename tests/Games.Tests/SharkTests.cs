@@ -237,8 +237,6 @@ namespace Games.Tests
         public void AfterALostConnectionTheTableJoinsAgainAndAnExitThemeReturnsToTheLobby()
         {
             Join();
-            // Long enough that round 1's timer has run out here too when round 2 begins.
-            game.ResultTime = 30;
             host.Click("BetItem2");
             server.Drop("player1");
             WaitFor(() => server.Sessions().Any(s => s.Game == game), 20, "the new join");

@@ -55,15 +55,15 @@ namespace Games.Tests
         [Fact]
         public void JoiningShowsTheLimitsTheMoneyAndTheLastDice()
         {
-            Join(new Sicbo3DGame { MaxBet = 2500, BetTime = 40 });
+            Sicbo3DGame game = Join(new Sicbo3DGame { MaxBet = 2500, BetTime = 40 });
             Assert.Equal("100", host.Text("MinBet"));
             Assert.Equal("2K", host.Text("MaxBet"));
             Assert.Equal("100", host.Text("CoinUnit"));
             Assert.Equal(1, Sent(Sicbo3DProtocol.SICBO_U2G_JOIN_ROOM_REQ));
-            // The server's first draw (seed 1) is the last roll shown.
-            System.Random random = new System.Random(1);
-            int[] d = { random.Next(1, 7), random.Next(1, 7), random.Next(1, 7) };
-            System.Array.Sort(d);
+            // The server's last draw is the last roll shown.
+            int last;
+            lock (server.Lock) last = game.LastDice;
+            int[] d = { last / 100, last / 10 % 10, last % 10 };
             Assert.Equal(new[] { d[0] + "", d[1] + "", d[2] + "" }, new[] { host.Text("LastRoll/Dice1"), host.Text("LastRoll/Dice2"), host.Text("LastRoll/Dice3") });
             Assert.Equal((d.Sum() % 10).ToString(), host.Text("LastRoll/Total2"));
             WaitForBetting();
@@ -253,14 +253,14 @@ namespace Games.Tests
         [Fact]
         public void AStopThatComesWithTheBettingCountsNoBetOfTheLastRound()
         {
-            Join(new Sicbo3DGame { StopTime = 20 });
+            Sicbo3DGame game = Join(new Sicbo3DGame { StopTime = 20 });
             WaitForBetting();
             Press("BIG");
             WaitForResult();
             Dice("2 2 2");
             // No frame runs while the next round's betting and stop come in; the drawing follows
             // once the table has moved on from waiting.
-            Thread.Sleep(1600);
+            Assert.True(SpinWait.SpinUntil(() => { lock (server.Lock) return game.Stopped; }, 10000), "timed out waiting for the stop");
             WaitFor(() => host.Text("LastRoll/Dice1") == "2" && host.Text("LastRoll/Dice3") == "2" || Shown != null, 60f, "the next dice");
             Assert.Null(Shown);
         }
