@@ -1,5 +1,5 @@
 // Small working replacement for NGUI (outside code): EventDelegate and the tweens, which move their
-// value over frames and then fire onFinished and the eventReceiver.
+// value over frames and then fire onFinished.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,12 +9,9 @@ public class EventDelegate
     Callback mCallback;
     MonoBehaviour mTarget;
     string mMethodName;
-    public bool oneShot;
 
     public EventDelegate(Callback call) { mCallback = call; }
     public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
-
-    public bool isValid { get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); } }
 
     public bool Execute()
     {
@@ -43,49 +40,24 @@ public class EventDelegate
             if (del == null) { list.RemoveAt(i); continue; }
             del.Execute();
             if (i >= list.Count || list[i] != del) continue;
-            if (del.oneShot) { list.RemoveAt(i); continue; }
             ++i;
         }
     }
 
-    bool Matches(Callback call) { return mCallback != null && mCallback.Equals(call); }
-
     public static void Set(List<EventDelegate> list, Callback callback) { list.Clear(); list.Add(new EventDelegate(callback)); }
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
-    {
-        foreach (EventDelegate d in list) if (d.Matches(callback)) return d;
-        EventDelegate del = new EventDelegate(callback) { oneShot = oneShot };
-        list.Add(del);
-        return del;
-    }
-    public static void Add(List<EventDelegate> list, EventDelegate ev) { list.Add(ev); }
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        for (int i = 0; i < list.Count; i++) if (list[i].Matches(callback)) { list.RemoveAt(i); return true; }
-        return false;
-    }
 }
 
 public abstract class UITweener : MonoBehaviour
 {
     public static UITweener current;
-    public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
     public enum Style { Once, Loop, PingPong }
 
-    public Method method = Method.Linear;
     public Style style = Style.Once;
     public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
-    public bool ignoreTimeScale = true;
-    public float delay;
     public float duration = 1f;
-    public int tweenGroup;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     public GameObject eventReceiver;
-    public string callWhenFinished;
 
-    bool mStarted;
-    float mStartTime;
     float mDuration;
     float mAmountPerDelta = 1000f;
     float mFactor;
@@ -102,22 +74,12 @@ public abstract class UITweener : MonoBehaviour
             return mAmountPerDelta;
         }
     }
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-    public int direction { get { return amountPerDelta < 0f ? -1 : 1; } }
 
     protected virtual void Start() { Update(); }
 
     protected void Update()
     {
-        float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
-        float time = ignoreTimeScale ? RealTime.time : Time.time;
-        if (!mStarted)
-        {
-            mStarted = true;
-            mStartTime = time + delay;
-        }
-        if (time < mStartTime) return;
-
+        float delta = RealTime.deltaTime;
         mFactor += amountPerDelta * delta;
         if (style == Style.Loop)
         {
@@ -139,8 +101,6 @@ public abstract class UITweener : MonoBehaviour
                 UITweener before = current;
                 current = this;
                 EventDelegate.Execute(onFinished);
-                if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-                    eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
                 current = before;
             }
         }
@@ -148,37 +108,23 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-    public void SetOnFinished(EventDelegate del) { onFinished.Clear(); onFinished.Add(del); }
-    public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-    public void AddOnFinished(EventDelegate del) { onFinished.Add(del); }
-    public void RemoveOnFinished(EventDelegate del) { onFinished.Remove(del); }
-
-    void OnDisable() { mStarted = false; }
 
     public void Sample(float factor, bool isFinished)
     {
         float val = Mathf.Clamp01(factor);
-        if (method == Method.EaseIn) val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-        else if (method == Method.EaseOut) val = Mathf.Sin(0.5f * Mathf.PI * val);
-        else if (method == Method.EaseInOut) val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
-        OnUpdate(animationCurve != null ? animationCurve.Evaluate(val) : val, isFinished);
+        OnUpdate(animationCurve.Evaluate(val), isFinished);
     }
 
-    public void Play() { Play(true); }
-    public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
-    public void Play(bool forward)
+    public void Play()
     {
         mAmountPerDelta = Mathf.Abs(amountPerDelta);
-        if (!forward) mAmountPerDelta = -mAmountPerDelta;
         enabled = true;
         Update();
     }
-    public void Toggle() { if (mFactor > 0f) mAmountPerDelta = -amountPerDelta; else mAmountPerDelta = Mathf.Abs(amountPerDelta); enabled = true; }
+    public void PlayForward() { Play(); }
 
     public void ResetToBeginning()
     {
-        mStarted = false;
         mFactor = amountPerDelta < 0f ? 1f : 0f;
         Sample(mFactor, false);
     }
@@ -189,14 +135,10 @@ public abstract class UITweener : MonoBehaviour
     {
         T comp = go.GetComponent<T>();
         if (comp == null) comp = go.AddComponent<T>();
-        comp.mStarted = false;
         comp.duration = duration;
         comp.mFactor = 0f;
         comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
         comp.style = Style.Once;
-        comp.animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
-        comp.eventReceiver = null;
-        comp.callWhenFinished = null;
         comp.onFinished.Clear();
         comp.enabled = true;
         if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
@@ -250,11 +192,10 @@ public class TweenPosition : UITweener
 {
     public Vector3 from;
     public Vector3 to;
-    public bool worldSpace;
     public Vector3 value
     {
-        get { return worldSpace ? transform.position : transform.localPosition; }
-        set { if (worldSpace) transform.position = value; else transform.localPosition = value; }
+        get { return transform.localPosition; }
+        set { transform.localPosition = value; }
     }
     protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
     public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
@@ -287,10 +228,9 @@ public class TweenRotation : UITweener
 {
     public Vector3 from;
     public Vector3 to;
-    public Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = Quaternion.Euler(new Vector3(Mathf.Lerp(from.x, to.x, factor), Mathf.Lerp(from.y, to.y, factor), Mathf.Lerp(from.z, to.z, factor)));
+        transform.localRotation = Quaternion.Euler(new Vector3(Mathf.Lerp(from.x, to.x, factor), Mathf.Lerp(from.y, to.y, factor), Mathf.Lerp(from.z, to.z, factor)));
     }
 }
 
@@ -298,8 +238,6 @@ public class TweenTransform : UITweener
 {
     public Transform from;
     public Transform to;
-    Vector3 mPos, mScale = Vector3.one;
-    Quaternion mRot = Quaternion.identity;
     protected override void OnUpdate(float factor, bool isFinished)
     {
         if (to == null) return;

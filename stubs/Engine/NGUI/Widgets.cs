@@ -14,20 +14,15 @@ public class UIWidget : UIRect
     [SerializeField] protected Color mColor = Color.white;
     public int depth;
     public int width = 100;
-    public int height = 100;
 
     public Color color { get { return mColor; } set { mColor = value; } }
     public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
-    public bool isVisible { get { return mColor.a > 0.001f && enabled && gameObject.activeInHierarchy; } }
-    public virtual void MakePixelPerfect() { }
-    public void MarkAsChanged() { }
 }
 
 public class UISpriteData
 {
-    public string name = "Sprite";
-    public int x, y, width = 2, height = 2;
-    public UISpriteData() { }
+    public string name;
+    public int width = 2;
     public UISpriteData(string name) { this.name = name; }
 }
 
@@ -40,12 +35,6 @@ public class UIAtlas : MonoBehaviour
     {
         foreach (UISpriteData s in spriteList) if (s.name == name) return s;
         return null;
-    }
-    public List<string> GetListOfSprites()
-    {
-        List<string> names = new List<string>();
-        foreach (UISpriteData s in spriteList) names.Add(s.name);
-        return names;
     }
     /// <summary>Builds an atlas (as the scene holds it) with sprites of these names.</summary>
     public static UIAtlas Create(string name, IEnumerable<string> sprites)
@@ -61,17 +50,14 @@ public class UISprite : UIWidget
 {
     [SerializeField] UIAtlas mAtlas;
     [SerializeField] string mSpriteName = "";
-    public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
-    public Type type = Type.Simple;
-    public float fillAmount = 1f;
 
     public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
     public UISpriteData GetAtlasSprite() { return mAtlas == null ? null : mAtlas.GetSprite(mSpriteName); }
-    public override void MakePixelPerfect()
+    public void MakePixelPerfect()
     {
         UISpriteData sp = GetAtlasSprite();
-        if (sp != null) { width = sp.width; height = sp.height; }
+        if (sp != null) width = sp.width;
     }
 }
 
@@ -86,7 +72,6 @@ public class UILabel : UIWidget
     [SerializeField] string mText = "";
     public UIFont bitmapFont;
     public int fontSize = 20;
-    public Color effectColor = Color.black;
     public int defaultFontSize { get { return bitmapFont != null ? bitmapFont.defaultSize : fontSize; } }
     public string text { get { return mText; } set { mText = value ?? ""; } }
 }
@@ -94,13 +79,11 @@ public class UILabel : UIWidget
 public class UITexture : UIWidget
 {
     public Texture mainTexture;
-    public Rect uvRect = new Rect(0, 0, 1, 1);
 }
 
 public class UIPanel : UIRect
 {
     [SerializeField] float mAlpha = 1f;
-    public int depth;
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 }
 
@@ -115,11 +98,9 @@ public class UIProgressBar : MonoBehaviour
     public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
 }
 public class UIScrollBar : UIProgressBar { }
-public class UISlider : UIProgressBar { }
 
 public class UIButtonColor : MonoBehaviour
 {
-    public GameObject tweenTarget;
     [SerializeField] protected bool mEnabled = true;
     public virtual bool isEnabled { get { return enabled && mEnabled; } set { mEnabled = value; } }
 }
@@ -129,7 +110,7 @@ public class UIButton : UIButtonColor
 {
     public static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    public string normalSprite = "", hoverSprite = "", pressedSprite = "", disabledSprite = "";
+    public string normalSprite = "";
 
     protected virtual void OnClick()
     {
@@ -145,12 +126,10 @@ public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
-    public object parameter;
-    public VoidDelegate onClick, onDoubleClick, onSubmit;
-    public BoolDelegate onPress, onHover, onSelect;
+    public VoidDelegate onClick;
+    public BoolDelegate onPress;
 
     void OnClick() { if (onClick != null) onClick(gameObject); }
-    void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
     void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
 
     public static UIEventListener Get(GameObject go)
@@ -163,21 +142,10 @@ public class UIEventListener : MonoBehaviour
 
 public static class RealTime
 {
-    public static float time { get { return Time.realtimeSinceStartup; } }
     public static float deltaTime { get { return Time.unscaledDeltaTime; } }
 }
 
 public static class NGUITools
 {
-    public static void SetActive(GameObject go, bool state) { if (go) go.SetActive(state); }
-    public static GameObject AddChild(GameObject parent) { GameObject go = new GameObject("GameObject"); go.transform.parent = parent.transform; return go; }
-    public static GameObject AddChild(GameObject parent, GameObject prefab)
-    {
-        GameObject go = Object.Instantiate(prefab);
-        go.name = prefab.name;
-        go.transform.parent = parent.transform;
-        return go;
-    }
     public static void ImmediatelyCreateDrawCalls(GameObject root) { }
-    public static void PlaySound(AudioClip clip) { }
 }

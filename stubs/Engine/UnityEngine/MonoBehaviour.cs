@@ -13,8 +13,6 @@ namespace UnityEngine
         internal float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     /// <summary>A running coroutine: a stack of enumerators, the innermost on top.</summary>
     public sealed class Coroutine : YieldInstruction
@@ -80,15 +78,12 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Run(routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = PlayerLoop.FindMethod(GetType(), methodName);
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
-            return Run((IEnumerator)m.Invoke(this, args), methodName);
+            return Run((IEnumerator)m.Invoke(this, null), methodName);
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
         Coroutine Run(IEnumerator routine, string methodName)
         {
@@ -108,7 +103,6 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) { StopWhere(c => c.m_methodName == methodName); }
         public void StopCoroutine(IEnumerator routine) { StopWhere(c => c.m_root == routine); }
-        public void StopCoroutine(Coroutine routine) { StopWhere(c => c == routine); }
         public void StopAllCoroutines() { StopWhere(c => true); }
         void StopWhere(Predicate<Coroutine> match)
         {
@@ -116,11 +110,8 @@ namespace UnityEngine
                 if (match(c)) { c.m_done = true; m_coroutines.Remove(c); }
         }
 
-        public void Invoke(string methodName, float time) { m_invokes.Add(new PlayerLoop.Invocation(methodName, Time.s_time + time, -1)); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { m_invokes.Add(new PlayerLoop.Invocation(methodName, Time.s_time + time, repeatRate)); }
-        public void CancelInvoke() { m_invokes.Clear(); }
         public void CancelInvoke(string methodName) { m_invokes.RemoveAll(i => i.m_method == methodName); }
-        public bool IsInvoking() { return m_invokes.Count > 0; }
         public bool IsInvoking(string methodName) { return m_invokes.Exists(i => i.m_method == methodName); }
     }
 }

@@ -27,26 +27,13 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static Object Instantiate(Object original) { return Clone(original, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Clone(original, null);
-            Transform t = o is GameObject g ? g.transform : (o as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return o;
-        }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
+        public static Object Instantiate(Object original) { return Clone(original); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original); }
 
-        static Object Clone(Object original, Transform parent)
+        static Object Clone(Object original)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-            if (original is GameObject go) return GameObject.CloneHierarchy(go, parent);
-            if (original is Component c)
-            {
-                GameObject clone = GameObject.CloneHierarchy(c.gameObject, parent);
-                return clone.GetComponents<Component>()[c.gameObject.m_components.IndexOf(c)];
-            }
+            if (original is GameObject go) return GameObject.CloneHierarchy(go);
             Object copy = (Object)original.MemberwiseClone();
             copy.m_bDestroyed = false;
             copy.name = original.name + "(Clone)";
@@ -54,11 +41,10 @@ namespace UnityEngine
         }
 
         /// <summary>Destroyed at the end of the frame, as the engine does.</summary>
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (!obj) return;
-            PlayerLoop.ScheduleDestroy(obj, t);
+            PlayerLoop.ScheduleDestroy(obj);
         }
         public static void DestroyImmediate(Object obj) { if (obj) PlayerLoop.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj)
@@ -67,15 +53,13 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.m_dontDestroyOnLoad = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
+        public static T FindObjectOfType<T>() where T : Object
         {
             foreach (GameObject go in PlayerLoop.AllObjects())
             {
                 if (!go.activeInHierarchy) continue;
-                if (type == typeof(GameObject)) return go;
                 foreach (Component c in go.m_components)
-                    if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) return c;
+                    if (c is T t && (!(c is Behaviour b) || b.enabled)) return t;
             }
             return null;
         }
@@ -96,10 +80,7 @@ namespace UnityEngine
         internal bool m_isAsset;
         internal bool m_dontDestroyOnLoad;
         Transform m_transform;
-        public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -107,10 +88,6 @@ namespace UnityEngine
             m_transform.m_gameObject = this;
             m_components.Add(m_transform);
             PlayerLoop.Register(this);
-        }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform { get { return m_transform; } }
@@ -121,7 +98,7 @@ namespace UnityEngine
             get { return m_activeSelf && !m_bDestroyed && !m_isAsset && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); }
         }
         [Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+        public bool active { get { return activeInHierarchy; } }
 
         public void SetActive(bool value)
         {
@@ -136,8 +113,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
             m_components.Add(c);
@@ -151,30 +127,11 @@ namespace UnityEngine
             foreach (Component c in m_components) if (type.IsInstanceOfType(c) && !c.m_bDestroyed) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_components) if (c.GetType().Name == type) return c;
-            return null;
-        }
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in m_components) if (c is T t && !c.m_bDestroyed) list.Add(t);
-            return list.ToArray();
-        }
-        public T GetComponentInChildren<T>() { return m_transform.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_transform.GetComponentsInChildren<T>(includeInactive); }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null)
         {
             foreach (Component c in m_components.ToArray())
                 if (c is MonoBehaviour mb && !mb.m_bDestroyed) PlayerLoop.SendTo(mb, methodName, value);
-        }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, value, options);
-            foreach (Transform child in m_transform.m_children.ToArray())
-                if (child.gameObject.activeInHierarchy) child.gameObject.BroadcastMessage(methodName, value, options);
         }
 
         /// <summary>Finds an active GameObject by name, or by a path such as "Parent/Child".</summary>
@@ -196,7 +153,7 @@ namespace UnityEngine
             return null;
         }
 
-        internal static GameObject CloneHierarchy(GameObject original, Transform parent)
+        internal static GameObject CloneHierarchy(GameObject original)
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject clone = CreateShell(original, map);
@@ -210,7 +167,6 @@ namespace UnityEngine
                     tdst.localScale = tsrc.localScale;
                 }
             clone.name = original.name + "(Clone)";
-            if (parent != null) clone.transform.SetParentSilently(parent);
             // Awake and OnEnable run on the clone once every copied field is in place.
             if (clone.activeInHierarchy) PlayerLoop.OnHierarchyActiveChanged(clone, true);
             return clone;
@@ -220,8 +176,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(original.name);
             go.m_activeSelf = original.m_activeSelf;
-            go.tag = original.tag;
-            go.layer = original.layer;
             map[original] = go;
             map[original.transform] = go.transform;
             foreach (Component c in original.m_components)
@@ -276,25 +230,15 @@ namespace UnityEngine
         }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public class Component : Object
     {
         internal GameObject m_gameObject;
         public GameObject gameObject { get { return m_gameObject; } }
         public Transform transform { get { return m_gameObject.transform; } }
         public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
-        public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
         public Camera camera { get { return GetComponent<Camera>(); } }
 
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_gameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_gameObject.BroadcastMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -317,15 +261,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string text) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string text) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }

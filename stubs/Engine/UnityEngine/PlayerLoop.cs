@@ -21,7 +21,7 @@ namespace UnityEngine
 
         static readonly List<GameObject> s_objects = new List<GameObject>();
         static readonly List<MonoBehaviour> s_pendingStart = new List<MonoBehaviour>();
-        static readonly List<KeyValuePair<Object, double>> s_destroyQueue = new List<KeyValuePair<Object, double>>();
+        static readonly List<Object> s_destroyQueue = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly object s_lock = new object();
 
@@ -130,9 +130,9 @@ namespace UnityEngine
         }
 
         // ---- destruction ----
-        internal static void ScheduleDestroy(Object obj, float delay)
+        internal static void ScheduleDestroy(Object obj)
         {
-            s_destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.s_time + delay));
+            s_destroyQueue.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -221,7 +221,7 @@ namespace UnityEngine
                     foreach (Invocation inv in mb.m_invokes.ToArray())
                     {
                         if (inv.m_at > Time.s_time + 1e-6 || mb.m_bDestroyed) continue;
-                        if (inv.m_repeat > 0) inv.m_at += inv.m_repeat; else mb.m_invokes.Remove(inv);
+                        inv.m_at += inv.m_repeat;
                         Call(mb, inv.m_method);
                     }
                 }
@@ -232,12 +232,9 @@ namespace UnityEngine
             Broadcast("OnGUI");
             GUI.EndFrame();
 
-            foreach (KeyValuePair<Object, double> pair in s_destroyQueue.ToArray())
-            {
-                if (pair.Value > Time.s_time + 1e-6) continue;
-                s_destroyQueue.Remove(pair);
-                DestroyNow(pair.Key);
-            }
+            Object[] due = s_destroyQueue.ToArray();
+            s_destroyQueue.Clear();
+            foreach (Object obj in due) DestroyNow(obj);
 
             if (Application.s_pendingLevel != null)
             {

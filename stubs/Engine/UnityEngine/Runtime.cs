@@ -11,56 +11,38 @@ namespace UnityEngine
         internal static double s_time;
         static float s_deltaTime;
         static int s_frameCount;
-        public static float timeScale = 1f;
         public static float deltaTime { get { return s_deltaTime; } }
         public static float unscaledDeltaTime { get { return s_deltaTime; } }
-        public static float fixedDeltaTime { get { return PlayerLoop.FrameTime; } set { } }
         public static float time { get { return (float)s_time; } }
-        public static float unscaledTime { get { return (float)s_time; } }
-        public static float timeSinceLevelLoad { get { return (float)s_time; } }
         /// <summary>The game clock: the frames run at a fixed step, so real time is game time here.</summary>
         public static float realtimeSinceStartup { get { return (float)s_time; } }
         public static int frameCount { get { return s_frameCount; } }
 
         internal static void Advance(float dt)
         {
-            s_deltaTime = dt * timeScale;
+            s_deltaTime = dt;
             s_time += s_deltaTime;
             s_frameCount++;
         }
-        internal static void ResetClock() { s_time = 0; s_deltaTime = 0; s_frameCount = 0; timeScale = 1f; }
+        internal static void ResetClock() { s_time = 0; s_deltaTime = 0; s_frameCount = 0; }
     }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> s_pending = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_up = new HashSet<KeyCode>();
-        public static Vector3 mousePosition;
 
         /// <summary>The host presses a key: down on the next frame, released on the one after.</summary>
         public static void PressKey(KeyCode key) { lock (s_pending) s_pending.Add(key); }
 
         internal static void BeginFrame()
         {
-            s_up.Clear();
-            s_up.UnionWith(s_down);
-            s_held.ExceptWith(s_down);
             s_down.Clear();
             lock (s_pending) { s_down.UnionWith(s_pending); s_pending.Clear(); }
-            s_held.UnionWith(s_down);
         }
-        internal static void Clear() { s_pending.Clear(); s_down.Clear(); s_held.Clear(); s_up.Clear(); }
+        internal static void Clear() { s_pending.Clear(); s_down.Clear(); }
 
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static bool anyKeyDown { get { return s_down.Count > 0; } }
-        public static int touchCount { get { return 0; } }
     }
 
     public static class GUI
@@ -68,7 +50,6 @@ namespace UnityEngine
         static readonly List<string> s_pressed = new List<string>();
         static readonly List<string> s_drawn = new List<string>();
         static List<string> s_lastDrawn = new List<string>();
-        public static Color color = Color.white;
 
         /// <summary>The host presses the OnGUI button with this label on the next frame.</summary>
         public static void Press(string label) { lock (s_pressed) s_pressed.Add(label); }
@@ -80,15 +61,13 @@ namespace UnityEngine
             s_drawn.Add(text);
             lock (s_pressed) return s_pressed.Remove(text);
         }
-        public static void Label(Rect position, string text) { }
-        public static void Box(Rect position, string text) { }
 
         internal static void BeginFrame() { s_drawn.Clear(); }
         internal static void EndFrame() { s_lastDrawn = new List<string>(s_drawn); lock (s_pressed) s_pressed.Clear(); }
         internal static void Clear() { s_drawn.Clear(); s_lastDrawn.Clear(); lock (s_pressed) s_pressed.Clear(); }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
     public static class Application
     {
@@ -96,8 +75,6 @@ namespace UnityEngine
         static string s_root;
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static int targetFrameRate = 50;
         /// <summary>Set when a script called Quit; the host stops.</summary>
         public static bool quitRequested { get { return s_quit; } }
         public static void Quit() { s_quit = true; Debug.Log("Application.Quit"); }
@@ -111,15 +88,12 @@ namespace UnityEngine
         }
         public static string dataPath { get { return Folder("Data"); } }
         public static string persistentDataPath { get { return Folder("Persistent"); } }
-        public static string temporaryCachePath { get { return Folder("Cache"); } }
-        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
         static string Folder(string name)
         {
             string path = Path.Combine(dataFolder, name);
             Directory.CreateDirectory(path);
             return path;
         }
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
         internal static string s_pendingLevel;
         /// <summary>Loads the level at the end of the frame: the scene's objects are unloaded, but for
         /// those kept with DontDestroyOnLoad. The level itself is not built here.</summary>
@@ -140,7 +114,7 @@ namespace UnityEngine
         public static int sleepTimeout = SleepTimeout.SystemSetting;
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log }
 
     public static class Debug
     {
@@ -153,15 +127,8 @@ namespace UnityEngine
             Logged?.Invoke(text, type);
         }
         public static void Log(object message) { Write(LogType.Log, message); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogException(Exception ex) { Write(LogType.Exception, ex); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
-        public static void Break() { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 
     /// <summary>Loads from src/Resources (copied beside the program): text files as TextAsset, .prefab as a
@@ -199,15 +166,12 @@ namespace UnityEngine
                 default: return new TextAsset(bytes ?? File.ReadAllBytes(file)) { name = name };
             }
         }
-        public static void UnloadUnusedAssets() { }
     }
 
     public class TextAsset : Object
     {
         readonly byte[] m_bytes;
         public TextAsset(byte[] bytes) { m_bytes = bytes; }
-        public TextAsset(string text) { m_bytes = System.Text.Encoding.UTF8.GetBytes(text); }
-        public byte[] bytes { get { return m_bytes; } }
         public string text
         {
             get
@@ -221,26 +185,10 @@ namespace UnityEngine
     /// <summary>A named blank placeholder for a sound; length is a setting of the scene.</summary>
     public class AudioClip : Object { public float length = 1f; public AudioClip() { } public AudioClip(string name, float length = 1f) { this.name = name; this.length = length; } }
     /// <summary>A named blank placeholder for an image.</summary>
-    public class Texture : Object { public int width = 2, height = 2; }
+    public class Texture : Object { }
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
-    public class Material : Object { public Texture mainTexture; public Color color = Color.white; }
-    public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
-
-    public class AudioSource : Behaviour
-    {
-        public AudioClip clip;
-        public float volume = 1f;
-        public bool loop, mute;
-        double m_endTime = -1;
-        public bool isPlaying { get { return m_endTime >= 0 && (loop || Time.s_time < m_endTime); } }
-        public void Play() { m_endTime = clip == null ? -1 : Time.s_time + clip.length; }
-        public void Stop() { m_endTime = -1; }
-        public void Pause() { m_endTime = -1; }
-        public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
+        public Texture2D(int width, int height) { }
     }
 
     public class Camera : Behaviour
@@ -248,15 +196,8 @@ namespace UnityEngine
         float m_aspect = -1f;
         /// <summary>Width over height: the screen's until a script sets it.</summary>
         public float aspect { get { return m_aspect > 0 ? m_aspect : (float)Screen.width / Screen.height; } set { m_aspect = value; } }
-        public float orthographicSize = 1f;
-        public bool orthographic = true;
-        public float depth;
-        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
     }
 
-    public class Collider : Component { public bool enabled = true; }
-    public class BoxCollider : Collider { public Vector3 size = Vector3.one, center; }
     public class Collider2D : Behaviour { }
-    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one, offset; }
-    public class Renderer : Component { public bool enabled = true; public Material material = new Material(); }
+    public class BoxCollider2D : Collider2D { }
 }
