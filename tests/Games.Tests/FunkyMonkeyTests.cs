@@ -135,18 +135,10 @@ namespace Games.Tests
         public void OtherPlayersStakesShowAsCoinStacks()
         {
             Join(betTime: 12, minLeft: 8);
-            TcpClient other = new TcpClient("127.0.0.1", server.Port);
-            Command login = new Command((byte)ClientNetwork.LobbyCmd.LOGIN);
-            login.WriteString("player2");
-            Command join = new Command((byte)ClientNetwork.LobbyCmd.JOIN_GAME);
-            join.WriteInt32(FunkyMonkeyGame.Id);
-            join.WriteString(FunkyMonkey_Client.GAME_NAME);
             Command bet = new Command((byte)FunkyMonkey_PkCmdType.FKM_PK_BET_REQ);
             bet.WriteInt32(1);
             bet.WriteInt32(250);
-            ClientNetwork.WriteFrame(other.GetStream(), ClientNetwork.CHANNEL_LOBBY, login);
-            ClientNetwork.WriteFrame(other.GetStream(), ClientNetwork.CHANNEL_LOBBY, join);
-            ClientNetwork.WriteFrame(other.GetStream(), ClientNetwork.CHANNEL_GAME, bet);
+            TcpClient other = OtherPlayer("player2", FunkyMonkeyGame.Id, FunkyMonkey_Client.GAME_NAME, bet);
             host.Press("Pair12");
 
             WaitFor(() => Shown("Pair13/Coins/Coin0"), what: "the other player's coins");

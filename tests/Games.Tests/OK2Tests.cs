@@ -113,15 +113,7 @@ namespace Games.Tests
         public void RoomPushesReplaceThePlayerAndScriptLists()
         {
             Join();
-            TcpClient other = new TcpClient("127.0.0.1", server.Port);
-            Command login = new Command((byte)ClientNetwork.LobbyCmd.LOGIN);
-            login.WriteString("player2");
-            Command join = new Command((byte)ClientNetwork.LobbyCmd.JOIN_GAME);
-            join.WriteInt32(OK2Game.Id);
-            join.WriteString("IG_OK2");
-            ClientNetwork.WriteFrame(other.GetStream(), ClientNetwork.CHANNEL_LOBBY, login);
-            ClientNetwork.WriteFrame(other.GetStream(), ClientNetwork.CHANNEL_LOBBY, join);
-            ClientNetwork.WriteFrame(other.GetStream(), ClientNetwork.CHANNEL_GAME, new Command((byte)OK2_PkCmdType.OK2_PK_REQ_GAME_INFO));
+            TcpClient other = OtherPlayer("player2", OK2Game.Id, "IG_OK2", new Command((byte)OK2_PkCmdType.OK2_PK_REQ_GAME_INFO));
             WaitFor(() => host.Text("Info/Players") == "[0] player1 100000, [1] player2 100000", what: "the player push");
             other.Close();
             WaitFor(() => host.Text("Info/Players") == "[0] player1 100000", what: "the player push after the leave");

@@ -1,6 +1,9 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using Example;
 using GameServer;
+using Gt2.Common;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +36,23 @@ namespace Games.Tests
             ClientNetwork.Instance.m_iServerPort = server.Port;
             PlayerLoop.RealTimeScale = Scale;
             return server;
+        }
+
+        /// <summary>Another player at the table: logs in on a connection of its own, joins the game and
+        /// sends these game commands.</summary>
+        protected TcpClient OtherPlayer(string name, int gameId, string gameName, params Command[] commands)
+        {
+            TcpClient other = new TcpClient();
+            other.Connect(IPAddress.Loopback, server.Port);
+            Command login = new Command((byte)ClientNetwork.LobbyCmd.LOGIN);
+            login.WriteString(name);
+            Command join = new Command((byte)ClientNetwork.LobbyCmd.JOIN_GAME);
+            join.WriteInt32(gameId);
+            join.WriteString(gameName);
+            ClientNetwork.WriteFrame(other.GetStream(), ClientNetwork.CHANNEL_LOBBY, login);
+            ClientNetwork.WriteFrame(other.GetStream(), ClientNetwork.CHANNEL_LOBBY, join);
+            foreach (Command cmd in commands) ClientNetwork.WriteFrame(other.GetStream(), ClientNetwork.CHANNEL_GAME, cmd);
+            return other;
         }
 
         /// <summary>Runs frames until the condition holds; fails after maxSeconds of game time.</summary>

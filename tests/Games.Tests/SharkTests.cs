@@ -114,21 +114,12 @@ namespace Games.Tests
             Assert.Equal(("", "0", "100000"), (host.Text("BetItem0/Bet"), host.Text("BetTotal"), Money));
             Assert.True(Find<UIButton>("HomeBtn").isEnabled);
 
-            using TcpClient other = new TcpClient("127.0.0.1", server.Port);
-            NetworkStream st = other.GetStream();
-            Command login = new Command((byte)ClientNetwork.LobbyCmd.LOGIN);
-            login.WriteString("player2");
-            ClientNetwork.WriteFrame(st, ClientNetwork.CHANNEL_LOBBY, login);
-            Command join = new Command((byte)ClientNetwork.LobbyCmd.JOIN_GAME);
-            join.WriteInt32(3703);
-            join.WriteString("IG_CrazyShark");
-            ClientNetwork.WriteFrame(st, ClientNetwork.CHANNEL_LOBBY, join);
             Command roll = new Command((byte)Cmd.SHARK_PK_ROLL_REQ);
             roll.WriteBool(false);
             roll.WriteInt32(500);
             roll.WriteVector(Enumerable.Range(0, 13).Select(i => (uint)i).ToList());
             roll.WriteVector(Enumerable.Range(0, 13).Select(i => i == 5 ? 500u : 0u).ToList());
-            ClientNetwork.WriteFrame(st, ClientNetwork.CHANNEL_GAME, roll);
+            using TcpClient other = OtherPlayer("player2", 3703, "IG_CrazyShark", roll);
             WaitFor(() => host.Text("BetItem5/Common") == "500 (1)", what: "the other player's stake");
 
             host.Click("BetItem5");
