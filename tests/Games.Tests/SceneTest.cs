@@ -23,7 +23,7 @@ namespace Games.Tests
         }
 
         /// <summary>Game seconds per real second while a test talks to the server stand-in.</summary>
-        protected const float Scale = 20f;
+        protected const float Scale = 10f;
         protected Server server;
 
         /// <summary>Starts the server stand-in with these games on a free port, points the client
