@@ -8,9 +8,6 @@ public class Aladdin_SoundMgr : MonoBehaviour
 
 	public void Play(AudioClip clip, bool isBGM)
 	{
-		if (isBGM)
-			SoundManager.Instance().PlayMusic(clip);
-		else
-			SoundManager.Instance().PlaySound(clip);
+		SoundManager.Instance().PlaySound(clip);
 	}
 }

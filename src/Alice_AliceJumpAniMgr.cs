@@ -227,6 +227,9 @@ public class Alice_AliceJumpAniMgr : MonoBehaviour
         m_RabbitStep = Step;
 
 		m_RabbitJump[Step].gameObject.SetActive(true);
+		// A jump played before (a recovery in the same scene replays it) switched itself off at its end.
+		m_RabbitJump[Step].ResetToBeginning(false);
+		m_RabbitJump[Step].enabled = true;
 
         GlobalResource.SoundMgr.Play(GlobalResource.SoundMgr.VOICE_RABBITJUMP);
 
@@ -376,7 +379,9 @@ public class Alice_AliceJumpAniMgr : MonoBehaviour
             m_AliceFrame[m_AliceStep + 1].gameObject.SetActive(true);
 
             // 開啟下一關驚嘆號
+            // Like the rabbit's jump, the "!" may have played (and switched itself off) before the reconnect.
             m_WildStart[m_AliceStep + 1].ResetToBeginning(false);
+            m_WildStart[m_AliceStep + 1].enabled = true;
             m_WildStart[m_AliceStep + 1].gameObject.SetActive(true);
             m_WildStart[m_AliceStep + 1].callWhenFinished = _WildLoop;
 

@@ -33,7 +33,6 @@ public class Alice_Protocol
 	public const byte GAME_SYMBOL_WILD    = 0;
 	public const byte GAME_SYMBOL_M1      = 1;
 	public const byte GAME_SYMBOL_M5      = 5;
-	public const byte GAME_SYMBOL_FA      = 6;
 	public const byte GAME_SYMBOL_FT      = 10;
 	public const byte GAME_SYMBOL_FIRECAT = 11;
 	public const byte GAME_SYMBOL_RABBIT  = 12;

@@ -63,6 +63,8 @@ public class FaFaFa_Join_Recv
 		FaFaFa_GameData.mTotalBet = cmd.ReadInt32();
 		FaFaFa_GameData.mMainReelFace = cmd.ReadVector<byte>();
 		FaFaFa_GameData.mCopyForMainFace = FaFaFa_GameData.mMainReelFace;
+		// The server's face shows no gold Fa spread over its scatters.
+		FaFaFa_GameData.mGoldFaToSCIndex.Clear();
 		FaFaFa_GameData.mFGTimesAlreadyRun = cmd.ReadInt32();
 		FaFaFa_GameData.mFGTimesTotal = cmd.ReadInt32();
 		FaFaFa_GameData.mTotalGameWin = cmd.ReadInt32();

@@ -65,9 +65,6 @@ namespace GameServer
             return p;
         }
 
-        /// <summary>The player's cheat code, as the cheat request sets it.</summary>
-        public int CheatOf(string player) { return Get(player).Cheat; }
-
         public override void OnJoin(Session s)
         {
             Player p = Get(s.Player);
@@ -79,7 +76,7 @@ namespace GameServer
             c.WriteVector(p.LastFace);
             c.WriteVector(p.Face);
             c.WriteUint8(p.Status);
-            c.WriteInt32(p.FeverRound);
+            c.WriteInt32(p.Status == P.GAME_STU_FEVERGAME ? p.FeverRound : 0);
             c.WriteInt32(p.RabbitRow);
             c.WriteInt32(p.Odds);
             c.WriteUint32(p.Status == P.GAME_STU_FEVERGAME ? p.FeverWin : 0);

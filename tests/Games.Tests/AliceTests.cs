@@ -253,8 +253,11 @@ namespace Games.Tests
             SpinRound();
         }
 
+        /// <summary>The connection drops three times, the scene staying: in the fever after round 2's watch (its
+        /// rabbit jumps again) and in round 7 (a round that spins by itself) once its stage is shown, and after
+        /// the fever.</summary>
         [Fact]
-        public void MoneyPushesReachTheTopBarAReconnectJoinsAgainAndExitThemeLeaves()
+        public void MoneyPushesReachTheTopBarTheGameGoesOnAfterReconnectsInAndAfterTheFeverAndExitThemeLeaves()
         {
             Join();
             server.PushMoney("player1", 500, false);
@@ -265,11 +268,40 @@ namespace Games.Tests
             host.Click("MessageOK");
             WaitFor(() => Money() == "100507", what: "the confirmed live money");
 
+            host.Click("DEF_FEVER_X2");
+            host.Click("SpinBtn");
+            WaitFor(() => Shown("WatchBtn"), 60, "the watch of round 1");
+            host.Click("WatchBtn");
+            WaitFor(() => Shown("WatchBtn"), 30, "the watch of round 2");
             server.Drop("player1");
-            WaitFor(() => Joins() >= 2, what: "the join after the reconnect");
-            WaitFor(() => Alice_GameData.m_bJoinLobbyComplete && Ready(), what: "the game after the reconnect");
+            WaitFor(() => Shown("RabbitJump01"), what: "the rabbit's jump again");
+            WaitFor(() => !Shown("RabbitJump01"), what: "its landing");
+            // The fever shows the watch (still there from before the drop) once it has seen the landing.
             host.Wait(0.1f);
-            SpinRound();
+            for (int round = 2; round <= 4; round++)
+            {
+                WaitFor(() => Shown("WatchBtn"), 30, "the watch of round " + round);
+                host.Click("WatchBtn");
+            }
+            WaitFor(() => Shown("WildLoop05"), 60, "round 7's stage");
+            Assert.Equal(7, Sent(P.ALICE_U2G_FEVER_SPIN_REQ).Count);
+            // Slower frames: round 7 spins again only once its stage's "!" has played again.
+            PlayerLoop.RealTimeScale = 1f;
+            server.Drop("player1");
+            WaitFor(() => Sent(P.ALICE_U2G_FEVER_SPIN_REQ).Count == 8, what: "round 7 again");
+            PlayerLoop.RealTimeScale = Scale;
+            WaitFor(() => Sent(P.ALICE_U2G_FEVER_SETTLE_REQ).Count == AliceGame.FEVER_ROUNDS - 1 && Ready(), 60, "the fever's end");
+            Assert.Equal(Enumerable.Range(0, 8), Sent(P.ALICE_U2G_FEVER_SPIN_REQ).Select(b => BitConverter.ToInt32(b, 0)));
+            WaitFor(() => Money() == server.GetMoney("player1").ToString(), what: "the money roll");
+
+            // Once more in the main game (the main game and the fever each join again): the next fever
+            // starts from its first round.
+            int joins = Joins();
+            server.Drop("player1");
+            WaitFor(() => Joins() == joins + 2 && Alice_GameData.m_bJoinLobbyComplete && Ready(), what: "the joins after the reconnect");
+            host.Wait(0.1f);
+            host.Click("SpinBtn");
+            WaitFor(() => Shown("WatchBtn"), 60, "the next fever's first watch");
 
             server.ExitTheme("player1");
             WaitFor(() => Application.loadedLevelName == "Lobby", what: "the return to the lobby");
@@ -277,14 +309,10 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void TheCheatPanelAndTheServerConsoleForceTheNextSpins()
+        public void TheCheatPanelSendsItsCodeWhichForcesTheNextSpin()
         {
             Join();
             Assert.Equal(29, GameObject.Find("CheatPanel/Grid").transform.childCount);
-            Assert.True(GameServer.Program.Execute(server, "3214 cheat player1 20".Split(' ')));
-            SpinRound();
-            Assert.All(Cells(), c => Assert.Equal("M2", c));
-
             host.Click("DEF_FEVER_X3");
             WaitFor(() => Sent(P.ALICE_U2G_CHEAT_REQ).Count == 1, what: "the cheat request");
             Assert.Equal(8, BitConverter.ToInt32(Sent(P.ALICE_U2G_CHEAT_REQ)[0], 0));

@@ -280,8 +280,15 @@ namespace Games.Tests
         public void ReconnectInTheFreeGameStartsItAgainWithItsWinCountAndTextures()
         {
             Start();
-            Spin("FreeSpins_1x10");
+            // A scatter under a gold Fa: the free game waits for the join, whose face shows the scatter itself.
+            Spin("FreeSpins_2x10");
             WaitFor(() => Open("StartBtn"), 60, "the free game's Start");
+            server.Drop("player1");
+            WaitFor(() => Find<UITexture>("ReelBack").mainTexture.name == "ReelBack", 10, "the reconnect");
+            WaitFor(() => Find<UITexture>("ReelBack").mainTexture.name == "ReelBack_Free", 30, "the free game's entry again");
+            Assert.Equal("Symbol_Scatter", Reel(4));
+            // The gold bats land before the Start is taken.
+            host.Wait(5f);
             host.Click("Fux3");
             host.Click("StartBtn");
             WaitFor(() => host.Text("SlotBar/WinMoney") == "20", 30, "the first free win");
