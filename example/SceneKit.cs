@@ -92,6 +92,14 @@ namespace Example
         /// <summary>A named blank placeholder sound.</summary>
         public static AudioClip Clip(string name, float length = 1f) { return new AudioClip(name, length); }
 
+        /// <summary>Fills each AudioClip field of a sound manager with a placeholder named after the field
+        /// (but for the fields named in except).</summary>
+        public static void Clips(object owner, float length = 1f, params string[] except)
+        {
+            foreach (System.Reflection.FieldInfo f in owner.GetType().GetFields())
+                if (f.FieldType == typeof(AudioClip) && System.Array.IndexOf(except, f.Name) < 0) f.SetValue(owner, Clip(f.Name, length));
+        }
+
         /// <summary>A prefab asset: outside the scene until instantiated.</summary>
         public static GameObject Prefab(string name) { return PlayerLoop.MakePrefab(new GameObject(name)); }
 

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 
 namespace Example
@@ -102,8 +101,7 @@ namespace Example
             }
 
             res.SoundMgr = Kit.Add<Alice_SoundMgr>(game);
-            foreach (FieldInfo f in typeof(Alice_SoundMgr).GetFields())
-                if (f.FieldType == typeof(AudioClip)) f.SetValue(res.SoundMgr, Kit.Clip(f.Name));
+            Kit.Clips(res.SoundMgr);
 
             res.SlotBtnMgr = Kit.Add<Alice_SlotBtnMgr>(game);
             res.SlotBtnMgr.m_SlotBar = res.SlotBar;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 namespace Example
@@ -24,8 +23,7 @@ namespace Example
             AmazonStar_GameManager manager = Kit.Add<AmazonStar_GameManager>(Kit.Node("GameManager", root));
             AmazonStar_GlobalResource res = Kit.Add<AmazonStar_GlobalResource>(Kit.Node("GlobalResource", root));
             AmazonStar_SoundMgr sound = Kit.Add<AmazonStar_SoundMgr>(res.gameObject);
-            foreach (FieldInfo f in typeof(AmazonStar_SoundMgr).GetFields())
-                if (f.FieldType == typeof(AudioClip)) f.SetValue(sound, Kit.Clip(f.Name));
+            Kit.Clips(sound);
             sound.m_bgmOfMainGame = new[] { Kit.Clip("BGM_Main") };
             sound.m_bgmOfBounsGame = new[] { Kit.Clip("BGM_Bouns01"), Kit.Clip("BGM_Bouns02"), Kit.Clip("BGM_Bouns03") };
             res.SoundManager = sound;

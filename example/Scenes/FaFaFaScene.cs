@@ -108,8 +108,7 @@ namespace Example
                 free.FGGoldBatAni[i] = Animated("GoldBat" + i, free.gameObject, "GoldBat_Appear_00", "GoldBat_Appear_", false);
 
             FaFaFa_SoundMgr snd = Kit.Node<FaFaFa_SoundMgr>("SoundMgr", root);
-            foreach (System.Reflection.FieldInfo f in typeof(FaFaFa_SoundMgr).GetFields())
-                if (f.FieldType == typeof(AudioClip)) f.SetValue(snd, Kit.Clip(f.Name));
+            Kit.Clips(snd);
             snd.Reel_NormalPrize = Clips("Reel_NormalPrize", 3);
             snd.Line_Each = Clips("Line_Each", 5);
             snd.Win_AllSameEach = Clips("Win_AllSameEach", 10);

@@ -22,8 +22,7 @@ namespace Example
 
             RLSP_UIMgr ui = Kit.Add<RLSP_UIMgr>(Kit.Node("UIMgr", root));
             ui.SndMgr = Kit.Add<RLSP_SoundMgr>(ui.gameObject);
-            foreach (System.Reflection.FieldInfo f in typeof(RLSP_SoundMgr).GetFields())
-                if (f.FieldType == typeof(AudioClip)) f.SetValue(ui.SndMgr, Kit.Clip(f.Name, 1.5f));
+            Kit.Clips(ui.SndMgr, 1.5f);
             ui.TopBar = Kit.TopBar(root);
             ui.m_goWaitNewGame = Kit.Label("WaitNewGame", root, "PLEASE WAIT FOR THE NEXT GAME", false).gameObject;
             ui.m_goNoMoreBet = Kit.Label("NoMoreBet", root, "NO MORE BETS", false).gameObject;

@@ -151,9 +151,7 @@ namespace Example
             win.YouWinNum = Kit.Add<IG_NumberAnimation>(Kit.Label("YouWinNum", win.YouWin.gameObject, "0").gameObject);
 
             Shark_SoundMgr sound = Kit.Node<Shark_SoundMgr>("SoundMgr", root);
-            // Each single clip is named after its field.
-            foreach (System.Reflection.FieldInfo clip in typeof(Shark_SoundMgr).GetFields())
-                if (clip.FieldType == typeof(AudioClip)) clip.SetValue(sound, Kit.Clip(clip.Name));
+            Kit.Clips(sound);
             sound.BGM_Bet = new[] { Kit.Clip("BGM_Bet0"), Kit.Clip("BGM_Bet1"), Kit.Clip("BGM_Bet2") };
             sound.BGM_Play = new[] { Kit.Clip("BGM_Play0"), Kit.Clip("BGM_Play1"), Kit.Clip("BGM_Play2") };
             sound.Word = new AudioClip[14];

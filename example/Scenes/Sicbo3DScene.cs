@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 namespace Example
@@ -25,8 +24,7 @@ namespace Example
             GameObject global = Kit.Node("GlobalResource", root);
             Sicbo3D_GlobalResource res = Kit.Add<Sicbo3D_GlobalResource>(global);
             Sicbo3D_SoundMgr snd = Kit.Add<Sicbo3D_SoundMgr>(global);
-            foreach (FieldInfo f in typeof(Sicbo3D_SoundMgr).GetFields())
-                if (f.FieldType == typeof(AudioClip) && f.Name != "m_clipBgm") f.SetValue(snd, Kit.Clip(f.Name));
+            Kit.Clips(snd, 1f, "m_clipBgm");
             snd.BGM_NORMAL = new List<AudioClip> { Kit.Clip("BGM_Normal_1"), Kit.Clip("BGM_Normal_2") };
             res._sicbo3D_SoundMgr = snd;
             res.TopBar = Kit.TopBar(root);
