@@ -63,10 +63,13 @@ namespace Example
         }
 
         /// <summary>Presses a key for one frame.</summary>
-        public void Key(string keyCode)
+        public bool Key(string keyCode)
         {
-            Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), keyCode, true));
+            KeyCode key;
+            if (!Enum.TryParse(keyCode, true, out key)) { Console.WriteLine("no such key: " + keyCode); return false; }
+            Input.PressKey(key);
             PlayerLoop.Step();
+            return true;
         }
 
         public void Wait(float seconds) { PlayerLoop.Wait(seconds); }

@@ -59,6 +59,15 @@ namespace Games.Tests
         }
 
         [Fact]
+        public void AnUnknownKeyNameIsSaidAndTheNextCommandRuns()
+        {
+            Assert.True(host.Execute("key F4"));
+            host.Execute("key F1");
+            host.Wait(0.6f);
+            Assert.Equal(FightGameDefine.MonkeyFightInPos, Sprite("Monkey").transform.localPosition.x, 1);
+        }
+
+        [Fact]
         public void OnGuiButtonsCallTheirMovesAndCloseQuits()
         {
             host.Click("In");
