@@ -2,7 +2,8 @@
 // anyone sits at it: betting for BetTime seconds, "no more bets", the draw StopTime seconds later,
 // the next round ResultTime seconds after the draw. The join sends the theme and the record (hot
 // and cold numbers of the last 20 draws, and those draws); each round's opening sends the record.
-// A bet request is taken when the wallet covers it; the draw pays
+// A bet request is taken while the table takes bets (betting, or stopped before the draw, as the
+// client's confirm can cross the stop) and the wallet covers it; the draw pays
 // each area that covers the number value x 36 / (numbers it covers), and tells each player the
 // number and the win. Console: "3829 draw [N]" closes the betting now (and draws N).
 using System;
@@ -94,7 +95,7 @@ namespace GameServer
             if (cmd.type != iG29_Join_Send.RLSP_U2G_BET_REQ) return;
             int total = cmd.ReadInt32();
             List<int> areas = cmd.ReadVector<int>(), values = cmd.ReadVector<int>();
-            if (total > s.Money)
+            if (total > s.Money || m_phase == Phase.DRAWN || m_phase == Phase.NONE)
             {
                 Server.Write(s.Player + "'s bet of " + total + " refused");
                 return;

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using Example;
 using GameServer;
 using Gt2.Common;
@@ -173,6 +174,19 @@ namespace Games.Tests
             Assert.Equal("100", Chip(17));
             Assert.Equal("10", Chip(151));
             Assert.Equal("110", Total);
+        }
+
+        [Fact]
+        public void ABetThatReachesTheTableAfterTheDrawIsRefusedAndTheWalletKept()
+        {
+            Join();
+            host.Click("Chip10");
+            Bet("Area5");
+            GameServer.Program.Execute(server, new[] { "3829", "draw", "5" });
+            Assert.True(SpinWait.SpinUntil(() => { lock (server.Log) return server.Log.Contains("drew 5"); }, 10000), "timed out waiting for the draw");
+            NextRound();
+            Assert.Equal(1, BetRequests());
+            Assert.Equal(("100000", 100000), (Money, server.GetMoney("player1")));
         }
 
         [Fact]
