@@ -47,6 +47,7 @@ public class AmazonStar_GameManager : MonoBehaviour
         AmazonStar_Join_Recv.Instance.dgSunTempleSettle = m_BounsManager.After_Recv_SunTempleSettle;
         m_WheelsControl.dg_WhenAllWheelsStop = AfterWheelsStop;
         GlobalResource.SlotBar.SetSpinBtnClickedCB(OnSpin);
+        GlobalResource.TopBar.SetHomeBtnClickedCB(AmazonStar_Client.Instance.Leave);
         GlobalResource.SlotBar.SetSpinBtnDisable(true);
         m_BounsManager.ResetBouns();
         m_goBounsGame.SetActive(false);

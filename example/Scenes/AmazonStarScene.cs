@@ -60,7 +60,7 @@ namespace Example
             AmazonStar_SunSymbolAnimeControl sun = Kit.Add<AmazonStar_SunSymbolAnimeControl>(Kit.Sprite("SunEffect", sunRoot, symbolAtlas, "SunBig_00", false).gameObject);
             sun.go_RootObject = sunRoot;
             sun.wheelsControl = wheels;
-            sun.m_bgOfWild = Kit.Sprite("WildBG", sunRoot, symbolAtlas, "WildBG", false).gameObject;
+            sun.m_bgOfWild = Kit.Sprite("WildBG", sun.gameObject, symbolAtlas, "WildBG", false).gameObject;
             sun.m_WheelsTweenColor = tints;
 
             AmazonStar_ScatterWheelsControl scatter = Kit.Add<AmazonStar_ScatterWheelsControl>(Kit.Node("ScatterWheels", root));

@@ -115,8 +115,19 @@ namespace Games.Tests
             // Three wizards: each cell's win animation, with its sound, starts once.
             int wizard = Played("_mainGameSymbolAnime_Wizard");
             Spin(6, 6, 6);
+            host.Wait(0.1f);
+            Assert.False(Shown("WildBG"));
             WaitFor(() => Sprite("Wheel2").StartsWith("WizardWin_"), what: "the three wizards");
             Assert.Equal(wizard + 4, Played("_mainGameSymbolAnime_Wizard"));
+        }
+
+        [Fact]
+        public void HomeLeavesTheGame()
+        {
+            Join();
+            host.Click("HomeBtn");
+            WaitFor(() => Application.loadedLevelName == "Lobby", what: "the lobby");
+            WaitFor(() => { lock (server.Log) return server.Log.Contains("player1 left game 3715"); }, what: "the leave");
         }
 
         [Fact]
