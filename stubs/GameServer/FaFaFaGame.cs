@@ -182,13 +182,12 @@ namespace GameServer
                 p.LineWin += win.m_lineWin;
             }
 
-            // A face of one symbol pays its lines as the all-same win.
+            // A face of one symbol pays its lines as the all-same win (its lines still name the cells).
             p.AllSame = 0;
             if (Run(spread, out byte _) == 15)
             {
                 p.AllSame = p.LineWin;
                 p.LineWin = 0;
-                p.Lines.Clear();
             }
 
             int scatters = p.Face.FindAll(x => x == P.GAME_SYMBOL_SCATTER).Count;

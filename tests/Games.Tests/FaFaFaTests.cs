@@ -180,8 +180,9 @@ namespace Games.Tests
             Spin("AllSame_Boy_2");
             WaitFor(() => Shown("AllSameWord0"), 30, "the all-same words");
             Assert.Equal(new[] { "AllSameWord_Shi", "AllSameWord_Wa" }, new[] { Sprite("AllSameWord0"), Sprite("AllSameWord1") });
+            Assert.All(Enumerable.Range(0, 15), cell => Assert.True(Shown("Box" + cell.ToString("00"))));
             RoundEnd();
-            Assert.All(Reels(), s => Assert.Contains(s, new[] { "Symbol_Boy", "Symbol_FaGold" }));
+            Assert.All(Reels(), s => Assert.Matches("^Symbol_(Boy|FaGold)", s));
             Assert.Equal("3600", host.Text("WinNumber"));
             Assert.Equal("3600", host.Text("SlotBar/WinMoney"));
             Assert.Equal("103591", Money);
