@@ -111,10 +111,8 @@ namespace Games.Tests
             host.Press("Tie");
             WaitFor(() => Money == "99800", what: "the bets");
             host.Click("ClearBtn");
-            WaitFor(() => Money == "100000", what: "the clear");
+            WaitFor(() => Money == "100000" && host.Text("Tie/UserBet") == "0" && host.Text("BetNum") == "0", what: "the clear");
             Assert.Equal(1, Clears());
-            Assert.Equal("0", host.Text("Tie/UserBet"));
-            Assert.Equal("0", host.Text("BetNum"));
 
             host.Press("Pair13");
             WaitFor(() => host.Text("Pair13/UserBet") == "100", what: "the bet");
@@ -123,10 +121,8 @@ namespace Games.Tests
             Assert.Equal("0", host.Text("Pair13/UserBet"));
             int money = int.Parse(Money);
             host.Click("RebetBtn");
-            WaitFor(() => Money == (money - 100).ToString(), what: "the rebet");
-            Assert.Equal("100", host.Text("Pair13/UserBet"));
+            WaitFor(() => Money == (money - 100).ToString() && host.Text("Pair13/UserBet") == "100" && host.Text("BetNum") == "100", what: "the rebet");
             Assert.Equal("0", host.Text("Tie/UserBet"));
-            Assert.Equal("100", host.Text("BetNum"));
             Assert.Equal(2, Clears());
             Assert.Equal((1, 100), Bets().Last());
         }
