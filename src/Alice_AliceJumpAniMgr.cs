@@ -165,6 +165,8 @@ public class Alice_AliceJumpAniMgr : MonoBehaviour
 
 		// 開啟Alice動畫
 		m_AliceJump[Step].gameObject.SetActive(true);
+		// Like the rabbit's: a recovery of the last round in the same scene replays a finished jump.
+		m_AliceJump[Step].ResetToBeginning(false);
 		m_AliceJump[Step].enabled = true;
 
 		// 開啟Alice背景動畫

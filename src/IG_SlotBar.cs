@@ -11,7 +11,8 @@ public delegate void NegativeBtnClickedCB();
 /// The slot bar: the line bet stepped through the bet levels with + and -, the total bet (line bet
 /// times m_iLineCount) handed to the spin callback, auto spin, the win money, and the Start and Take
 /// buttons of a free game. SetMoney decides whether the next spin is affordable; a spin the balance
-/// cannot pay is refused. In auto spin the bar spins again by itself once the game sets the spin
+/// cannot pay is refused, and one the game refuses (it tells the player why) leaves the bar ready
+/// for the next. In auto spin the bar spins again by itself once the game sets the spin
 /// state back to State_SpinFinish.
 /// </summary>
 public class IG_SlotBar : MonoBehaviour
@@ -130,8 +131,11 @@ public class IG_SlotBar : MonoBehaviour
         if (!m_btnSpin.isEnabled)
             return;
         m_eSpinState = SpinState.State_Spinning;
+        int messages = TopViewModel.Instance().MessageCount;
         if (m_cbSpin != null)
             m_cbSpin(TotalBet);
+        if (TopViewModel.Instance().MessageCount > messages)
+            m_eSpinState = SpinState.State_SpinFinish;
     }
 
     void onAutoSpinClick() {

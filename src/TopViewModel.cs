@@ -46,6 +46,9 @@ public class TopViewModel : MonoBehaviour
         m_goBox.SetActive(false);
     }
 
+    /// <summary>The messages on screen and waiting.</summary>
+    public int MessageCount { get { return m_vecMessage.Count; } }
+
     void OnDestroy() {
         if (m_Instance == this)
             m_Instance = null;

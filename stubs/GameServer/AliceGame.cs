@@ -68,8 +68,10 @@ namespace GameServer
         public override void OnJoin(Session s)
         {
             Player p = Get(s.Player);
-            // A spin left unsettled by a lost connection is settled now.
-            Settle(s, p);
+            // A spin left unsettled by a lost connection is settled now; the fever's last is left to
+            // the client's recovery, which spins that round again and ends the fever.
+            if (p.Spun && p.Status == P.GAME_STU_FEVERGAME && p.FeverRound >= FEVER_ROUNDS) { p.Spun = false; p.FeverRound--; }
+            else Settle(s, p);
             Command c = Answer(P.ALICE_G2U_JOIN_LOBBY_COMPLETE, P.RESULT_SUCCESS);
             c.WriteObject(new iG20_ThemeSetting { BetLevel = BET_LEVEL.ToList(), MinGate = MIN_GATE, MaxGate = MAX_GATE });
             c.WriteInt32(p.LineBet);

@@ -205,6 +205,37 @@ namespace Games.Tests
             WaitFor(() => Sent(P.ALICE_U2G_MAIN_SPIN_REQ).Count == 2, what: "a main spin");
         }
 
+        /// <summary>Clicks the watches of rounds 1 to 4 (rounds 5 to 7 spin by themselves).</summary>
+        void ClickWatches()
+        {
+            for (int round = 1; round <= 4; round++)
+            {
+                WaitFor(() => Shown("WatchBtn"), 30, "the watch of round " + round);
+                host.Click("WatchBtn");
+            }
+        }
+
+        /// <summary>The connection drops after the last round's spin, the scene staying: the round is spun
+        /// again, the fever ends with its win, and the next fever runs to its end.</summary>
+        [Fact]
+        public void ADropInTheFeversLastRoundEndsTheFeverAndTheNextFeverRuns()
+        {
+            Join();
+            host.Click("DEF_FEVER_X2");
+            host.Click("SpinBtn");
+            ClickWatches();
+            WaitFor(() => Sent(P.ALICE_U2G_FEVER_SPIN_REQ).Count == AliceGame.FEVER_ROUNDS, 60, "the last round");
+            server.Drop("player1");
+            WaitFor(() => Sent(P.ALICE_U2G_FEVER_SETTLE_REQ).Count == AliceGame.FEVER_ROUNDS && Ready(), 60, "the fever's end");
+            Assert.Equal(7, BitConverter.ToInt32(Sent(P.ALICE_U2G_FEVER_SPIN_REQ).Last(), 0));
+            Assert.False(Shown("NumberOddsOn0"));
+            WaitFor(() => Money() == server.GetMoney("player1").ToString(), what: "the money roll");
+
+            host.Click("SpinBtn");
+            ClickWatches();
+            WaitFor(() => Sent(P.ALICE_U2G_FEVER_SETTLE_REQ).Count == 2 * AliceGame.FEVER_ROUNDS && Ready(), 60, "the next fever's end");
+        }
+
         [Fact]
         public void BetButtonsStepTheBetAndAutoSpinSpinsUntilStopped()
         {
@@ -340,6 +371,12 @@ namespace Games.Tests
             host.Wait(0.5f);
             Assert.Empty(Sent(P.ALICE_U2G_MAIN_SPIN_REQ));
             Assert.True(Ready());
+
+            // The refused spins leave the slot bar ready: auto spin starts.
+            server.ChangeMoney("player1", 100000);
+            host.Wait(0.5f);
+            host.Click("AutoSpinBtn");
+            WaitFor(() => Sent(P.ALICE_U2G_MAIN_SPIN_REQ).Count == 1, what: "the auto spin");
         }
 
         [Fact]
