@@ -758,6 +758,7 @@ public class FaFaFa_MainGame : MonoBehaviour
 		if (m_stu == State.WAIT_SPIN_CLICK)
 		{
 			initShow();
+			GlobalResource.BtnCtrl.SlotBar.SetMoney(FaFaFaClient.Instance.m_userClient.money, out m_bCanSpinNext, m_bIgnoreCheckBtn);
 			GlobalResource.GameInfoObj.SetActive(false);
 			GlobalResource.SndMgr.PlaySE(GlobalResource.SndMgr.MG_Bet, 0.63f);
 		}

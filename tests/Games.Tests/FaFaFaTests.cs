@@ -346,5 +346,28 @@ namespace Games.Tests
             Assert.True(Ready);
             Assert.Empty(Received(201));
         }
+
+        [Fact]
+        public void ABetLoweredToWhatTheBalancePaysSpinsAndOneRaisedPastItDoesNot()
+        {
+            Start();
+            for (int i = 0; i < 5; i++) host.Click("PlusBtn");
+            server.PushMoney("player1", -99700, false);
+            WaitFor(() => Money == "300" && !Open("SpinBtn"), what: "the pushed money at total bet 450");
+            host.Click("MinusBtn");
+            host.Click("MinusBtn");
+            Spin();
+            RoundEnd();
+            Assert.Equal(new byte[] { 10, 0 }, Received(201).Single());
+            Assert.Equal(300 - 90 + int.Parse(host.Text("SlotBar/WinMoney")), server.GetMoney("player1"));
+            Assert.Equal(server.GetMoney("player1").ToString(), Money);
+            host.Click("PlusBtn");
+            host.Click("PlusBtn");
+            Assert.False(Open("SpinBtn"));
+            host.Click("SpinBtn");
+            host.Wait(0.5f);
+            Assert.True(Ready);
+            Assert.Single(Received(201));
+        }
     }
 }
