@@ -179,16 +179,11 @@ namespace Games.Tests
             List<string> trigger = Cells().ToList();
             Assert.Contains("Rabbit", new[] { trigger[4], trigger[9], trigger[14] });
 
-            for (int round = 1; round <= 4; round++)
-            {
-                WaitFor(() => Shown("WatchBtn"), 30, "the watch of round " + round);
-                host.Click("WatchBtn");
-                if (round == 1)
-                {
-                    WaitFor(() => Shown("NumberOddsOn0"), what: "the first number");
-                    Assert.Equal("G10_FG_x2_014", Sprite("NumberOddsOn0"));
-                }
-            }
+            WaitFor(() => Shown("WatchBtn"), 30, "the watch of round 1");
+            host.Click("WatchBtn");
+            WaitFor(() => Shown("NumberOddsOn0"), what: "the first number");
+            Assert.Equal("G10_FG_x2_014", Sprite("NumberOddsOn0"));
+            ClickWatches(2);
             WaitFor(() => Sent(P.ALICE_U2G_FEVER_SPIN_REQ).Count == 7, 60, "round 7");
             Assert.Empty(PlayerLoop.Exceptions);
             PlayerLoop.Reset();
@@ -205,10 +200,10 @@ namespace Games.Tests
             WaitFor(() => Sent(P.ALICE_U2G_MAIN_SPIN_REQ).Count == 2, what: "a main spin");
         }
 
-        /// <summary>Clicks the watches of rounds 1 to 4 (rounds 5 to 7 spin by themselves).</summary>
-        void ClickWatches()
+        /// <summary>Clicks the watches of rounds first to 4 (rounds 5 to 7 spin by themselves).</summary>
+        void ClickWatches(int first = 1)
         {
-            for (int round = 1; round <= 4; round++)
+            for (int round = first; round <= 4; round++)
             {
                 WaitFor(() => Shown("WatchBtn"), 30, "the watch of round " + round);
                 host.Click("WatchBtn");
@@ -309,11 +304,7 @@ namespace Games.Tests
             WaitFor(() => !Shown("RabbitJump01"), what: "its landing");
             // The fever shows the watch (still there from before the drop) once it has seen the landing.
             host.Wait(0.1f);
-            for (int round = 2; round <= 4; round++)
-            {
-                WaitFor(() => Shown("WatchBtn"), 30, "the watch of round " + round);
-                host.Click("WatchBtn");
-            }
+            ClickWatches(2);
             WaitFor(() => Shown("WildLoop05"), 60, "round 7's stage");
             Assert.Equal(7, Sent(P.ALICE_U2G_FEVER_SPIN_REQ).Count);
             // Slower frames: round 7 spins again only once its stage's "!" has played again.
