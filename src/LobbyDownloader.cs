@@ -706,6 +706,7 @@ public class LobbyDownloader : MonoBehaviour
             {
                 DebugConsole.LogError(m_downloader.error);
             }
+            m_iCurrentIndex = 0;
             m_DownloadState = DOWNLOAD_STATE.STATE_DOWNLOAD_FROM_LOCAL;
         }
         else
@@ -721,8 +722,9 @@ public class LobbyDownloader : MonoBehaviour
                 m_DownloadState = DOWNLOAD_STATE.STATE_COMBINED;
                 m_fProcess = 1.0f;
             }
-            else if (m_DownloadState == DOWNLOAD_STATE.STATE_INIT_LOADING_ASSETBUNDLE)
+            else
             {
+                m_iCurrentIndex = 0;
                 m_DownloadState = DOWNLOAD_STATE.STATE_DOWNLOAD_FROM_LOCAL;
             }
         }

@@ -185,6 +185,21 @@ namespace Games.Tests
         }
 
         [Fact]
+        public void ABundleWhoseCombinedCrcFailsIsDownloadedAgain()
+        {
+            byte[] bundle = Bytes(2000);
+            List<string> parts = Publish(Dir, Scene, Scene + "_version.bin", bundle, 1000);
+            string list = Dir + "/" + Scene + "_version.bin";
+            string xml = IG_StringConvert.GetString(CLZF2.Decompress(web.Files[list]));
+            web.Files[list] = CLZF2.Compress(IG_StringConvert.GetBytes(xml.Replace("crc=\"" + Crc32.CountCrc(bundle) + "\"", "crc=\"1\"")));
+
+            LobbyScene.Build(new[] { Scene });
+            WaitFor(() => web.Count(parts[1]) >= 2, 60f, "the parts fetched again");
+
+            Assert.DoesNotContain("finished", host.Text("Progress"));
+        }
+
+        [Fact]
         public void AnApkUpdateIsDownloadedAndCombined()
         {
             byte[] apk = Bytes(3000);
