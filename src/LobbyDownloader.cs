@@ -305,6 +305,11 @@ public class LobbyDownloader : MonoBehaviour
 			if (m_DownloadZIpState == DOWNLOAD_ZIP_STATE.STATE_COMBINE) {
 				m_DownloadZIpState = DOWNLOAD_ZIP_STATE.STATE_COMBINING;
 				_CombineZip();
+				if (!IsLoaclZipOK()) {
+					m_iCurrentIndex = 0;
+					m_DownloadZIpState = DOWNLOAD_ZIP_STATE.STATE_DOWNLOAD_FROM_LOCAL;
+					return;
+				}
 				_UnZip();
 				Debug.LogError ("<color=red>UnZip Done!!!!!!!!!!!!!!!</color>");
 				m_bInitZip = false;
@@ -1219,11 +1224,7 @@ public class LobbyDownloader : MonoBehaviour
 			uint iCrc = Crc32.CountCrc(m_downloader.bytes);
 			if (iCrc == m_iAssetbundleCrc)
 			{
-                if(m_bundle != null){
-                    m_bundle.Unload(true);
-                    m_bundle = null;
-                }
-                m_bundle = m_downloader.assetBundle;
+				_UnZip();
 				m_DownloadZIpState = DOWNLOAD_ZIP_STATE.STATE_COMBINED;
 				m_fProcess = 0.5f;
                 

@@ -177,11 +177,14 @@ namespace Games.Tests
             TextAsset coin = iG_ResABLoad.Instance.ResourcesLoad<TextAsset>("FaFaFa", "Textures/Coin");
             Assert.Equal("gold coin", coin.text);
 
-            // With the zip cached and a new bundle, the progress only rises.
+            // With the zip cached (its unpacked copy gone) and a new bundle, the progress only rises and
+            // the cached zip is unpacked again.
             Publish(Dir, Scene, Scene + "_version.bin", Bytes(1500), 1000);
+            Directory.Delete(Path.Combine(Application.dataPath, "FaFaFa"), true);
             UnityEngine.Object.DestroyImmediate(GameObject.Find("Lobby"));
             seen = DownloadScene(Scene, "resources");
             Assert.All(seen.Zip(seen.Skip(1)), p => Assert.True(p.Second >= p.First - 1e-6f));
+            Assert.Equal("gold coin", iG_ResABLoad.Instance.ResourcesLoad<TextAsset>("FaFaFa", "Textures/Coin").text);
         }
 
         [Fact]
