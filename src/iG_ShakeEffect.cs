@@ -74,7 +74,7 @@ public class iG_ShakeEffect : MonoBehaviour {
             if (bReturn)
                 return;
             else
-                enabled = false;
+                _doEnd();
         }
 
         if (shakeTf != null) {

@@ -119,6 +119,18 @@ namespace Games.Tests
             host.Wait(2f);
             Assert.Equal(home, shaker.localPosition);
             Assert.False(iG_ShakeEffect.Instance.enabled);
+
+            // A new shake of another transform, then of that one again, brings both back.
+            Transform title = GameObject.Find("Shaker/Title").transform;
+            Vector3 titleHome = title.localPosition;
+            host.Click("ShakeBtn");
+            host.Wait(0.06f);
+            iG_ShakeEffect.Instance.doShake(8, 10, false, title);
+            host.Wait(0.06f);
+            iG_ShakeEffect.Instance.doShake(8, 10, false, title);
+            host.Wait(2f);
+            Assert.Equal(home, shaker.localPosition);
+            Assert.Equal(titleHome, title.localPosition);
         }
 
         [Fact]
