@@ -154,6 +154,7 @@ public class iG_UISpriteAnimation : MonoBehaviour {
     /// Rebuild the sprite list first thing.
     /// </summary>
     protected virtual void Awake() {
+        mIndex = m_iStartIndex;
         RebuildSpriteList();
     }
 
@@ -223,7 +224,7 @@ public class iG_UISpriteAnimation : MonoBehaviour {
         mIndex = m_iStartIndex;
         mActive = loop;
         if (!mActive) {
-            // Disabling stops Update; Play alone does not re-enable it.
+            // Disabling stops Update; Play enables it again.
             enabled = false;
             if (m_bHideWhenEnd) {
                 gameObject.SetActive(false);
@@ -271,6 +272,7 @@ public class iG_UISpriteAnimation : MonoBehaviour {
         // Sets the callback and resumes without changing the loop flag or the index.
         m_callback = callback;
         mActive = true;
+        enabled = true;
     }
 
     /// <summary>
@@ -280,6 +282,7 @@ public class iG_UISpriteAnimation : MonoBehaviour {
         m_Loop = bLoop;
         m_callback = callback;
         mActive = true;
+        enabled = true;
     }
 
     /// <summary>

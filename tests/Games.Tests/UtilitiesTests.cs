@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using BRILALIN;
 using Example;
 using Gt2.Common;
@@ -169,13 +170,28 @@ namespace Games.Tests
             Assert.False(anim.enabled);
             Assert.Equal("Run_04", runner.spriteName);
 
-            anim.enabled = true;
             anim.PlayFromTo(6, 1, true, () => ends++);
             host.Wait(0.25f);
             Assert.Equal("Run_04", runner.spriteName);
             host.Wait(0.4f);
             Assert.Equal(2, ends);
             Assert.True(anim.enabled);
+        }
+
+        [Fact]
+        public void SpriteAnimationWithAStartIndexBeginsItsFirstCycleThere()
+        {
+            GameObject root = Kit.Root("Scene");
+            UISprite sprite = Kit.Sprite("Run", root, Kit.Atlas("RunAtlas", Kit.Frames("Run_", 8)), "Run_03");
+            iG_UISpriteAnimation anim = sprite.gameObject.AddComponent<iG_UISpriteAnimation>();
+            anim.m_Prefix = "Run_";
+            anim.m_Loop = false;
+            anim.m_iStartIndex = 3;
+            anim.m_iEndIndex = 6;
+            Kit.Load(root);
+            List<string> seen = new List<string>();
+            WaitFor(() => { seen.Add(sprite.spriteName); return !anim.enabled; }, 5f, "the cycle");
+            Assert.Equal(new[] { "Run_03", "Run_04", "Run_05", "Run_06" }, seen.Distinct());
         }
 
         [Fact]
