@@ -52,7 +52,7 @@ public class iG17_ThemeSetting : Serializable
 		return string.Format("" +
 			"\n===== ThemeSetting =====" + 
 			"\nm_iRatio = " + m_iRatio + 
-			"\nm_iMaxBet = " + m_iMaxBet + "=" + 
+			"\nm_iMaxBet = " + m_iMaxBet + 
 			"\nm_iMinLineBet = " + m_iMinLineBet + 
 			"\nm_iMaxLineBet = " + m_iMaxLineBet + 
 			"\nm_iMaxGate = " + m_iMaxGate + 

@@ -43,16 +43,17 @@ public class iG_AfterCall : MonoBehaviour {
     }
 
     public void clear() {
-        if (m_vecCallback.Count < 0) {
+        if (m_vecCallback.Count > 0) {
             //走訪
             for (int i = 0, cnt = m_vecCallback.Count; i < cnt; ++i) {
                 //若不是null
                 if (m_vecCallback[i] != null) {
-                    m_vecCallback[i](m_vecArgs[i]);
+                    m_vecCallback[i]((object)m_vecCallback[i] == m_vecArgs[i] ? null : m_vecArgs[i]);
 
                     //清除掉
                     m_vecCallback.RemoveAt(i);
                     m_vecArgs.RemoveAt(i);
+                    --i; --cnt;
                 }
             }
         }

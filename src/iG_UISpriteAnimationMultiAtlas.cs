@@ -96,7 +96,7 @@ public class iG_UISpriteAnimationMultiAtlas : iG_UISpriteAnimation {
                 for (int j = 0, jcnt = sprites.Count; j < jcnt; ++j) {
                     UISpriteData sprite = sprites[j];
 
-                    if (string.IsNullOrEmpty(m_Prefix) || sprite.name.StartsWith(m_Prefix)) {
+                    if ((string.IsNullOrEmpty(m_Prefix) || sprite.name.StartsWith(m_Prefix)) && !m_dicSptAtlas.ContainsKey(sprite.name)) {
                         mSpriteNames.Add(sprite.name);
                         //設定<圖片, atlas>之map
                         m_dicSptAtlas.Add(sprite.name, m_vecAtlas[i]);
