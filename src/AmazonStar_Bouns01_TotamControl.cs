@@ -38,7 +38,10 @@ public class AmazonStar_Bouns01_TotamControl : AmazonStar_Bouns_SymbolControlTem
         {
             sound = m_bouns01_GameControl.m_bounsManager.m_GameManager.GlobalResource.SoundManager._bouns01TotamGlow;
         }    
-        m_bouns01_GameControl.PlaySound(sound);
+        if (needPlay)
+        {
+            m_bouns01_GameControl.PlaySound(sound);
+        }
 
         // Glow loops report through the special loop callback so the game control can move to the
         // next totem; other animations use the normal end callback.

@@ -51,9 +51,9 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
             bool isBack = false;
 
             int startPoint = indexOfAnimNormal;
-            // This flag is never set to true, so the start-point check below never ends the loop;
-            // it only exits by finding a statue with 31.
-            bool onlyOnce = false;
+            // With the flag set, the loop ends once it is back at the start point (checked last),
+            // so with no statue at 31 left the search stops instead of spinning forever.
+            bool onlyOnce = true;
 
             while (true)
             {

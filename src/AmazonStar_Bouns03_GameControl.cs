@@ -44,7 +44,7 @@ public class AmazonStar_Bouns03_GameControl : AmazonStar_Bouns_GameControlTempla
             bool flag = false;
             indexOfAnimNormal++;
             // The flag stops the loop ending on its first check when it starts back at tempIndex.
-            // If no statue is 31, the loop still ends once it wraps back round to tempIndex.
+            // tempIndex itself is checked last; if no statue is 31, the loop ends there.
             while (indexOfAnimNormal != tempIndex || !flag)
             {
                 if (indexOfAnimNormal >= m_bouns03_StatueControls.Length)
@@ -57,6 +57,10 @@ public class AmazonStar_Bouns03_GameControl : AmazonStar_Bouns_GameControlTempla
                 {
                     m_bouns03_StatueControls[indexOfAnimNormal].PlayAnimNormal();
                     flag = true;
+                    break;
+                }
+                if (indexOfAnimNormal == tempIndex)
+                {
                     break;
                 }
                 indexOfAnimNormal++;

@@ -106,8 +106,8 @@ public class AmazonStar_SymbolControl : MonoBehaviour
                         AudioClip bacSound = wheelsControl.m_GameManager.GlobalResource.SoundManager._mainGameLastWheelPreWinSpining;
                         wheelsControl.m_GameManager.GlobalResource.SoundManager.Play(bacSound, false, -1f);
                     }
-                    pi = AmazonStar_Define.SlotGame_SymbolInfo[m_fakeWheel[indexOfNowAnime]].m_AnimeTrunFuzzyFast;
-                    m_symbolOfNow = AmazonStar_Define.SlotGame_SymbolInfo[m_fakeWheel[indexOfNowAnime]];
+                    pi = si.m_AnimeTrunFuzzyFast;
+                    m_symbolOfNow = si;
                     //停轮
                     wheelState = AmazonStar_Define.WheelState.WHEEL_STATE_SPING_FUZZY_FAST;
                     intOfNowRunTimeToStopWhenPreWin--;
