@@ -15,8 +15,8 @@ namespace BRILALIN
 		private float m_StopCountTime;
 		private bool m_bLoop = true;
 		/// <summary>
-		/// -1 means no timed stop. The value persists across Play, so after Stop sets it to 0 the
-		/// next Play ends on its first Update.
+		/// -1 means no timed stop. The value persists across Play; Stop ends the flash at once and
+		/// leaves it as it is, so a later Play flashes again.
 		/// </summary>
 		private float m_StopTime = -1;
 		
@@ -34,7 +34,9 @@ namespace BRILALIN
 		
 		public override void Stop ()
 		{
-			m_StopTime = 0;
+			m_bPlay = false;
+			if(m_UISprite != null)
+				m_UISprite.alpha = 0.0f;
 		}
 		
 		public void SetStopTime(float fTime)

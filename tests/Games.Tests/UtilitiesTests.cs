@@ -250,5 +250,21 @@ namespace Games.Tests
             host.Wait(0.5f);
             Assert.Equal(risen, big1.localPosition.y);
         }
+
+        [Fact]
+        public void AFlashStoppedPlaysAgain()
+        {
+            UtilitiesScene.Build(new string[0]);
+            host.Wait(0.1f);
+            UISprite flash = Find<UISprite>("Flash");
+            host.Click("FlashBtn");
+            host.Click("FlashStopBtn");
+            host.Wait(0.04f);
+            Assert.Equal(0f, flash.alpha);
+            host.Click("FlashBtn");
+            host.Wait(0.24f);
+            Assert.True(flash.GetComponent<FlashTool>().IsPlay());
+            Assert.InRange(flash.alpha, 0.8f, 1f);
+        }
     }
 }
