@@ -347,7 +347,7 @@ public class FunkyMonkey_BTP_ReelCtrl : MonoBehaviour {
 		m_twsBTP_Word.gameObject.transform.localScale = new Vector3(1f,1f,1f);
 		if(m_BTP_Sprite.spriteName == m_sTieName)
 		{
-			m_BTP_Sprite.gameObject.transform.localPosition = new Vector3(-6f,1f,0);
+			m_BTP_Sprite.gameObject.transform.localPosition = new Vector3(-3.5f,1f,0);
 		}
 		else
 		{

@@ -301,7 +301,7 @@ public class FunkyMonkey_MonkeyKingCtrl : MonoBehaviour
 		}
 
 		
-		if(m_iFreeMonkeyNum2 > 0)
+		if(m_iFreeMonkeyNum1 > 0 && m_iFreeMonkeyNum2 > 0)
 		{
 			m_bChkWuKongIdle = false;
 
