@@ -802,9 +802,14 @@ public class FaFaFa_FreeGame : MonoBehaviour
         GlobalResource.LineCtrl.SetAllWinLightFlashActive(FaFaFa_GameData.mPrizeLightIndex, true);
         yield return new WaitForSeconds(0.5f);
 
+        if (FaFaFa_GameData.mTotalAllSameWin > 0)
+        {
+            m_stu = State.SHOW_ALL_SAME_WIN;
+            msgTrace("█ LineResult OK -> AllSameWin");
+        }
         // If extra free games were hit, there is a further 2 s pause so the prize loop can play
         // before the scatter bonus is shown.
-        if (FaFaFa_GameData.mMainHitFGTimes > 0)
+        else if (FaFaFa_GameData.mMainHitFGTimes > 0)
         {
             yield return new WaitForSeconds(2f);
             m_stu = State.ADD_FREE_GAME;
@@ -835,7 +840,7 @@ public class FaFaFa_FreeGame : MonoBehaviour
         GlobalResource.BtnCtrl.TopBar.AddMoneyNow(FaFaFa_GameData.mTotalAllSameWin);
 
         yield return new WaitForSeconds(2.5f);
-        m_stu = State.WAIT_LOOP_CB;
+        m_stu = (FaFaFa_GameData.mMainHitFGTimes > 0) ? State.ADD_FREE_GAME : State.WAIT_LOOP_CB;
         msgTrace("█ PlayAllSameWin OK.");
     }
 

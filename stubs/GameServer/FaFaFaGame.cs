@@ -4,7 +4,8 @@
 // left and from the right) pays its run of 3 to 5 from the reel it starts on; a face of one symbol
 // pays all its lines as the all-same win instead; 3, 4 or 5 scatters give 10, 20 or 50 free games.
 // The bet leaves the wallet at the spin, the win comes in at the settle. A cheat code (251, as the
-// cheat panel names them) forces the next face.
+// cheat panel names them) forces the next face. Console: `3213 allsame N` (the next free spin also
+// pays an all-same win of N line bets, beside what its face pays).
 using System.Collections.Generic;
 using Gt2.Common;
 using P = FaFaFa_Protocol;
@@ -43,6 +44,7 @@ namespace GameServer
         }
 
         readonly Dictionary<string, Player> m_players = new Dictionary<string, Player>();
+        int m_allSame;
 
         Player Get(Session s)
         {
@@ -123,6 +125,13 @@ namespace GameServer
             }
         }
 
+        public override bool Console(string[] a)
+        {
+            if (a.Length != 2 || a[0] != "allsame") return false;
+            m_allSame = int.Parse(a[1]);
+            return true;
+        }
+
         static Command Answer(int type, short err)
         {
             Command cmd = new Command((byte)type);
@@ -189,6 +198,7 @@ namespace GameServer
                 p.AllSame = p.LineWin;
                 p.LineWin = 0;
             }
+            if (free) { p.AllSame += m_allSame * p.LineBet; m_allSame = 0; }
 
             int scatters = p.Face.FindAll(x => x == P.GAME_SYMBOL_SCATTER).Count;
             p.Hit = scatters >= 5 ? 50 : scatters == 4 ? 20 : scatters == 3 ? 10 : 0;

@@ -222,6 +222,26 @@ namespace Games.Tests
         }
 
         [Fact]
+        public void FreeSpinShowsItsAllSameWinAfterItsLinesAndItsExtraGamesAfterItsAllSame()
+        {
+            Start();
+            Spin("FreeSpins_1x10");
+            WaitFor(() => Open("StartBtn"), 60, "the free game's Start");
+            host.Click("Fux3");
+            Assert.True(GameServer.Program.Execute(server, new[] { "3213", "allsame", "100" }));
+            host.Click("StartBtn");
+            WaitFor(() => host.Text("FGCountNow") == "2", 60, "the second free spin");
+            Assert.Equal("120", host.Text("SlotBar/WinMoney"));
+            Assert.Equal(server.GetMoney("player1").ToString(), Money);
+            // The second spin is drawn already: these go to the third, shown whole once the fourth starts.
+            host.Click("FreeSpins_1x10");
+            Assert.True(GameServer.Program.Execute(server, new[] { "3213", "allsame", "100" }));
+            WaitFor(() => host.Text("FGCountNow") == "4", 60, "the fourth free spin");
+            Assert.Equal("20", host.Text("FGCountAll"));
+            Assert.Equal(server.GetMoney("player1").ToString(), Money);
+        }
+
+        [Fact]
         public void InfoButtonOpensAndClosesTheInfoAndASpinClosesIt()
         {
             Start();
