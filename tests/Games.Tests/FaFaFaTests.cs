@@ -204,6 +204,8 @@ namespace Games.Tests
             WaitFor(() => host.Text("FGCountAll") == "20", 30, "the retrigger");
             Assert.Equal("FGPlus10", Sprite("FGPlus"));
             Assert.Equal("2", host.Text("FGCountNow"));
+            host.Click("Featurex2");
+            WaitFor(() => Shown("GoldFaSpread1") && Shown("GoldFaSpread3"), 30, "a free spin's spread with no win");
 
             WaitFor(() => Open("TakeBtn"), 300, "the summary");
             Assert.Equal("20", host.Text("FGCountNow"));
