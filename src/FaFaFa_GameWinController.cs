@@ -120,6 +120,8 @@ public class FaFaFa_GameWinController : MonoBehaviour {
     // Also stops the endless background loop of iePlayAllSameWin, so this is the only way to end
     // that sequence.
     StopAllCoroutines();
+    CameraShake.enabled = false;
+    CameraShake.gameObject.transform.localPosition = Vector3.zero;
     WinDarkMask.SetActive(false);
     WinSmallObj.SetActive(false);
     WinMiddleObj.SetActive(false);
