@@ -488,6 +488,8 @@ public class Alice_MainGame : MonoBehaviour
         /// 線獎檢查
         if ( Alice_GameData.Win > 0UL )     ///>線獎存在
         {
+            // With a fever following, onLineResultOK shows its rabbits after the lines.
+            m_bFeverAniShow = ( Alice_GameData.nextStatus != 2 );
             GlobalResource.ShowResult.showLineResult( Alice_GameData.LastMainSymbolFace , Alice_GameData.WinLineInfo , onLineResultOK , onPerLineShow );
         }
         else                                ///<線獎不存在
@@ -1097,6 +1099,11 @@ public class Alice_MainGame : MonoBehaviour
     public void onLineResultOK()
     {
         m_bLineResultShow = true;
+        if ( m_bFeverAniShow == false )
+        {
+            //加押
+            GlobalResource.ShowResult.showFeverSymbolResult( Alice_GameData.MainSymbolFace , onFeverSymbolAniOK );
+        }
     }
 
     public void onFeverSymbolAniOK()

@@ -5,8 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Shows a result's win lines one after another: the line, its number lit, its cells boxed with
 /// their symbols' animations (in the fever only lit), calling onPerLine for each line and onEnd after
-/// the last. After the main game's lines it shows the fever's rabbits when a fever follows, and then
-/// tells the main game the fever symbols are done (Alice_MainGame.onFeverSymbolAniOK).
+/// the last. showFeverSymbolResult shows the fever's rabbits.
 /// </summary>
 public class Alice_ShowResult : MonoBehaviour
 {
@@ -73,14 +72,6 @@ public class Alice_ShowResult : MonoBehaviour
 			yield return new WaitForSeconds(m_fLineTime);
 		}
 		onEnd();
-
-		if (bFever)
-			yield break;
-		// 加押: the rabbits that start the fever.
-		if (Alice_GameData.nextStatus == Alice_Protocol.GAME_STU_FEVERGAME)
-			yield return _ShowFeverSymbol(Alice_GameData.MainSymbolFace, GlobalResource.MainGameMgr.onFeverSymbolAniOK);
-		else
-			GlobalResource.MainGameMgr.onFeverSymbolAniOK();
 	}
 
 	IEnumerator _ShowFeverSymbol(List<byte> face, cbFunc onEnd)

@@ -227,6 +227,8 @@ namespace Games.Tests
             WaitFor(() => Money() == server.GetMoney("player1").ToString(), what: "the money roll");
 
             host.Click("SpinBtn");
+            // This trigger wins a line: the line is shown first, then the rabbit's cell alone.
+            WaitFor(() => Enumerable.Range(0, 15).Select(i => "HitBox" + i.ToString("00")).Where(Shown).SequenceEqual(new[] { "HitBox14" }), 30, "the rabbit after the line");
             ClickWatches();
             WaitFor(() => Sent(P.ALICE_U2G_FEVER_SETTLE_REQ).Count == 2 * AliceGame.FEVER_ROUNDS && Ready(), 60, "the next fever's end");
         }
