@@ -371,9 +371,15 @@ public class Alice_AliceJumpAniMgr : MonoBehaviour
 	// Alice恢復
 	public void RecoverAliceJump(int Step)
 	{
-		m_AliceJumpFinish = false;
+		m_AliceJumpFinish = true;
 
 		m_AliceStep = Step;
+
+		// 關閉Alice框
+		m_AliceFrame[Step].gameObject.SetActive(false);
+
+		// 關閉一直動的Wild動畫
+		m_WildLoop[Step].gameObject.SetActive(false);
 
         if((m_AliceStep + 1) < m_AliceJump.Length)
         {
@@ -389,6 +395,12 @@ public class Alice_AliceJumpAniMgr : MonoBehaviour
 
             m_AliceJump[m_AliceStep + 1].gameObject.SetActive(true);
         }
+
+        // 關閉Alice
+        m_AliceJump[m_AliceStep].gameObject.SetActive(false);
+
+        // 關閉Alice背景
+        m_TwAliceFrameBg[m_AliceStep].gameObject.SetActive(false);
 	}
 
 
