@@ -62,6 +62,9 @@ public class Sicbo3D_BetBtnHnd : MonoBehaviour
 		if( m_Frame == null )
 		{
 			Debug.LogError("UISprite m_Frame");
+		}
+		else
+		{
 			m_Frame.gameObject.SetActive(false);
 		}
 		if( m_Btn == null )

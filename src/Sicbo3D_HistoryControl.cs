@@ -107,25 +107,24 @@ public class Sicbo3D_HistoryControl : MonoBehaviour {
                 m_ThreeOfKindRateNum.text = Sicbo3D_GameData.m_vecRollCount[1].ToString() + "%";
                 m_BigRateNum.text = Sicbo3D_GameData.m_vecRollCount[2].ToString() + "%";    
                 
-            }
-
-            // The bar widths read m_vecRollCount outside the count check above, so this needs at
-            // least three entries. A full bar is 480 px, so 25% gives 480 * 0.25 = 120 px.
-            m_BigRate.width = (int)(480.0f * ((int)Sicbo3D_GameData.m_vecRollCount[2] / 100.0f));
-            m_ThreeOfKindRate.width = (int)(480.0f * ((int)Sicbo3D_GameData.m_vecRollCount[1] / 100.0f));
-            // The triple bar is placed at the big bar's x minus its width, so the big bar width
-            // must be set before this line.
-            m_ThreeOfKindRate.gameObject.transform.localPosition = new Vector3(m_BigRate.gameObject.transform.localPosition.x - m_BigRate.width,m_ThreeOfKindRate.gameObject.transform.localPosition.y,m_ThreeOfKindRate.gameObject.transform.localPosition.z);
+                // The bar widths are set under the same count check; without three entries the bars
+                // keep their previous state. A full bar is 480 px, so 25% gives 480 * 0.25 = 120 px.
+                m_BigRate.width = (int)(480.0f * ((int)Sicbo3D_GameData.m_vecRollCount[2] / 100.0f));
+                m_ThreeOfKindRate.width = (int)(480.0f * ((int)Sicbo3D_GameData.m_vecRollCount[1] / 100.0f));
+                // The triple bar is placed at the big bar's x minus its width, so the big bar width
+                // must be set before this line.
+                m_ThreeOfKindRate.gameObject.transform.localPosition = new Vector3(m_BigRate.gameObject.transform.localPosition.x - m_BigRate.width,m_ThreeOfKindRate.gameObject.transform.localPosition.y,m_ThreeOfKindRate.gameObject.transform.localPosition.z);
             
-            // A zero triple rate hides its bar rather than showing a zero width sprite.
-            if (Sicbo3D_GameData.m_vecRollCount[1] == 0)
-            {
-                m_ThreeOfKindRate.gameObject.SetActive(false);
+                // A zero triple rate hides its bar rather than showing a zero width sprite.
+                if (Sicbo3D_GameData.m_vecRollCount[1] == 0)
+                {
+                    m_ThreeOfKindRate.gameObject.SetActive(false);
+                }
+                else
+                {               
+                    m_ThreeOfKindRate.gameObject.SetActive(true);
+                }       
             }
-            else
-            {               
-                m_ThreeOfKindRate.gameObject.SetActive(true);
-            }       
 
             GlobalResource._sicbo3D_SoundMgr.Play(GlobalResource._sicbo3D_SoundMgr._TopBarClickOpen, false);
             _historyRoot.SetActive(true);

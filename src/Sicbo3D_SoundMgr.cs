@@ -214,7 +214,7 @@ public class Sicbo3D_SoundMgr : MonoBehaviour
             else
                 Play(m_clipBgm, true, 0);
 
-            _bGetBGMLouder = true;
+            _bGetBGMLouder = !isImmediatelyMaxLoud;
             _iBGMSetCount = 0;
 
             BGMIndex++;

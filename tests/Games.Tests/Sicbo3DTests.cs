@@ -159,6 +159,23 @@ namespace Games.Tests
         }
 
         [Fact]
+        public void TheHistoryPanelOpensBeforeTheServerAnswersTheJoin()
+        {
+            // A new run of the game: no record yet, as in a fresh process.
+            Sicbo3D_GameData.m_bJoinLobbyComplete = false;
+            Sicbo3D_GameData.m_vecRollCount = new List<int>();
+            StartServer(new Sicbo3DGame());
+            // The server answers nothing while its lock is held.
+            lock (server.Lock)
+            {
+                Sicbo3DScene.Build(new string[0]);
+                host.Wait(0.1f);
+                host.Click("HistoryBtn");
+                Assert.NotNull(GameObject.Find("History"));
+            }
+        }
+
+        [Fact]
         public void PushedMoneyShowsAndALostConnectionJoinsTheTableAgain()
         {
             Join();
