@@ -62,10 +62,10 @@ public class Shark_FoodInstanceCtrl : MonoBehaviour {
 				XmlNodeList nodeList = xmlDoc.SelectNodes("Waypoints/fishPath" + (foodIndex+1) + "0" + listNo + "/Node");
 				
 				for (int i = 0; i < nodeList.Count; i++) {
-					// float.Parse follows the current culture, so the file's decimal format must
-					// match it.
-					float nodeX = float.Parse(nodeList.Item(i).SelectSingleNode("X").InnerText);
-					float nodeY = float.Parse(nodeList.Item(i).SelectSingleNode("Y").InnerText);
+					// The file's numbers are read in the invariant culture (a dot as decimal point),
+					// whatever the device's regional settings.
+					float nodeX = float.Parse(nodeList.Item(i).SelectSingleNode("X").InnerText, System.Globalization.CultureInfo.InvariantCulture);
+					float nodeY = float.Parse(nodeList.Item(i).SelectSingleNode("Y").InnerText, System.Globalization.CultureInfo.InvariantCulture);
 					foodInstance.AddPositon(listNo, new Vector3(nodeX, nodeY, 0));
 				}
 			}

@@ -478,8 +478,8 @@ public class Shark_MainGame : MonoBehaviour
 		while (this.remainTime > 0u)
 		{
 			yield return new WaitForSeconds(1f);
-			this.EffectCtrl.SetRemainTimerNow(this.remainTime);
 			this.remainTime -= 1u;
+			this.EffectCtrl.SetRemainTimerNow(this.remainTime);
 			// Bets are re-sent during betting only every third second and only when they changed,
 			// which limits traffic. The final send happens in GamePrepareDrawing with the first
 			// argument true.
@@ -490,7 +490,7 @@ public class Shark_MainGame : MonoBehaviour
 				Shark_Join_Send.Instance.Send_RollReq(false, this.BetPanelCtrl.CurrentTotalBetMoney, this.BetPanelCtrl.CurrentBetID, this.BetPanelCtrl.CurrentBetAmount);
 			}
 		}
-		// One more second after reaching zero, so the display shows 0 before time-up is set.
+		// One more second after the display reaches 0, before time-up is set.
 		yield return new WaitForSeconds(1f);
 		this.EffectCtrl.SetRemainTimerNow(this.remainTime);
 		this.bIsTimeUp = true;

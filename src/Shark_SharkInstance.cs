@@ -326,6 +326,7 @@ public class Shark_SharkInstance : MonoBehaviour
 
 		mState = State.USUAL;
 		target = mTarget;
+		target.Lock();
 	}
 
 	private IEnumerator ieEat()

@@ -200,6 +200,9 @@ namespace Games.Tests
             Assert.Equal(Enumerable.Repeat("100", 8), Enumerable.Range(0, 8).Select(i => host.Text("BetItem" + i + "/Bet")));
             Assert.Equal((99200 + win - 800).ToString(), Money);
             WaitFor(() => Got(Cmd.SHARK_PK_ROLL_REQ).Count == 3, 10, "the rebet sent while betting");
+            Command rebet = Got(Cmd.SHARK_PK_ROLL_REQ)[2];
+            Assert.False(rebet.ReadBool());
+            Assert.Equal(800, rebet.ReadInt32());
         }
 
         [Fact]
