@@ -26,8 +26,8 @@ namespace Example
             iG_UISpriteAnimation anim = Kit.Add<iG_UISpriteAnimation>(runner.gameObject);
             anim.m_Prefix = "Run_";
             anim.m_FPS = 10;
-            Kit.Button("RunOnceBtn", root, () => { anim.enabled = true; anim.ResetToBeginning(); anim.Play(false, null); });
-            Kit.Button("RunLoopBtn", root, () => { anim.enabled = true; anim.Play(true, null); });
+            Kit.Button("RunOnceBtn", root, () => { anim.ResetToBeginning(); anim.Play(false, null); });
+            Kit.Button("RunLoopBtn", root, () => anim.Play(true, null));
 
             GameObject infoPanel = Kit.Node("InfoPanel", root, false);
             List<GameObject> pages = new List<GameObject>();
