@@ -23,8 +23,8 @@ public class iG_ConfirmFailure : MonoBehaviour {
 
     void Awake() {
         m_Instance = this;
-        m_panel = gameObject.GetComponent<UIPanel>() as UIPanel;
-        m_twAlpha = gameObject.GetComponent<TweenAlpha>() as TweenAlpha;
+        m_panel = gameObject.GetComponent<UIPanel>();
+        m_twAlpha = gameObject.GetComponent<TweenAlpha>();
         if (m_twAlpha == null) {
             m_twAlpha = gameObject.AddComponent<TweenAlpha>();
         }

@@ -34,7 +34,6 @@ public class iG_ResABLoad : MonoBehaviour {
     public T ResourcesLoad<T>(string gamename, string path) where T : class {
         // The last path segment is used as the asset name inside the bundle.
         string[] pathsL = path.Split('/');
-        AssetBundle Assetbundle = null;
         T temp = null;
 
         if (igamingslib.GameConfig_IG.instance.IsUseAssetbundle()) {
