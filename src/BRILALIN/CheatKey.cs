@@ -13,7 +13,7 @@ namespace BRILALIN
 		void Start () {
 			// Every hotkey and button goes through this reference, so the scene needs an object
 			// named "FightScript" carrying FightGameFlow.
-			MainThread = GameObject.Find ("FightScript").GetComponent<FightGameFlow>() as FightGameFlow;
+			MainThread = GameObject.Find ("FightScript").GetComponent<FightGameFlow>();
 		}
 		
 		// Update is called once per frame

@@ -47,7 +47,7 @@ namespace BRILALIN
 		
 		void Start()
 		{
-			m_UISprite = GetComponent<UISprite>() as UISprite;
+			m_UISprite = GetComponent<UISprite>();
 		}
 		
 		
