@@ -287,7 +287,7 @@ public class Sicbo3D_MainGame : MonoBehaviour {
             }
             TopViewModel.Instance().ShowMessageUI(TopViewModel.MessageUI_Priority.Critical,
                                                  TopViewModel.MessageUI_BtnType.OnlyConfirm,
-                                                GameErrorCode.instance.GetMsg(200u) + "(200)",
+                                                GameErrorCode.instance.GetMsg(GameErrorCode.SERVER_RESPONSE_ERROR) + "(200)",
                                                  Sicbo3DClient.Instance.OnReturnSelectGame);
         }
     }
