@@ -109,8 +109,8 @@ public class Sicbo3D_HistoryControl : MonoBehaviour {
                 
                 // The bar widths are set under the same count check; without three entries the bars
                 // keep their previous state. A full bar is 480 px, so 25% gives 480 * 0.25 = 120 px.
-                m_BigRate.width = (int)(480.0f * ((int)Sicbo3D_GameData.m_vecRollCount[2] / 100.0f));
-                m_ThreeOfKindRate.width = (int)(480.0f * ((int)Sicbo3D_GameData.m_vecRollCount[1] / 100.0f));
+                m_BigRate.width = (int)(480.0f * (Sicbo3D_GameData.m_vecRollCount[2] / 100.0f));
+                m_ThreeOfKindRate.width = (int)(480.0f * (Sicbo3D_GameData.m_vecRollCount[1] / 100.0f));
                 // The triple bar is placed at the big bar's x minus its width, so the big bar width
                 // must be set before this line.
                 m_ThreeOfKindRate.gameObject.transform.localPosition = new Vector3(m_BigRate.gameObject.transform.localPosition.x - m_BigRate.width,m_ThreeOfKindRate.gameObject.transform.localPosition.y,m_ThreeOfKindRate.gameObject.transform.localPosition.z);

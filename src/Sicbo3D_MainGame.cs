@@ -357,7 +357,7 @@ public class Sicbo3D_MainGame : MonoBehaviour {
             // Limits above 999 are shown in thousands, truncated: 2500 shows as "2K".
             if (tmpTheme.m_iMinBet > 999)
             {
-                GlobalResource.BetPanelMgr.m_betBarMgr.m_txtMinBet.text = ((int)(tmpTheme.m_iMinBet / 1000)).ToString() + "K";
+                GlobalResource.BetPanelMgr.m_betBarMgr.m_txtMinBet.text = (tmpTheme.m_iMinBet / 1000).ToString() + "K";
             }
             else
             {
@@ -366,7 +366,7 @@ public class Sicbo3D_MainGame : MonoBehaviour {
 
             if (tmpTheme.m_iMaxBet > 999)
             {
-                GlobalResource.BetPanelMgr.m_betBarMgr.m_txtMaxBet.text = ((int)(tmpTheme.m_iMaxBet / 1000)).ToString() + "K";
+                GlobalResource.BetPanelMgr.m_betBarMgr.m_txtMaxBet.text = (tmpTheme.m_iMaxBet / 1000).ToString() + "K";
             }
             else
             {
@@ -429,7 +429,7 @@ public class Sicbo3D_MainGame : MonoBehaviour {
         {
             GlobalResource.TimeOutChk.Stop();
         }
-        uint ergCode = (uint)GameErrorCode.CLIENT_IDLE_TOO_LONG_CLOSED;
+        uint ergCode = GameErrorCode.CLIENT_IDLE_TOO_LONG_CLOSED;
         string strMsg = GameErrorCode.instance.GetMsg(ergCode) + "\n(" + ergCode + ") - TimeOut " + waitTime;
 		TopViewModel.Instance().ShowMessageUI(TopViewModel.MessageUI_Priority.Critical,
 										      TopViewModel.MessageUI_BtnType.OnlyConfirm,
