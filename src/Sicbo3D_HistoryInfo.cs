@@ -32,10 +32,9 @@ public class Sicbo3D_HistoryInfo : MonoBehaviour
     /// </summary>
     public void ChangeInfo(int result)
     {
-        int diceNum = result;
-        int HundredsDigit = diceNum / 100;            //百位數    
-        int TensDigit = (diceNum - HundredsDigit * 100) / 10; //十位數
-        int Digits = (diceNum - HundredsDigit * 100) % 10;    //個位數
+        int HundredsDigit = result / 100;            //百位數    
+        int TensDigit = (result - HundredsDigit * 100) / 10; //十位數
+        int Digits = (result - HundredsDigit * 100) % 10;    //個位數
 
         m_HistoryNum1.text = HundredsDigit.ToString();
         m_HistoryNum2.text = TensDigit.ToString();

@@ -283,10 +283,9 @@ public class Sicbo3D_SoundMgr : MonoBehaviour
     /// </summary>
     public void PlayDiceResultSound(int diceNum)
     {
-           int n = diceNum;
-           int h = n / 100;
-           int t = ((n - h * 100) / 10);
-           int o = (n - h * 100) % 10;
+           int h = diceNum / 100;
+           int t = ((diceNum - h * 100) / 10);
+           int o = (diceNum - h * 100) % 10;
 
            List<int> list = new List<int>(){ h, t, o };
            list.Sort();
