@@ -53,9 +53,8 @@ public class FunkyMonkey_BtnBarMgr : MonoBehaviour
 	/// </summary>
 	public void OnRebetClick()
 	{
-		FunkyMonkey_BetPanelAllHnd _allHnd = FunkyMonkey_BetMainGameCtrl.Instance.m_BetPanelAllHnd;
 		OnClearClick();
-		_allHnd.BetPanelRebet();
+		FunkyMonkey_BetMainGameCtrl.Instance.m_BetPanelAllHnd.BetPanelRebet();
 		if( !FunkyMonkey_BetPanelRecord.Instance.m_bIsLocal )
 		{
 			for( int i = 0; i < 18; i++ )
