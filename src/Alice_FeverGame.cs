@@ -130,7 +130,7 @@ public class Alice_FeverGame : MonoBehaviour {
 
         GlobalResource.FeverNumberMgr.SetRabbitPosition();
         GlobalResource.AliceJumpAniMgr.PlayRecoverAnimation(Alice_GameData.FeverRound);
-        GlobalResource.SlotBtnMgr.setSlotBtnStu(10000, false);
+        GlobalResource.SlotBtnMgr.setSlotBtnStu(Alice_SlotBtnMgr.SLOT_BTN_FEVER, false);
         Alice.Alice_Client.Instance.SetLoadingBarReady();
         m_stu = State.WAIT_SHOW_WATCH;
         
@@ -144,7 +144,7 @@ public class Alice_FeverGame : MonoBehaviour {
         GlobalResource.SoundMgr.Play(GlobalResource.SoundMgr.BGM_FREEGAME_BG, true, 0.3f);
         NowWin = (int)Alice_GameData.Win;
         GlobalResource.FeverNumberMgr.SetRabbitPosition();
-        GlobalResource.SlotBtnMgr.setSlotBtnStu(10000, false);
+        GlobalResource.SlotBtnMgr.setSlotBtnStu(Alice_SlotBtnMgr.SLOT_BTN_FEVER, false);
         // The first spin needs no click: INIT leaves this flag set only in round 0, because
         // InitFlags is skipped there.
         m_bFeverSpintClick = true;
@@ -193,12 +193,12 @@ public class Alice_FeverGame : MonoBehaviour {
             Alice_GameData.FeverRound != 6 && 
             Alice_GameData.FeverRound != 7)
         {
-            GlobalResource.SlotBtnMgr.setSlotBtnStu(10000, false);
+            GlobalResource.SlotBtnMgr.setSlotBtnStu(Alice_SlotBtnMgr.SLOT_BTN_FEVER, false);
         }
         else
         {
             m_bFeverSpintClick = true;
-            GlobalResource.SlotBtnMgr.setSlotBtnStu(10000, false);
+            GlobalResource.SlotBtnMgr.setSlotBtnStu(Alice_SlotBtnMgr.SLOT_BTN_FEVER, false);
         }
         m_stu = State.WAIT_FEVER_SPIN_CLICK;
             
@@ -208,7 +208,7 @@ public class Alice_FeverGame : MonoBehaviour {
     {
         if (m_bFeverSpintClick)
         {
-            GlobalResource.SlotBtnMgr.setSlotBtnStu(10000, false);
+            GlobalResource.SlotBtnMgr.setSlotBtnStu(Alice_SlotBtnMgr.SLOT_BTN_FEVER, false);
             GlobalResource.HitBoxMgr.clear();
             GlobalResource.HitBoxMgr.SymbolDark(false);
             GlobalResource.ShowResult.LineShow.clear();
