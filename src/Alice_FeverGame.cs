@@ -303,7 +303,7 @@ public class Alice_FeverGame : MonoBehaviour {
         {
             // nextStatus 2 keeps the bonus going. Rounds 6 and up move on without waiting for the
             // number animation; earlier rounds wait for m_bFinish, except round 1.
-            if(Alice_GameData.nextStatus == 2)
+            if(Alice_GameData.nextStatus == Alice_Protocol.GAME_STU_FEVERGAME)
             {
                 if(Alice_GameData.FeverRound >= 6)
                 {

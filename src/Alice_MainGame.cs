@@ -259,7 +259,7 @@ public class Alice_MainGame : MonoBehaviour
             // If this is a rejoin and the server says a fever round is still open (nextStatus 2),
             // the code goes straight to fever recovery instead of normal play and locks the bet to
             // the stored main bet.
-            if ( ( m_bJoinLobbyComplete == true ) && ( Alice_GameData.nextStatus == 2 ) )         /// 重連時需要加押
+            if ( ( m_bJoinLobbyComplete == true ) && ( Alice_GameData.nextStatus == Alice_Protocol.GAME_STU_FEVERGAME ) )         /// 重連時需要加押
             {
                 m_stu = State.SHOW_FEVERGAME;
                 GlobalResource.WheelMgr.SetMainFace( Alice_GameData.LastMainSymbolFace );
@@ -481,7 +481,7 @@ public class Alice_MainGame : MonoBehaviour
 
         // nextStatus 2 means a fever round follows this spin. nextStatus 1 is the only value that
         // lets the all-same step and the normal result path run.
-        if ( Alice_GameData.nextStatus == 2 )
+        if ( Alice_GameData.nextStatus == Alice_Protocol.GAME_STU_FEVERGAME )
         {
             SoundMgr.Play ( SoundMgr.VOICE_LISTENBOOM, false, -1f );
         }
@@ -489,13 +489,13 @@ public class Alice_MainGame : MonoBehaviour
         if ( Alice_GameData.Win > 0UL )     ///>線獎存在
         {
             // With a fever following, onLineResultOK shows its rabbits after the lines.
-            m_bFeverAniShow = ( Alice_GameData.nextStatus != 2 );
+            m_bFeverAniShow = ( Alice_GameData.nextStatus != Alice_Protocol.GAME_STU_FEVERGAME );
             GlobalResource.ShowResult.showLineResult( Alice_GameData.LastMainSymbolFace , Alice_GameData.WinLineInfo , onLineResultOK , onPerLineShow );
         }
         else                                ///<線獎不存在
         {
             m_bLineResultShow = true;
-            if ( Alice_GameData.nextStatus == 2 )
+            if ( Alice_GameData.nextStatus == Alice_Protocol.GAME_STU_FEVERGAME )
             {
                 //加押
                 GlobalResource.ShowResult.showFeverSymbolResult( Alice_GameData.MainSymbolFace , onFeverSymbolAniOK );
@@ -508,7 +508,7 @@ public class Alice_MainGame : MonoBehaviour
 
         /// AllSame檢查
         CheckAllSame();
-        if ( m_bAllSame == true && Alice_GameData.nextStatus == 1)
+        if ( m_bAllSame == true && Alice_GameData.nextStatus == Alice_Protocol.GAME_STU_MAINGAME)
         {
             m_preStu = m_stu;
             m_stu = State.WAIT_ALLSAME;
@@ -608,7 +608,7 @@ public class Alice_MainGame : MonoBehaviour
         {
             // After the settle ack, nextStatus 1 leads to the normal result, and every other value
             // leads into the fever round.
-            if ( Alice_GameData.nextStatus == 1 )
+            if ( Alice_GameData.nextStatus == Alice_Protocol.GAME_STU_MAINGAME )
             {
                 m_preStu = m_stu;
                 m_stu = State.SHOW_RESULT;
@@ -661,7 +661,7 @@ public class Alice_MainGame : MonoBehaviour
     {
         // The fever round counts as over only when the server status is back to 1 and the fever
         // manager reports that it has finished. m_preStu is not updated on this transition.
-        if ( ( Alice_GameData.nextStatus == 1 ) && ( GlobalResource.FeverGameMgr.GetFeverFinish() == true ) )
+        if ( ( Alice_GameData.nextStatus == Alice_Protocol.GAME_STU_MAINGAME ) && ( GlobalResource.FeverGameMgr.GetFeverFinish() == true ) )
         {
             SlotBtnMgr.setSlotBtnStu ( Alice_SlotBtnMgr.SLOT_BTN_SPIN_NOHOVER_DIS , false );
             m_stu = State.SHOW_FEVER_YOU_WIN;
