@@ -114,11 +114,11 @@ public class Alice_HoldFrameMgr : MonoBehaviour
         {
            
             // A hold value of 0 marks a cell to frame. It stays lit only if its face is the
-            // fire-cat symbol or 0; every other cell is dimmed.
+            // fire-cat symbol or the wild; every other cell is dimmed.
             if(m_HoldeFace[i] == 0 )
             {
                 if (Alice_GameData.AllSameSymbolFace[i] == Alice_GameData.FireCatSymbol||
-                    Alice_GameData.AllSameSymbolFace[i] == 0)
+                    Alice_GameData.AllSameSymbolFace[i] == Alice_Protocol.GAME_SYMBOL_WILD)
                 {
                     m_HoldFrameAni[i].gameObject.SetActive(true);
                     GlobalResource.WheelMgr.setSymbolDarkColor(i, false);

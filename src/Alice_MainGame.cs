@@ -535,7 +535,7 @@ public class Alice_MainGame : MonoBehaviour
 
     /// <summary>
     /// Waits 2.5 seconds so the normal line display can be seen. It then highlights every cell that
-    /// is either the fire-cat symbol or the value 0 and darkens all the others, and 1 second later
+    /// is either the fire-cat symbol or the wild and darkens all the others, and 1 second later
     /// it shows the word animation for the changed cells.
     /// </summary>
     IEnumerator _WaitAllSame()
@@ -548,7 +548,7 @@ public class Alice_MainGame : MonoBehaviour
 
         for ( int i = 0; i < 15; i++ )
         {
-            if ( Alice_GameData.LastMainSymbolFace[ i ] == Alice_GameData.FireCatSymbol || Alice_GameData.LastMainSymbolFace[ i ] == 0 )
+            if ( Alice_GameData.LastMainSymbolFace[ i ] == Alice_GameData.FireCatSymbol || Alice_GameData.LastMainSymbolFace[ i ] == Alice_Protocol.GAME_SYMBOL_WILD )
             {
                 GlobalResource.WheelMgr.setAllSameSymbolDarkColor( i , false );
                 GlobalResource.HitBoxMgr.HitBoxShow( i , true );
