@@ -378,7 +378,7 @@ public class Alice_FeverGame : MonoBehaviour {
         int win = 0;
         for (int i=0;i<=index;i++)
         {
-            win += (int)Alice_GameData.WinLineInfo[i].LineWin;
+            win += Alice_GameData.WinLineInfo[i].LineWin;
             
         }
         GlobalResource.SlotBar.SetWinMoneyNow(win + NowWin);
