@@ -104,15 +104,15 @@ public class Alice_WheelMgr : MonoBehaviour
 	}
 
 	/// <summary>The cell (face index) shows its face after the normal cats' wilds.</summary>
-	public void SetMainFaceForWild(int face)
+	public void SetMainFaceForWild(int cell)
 	{
-		m_ReelSymbol[face].spriteName = SYMBOL_SPRITE[Alice_GameData.LastMainSymbolFace[face]];
+		m_ReelSymbol[cell].spriteName = SYMBOL_SPRITE[Alice_GameData.LastMainSymbolFace[cell]];
 	}
 
 	/// <summary>The cell (face index) shows its face after the all-same.</summary>
-	public void SetMainFaceForAllSame(int face)
+	public void SetMainFaceForAllSame(int cell)
 	{
-		m_ReelSymbol[face].spriteName = SYMBOL_SPRITE[Alice_GameData.AllSameSymbolFace[face]];
+		m_ReelSymbol[cell].spriteName = SYMBOL_SPRITE[Alice_GameData.AllSameSymbolFace[cell]];
 	}
 
 	/// <summary>Shows the cells again that the fever's rabbit hid.</summary>
