@@ -338,9 +338,9 @@ public class Shark_BetPanelCtrl : MonoBehaviour
 	public void SetSharkGateFlash(uint openIndex, float duration = 1.5f)
 	{
 		// Gates are items 10, 11 and 12; only the one equal to openIndex gets true.
-		for (uint num = 10u; num <= 12; num++)
+		for (uint gate = 10u; gate <= 12; gate++)
 		{
-			BetItemList[(int)num].SetGateFlash(duration, (num == openIndex) ? true : false);
+			BetItemList[(int)gate].SetGateFlash(duration, gate == openIndex);
 		}
 	}
 
@@ -357,36 +357,34 @@ public class Shark_BetPanelCtrl : MonoBehaviour
 		// stake 480, step 50: stake becomes 500 and 20 is deducted.
 		if (isBetOverLimitOnIndex(index))
 		{
-			int num = (int)Shark_GameData.mThemeInfo.mVecMaxBet[index];
-			int num2 = num - BetItemList[index].BetValue;
+			int maxBet = (int)Shark_GameData.mThemeInfo.mVecMaxBet[index];
+			int addBet = maxBet - BetItemList[index].BetValue;
 			// No click sound when the item is already at its max.
-			if (num2 != 0)
+			if (addBet != 0)
 			{
 				Shark_SoundMgr.Instance.PlaySE(Shark_SoundMgr.Instance.BetClick);
 			}
-			showOverLimitMsg(num);
-			currentBet[index] = num;
-			BetItemList[index].SetBetValue(num);
-			TopBar.AddMoneyNow(-num2);
+			showOverLimitMsg(maxBet);
+			currentBet[index] = maxBet;
+			BetItemList[index].SetBetValue(maxBet);
+			TopBar.AddMoneyNow(-addBet);
 		}
 		else if (isBetUnderLimitOnIndex(index))
 		{
-			int num3 = (int)Shark_GameData.mThemeInfo.mVecMinBet[index];
-			if (!checkCurrentBetEnough(num3) || !checkMaxMinGate())
+			int minBet = (int)Shark_GameData.mThemeInfo.mVecMinBet[index];
+			if (!checkCurrentBetEnough(minBet) || !checkMaxMinGate())
 			{
 				return;
 			}
 			Shark_SoundMgr.Instance.PlaySE(Shark_SoundMgr.Instance.BetClick);
-			currentBet[index] = num3;
-			BetItemList[index].SetBetValue(num3);
-			TopBar.AddMoneyNow(-num3);
+			currentBet[index] = minBet;
+			BetItemList[index].SetBetValue(minBet);
+			TopBar.AddMoneyNow(-minBet);
 		}
 		else
 		{
 			Shark_SoundMgr.Instance.PlaySE(Shark_SoundMgr.Instance.BetClick);
-			List<int> obj = currentBet;
-			int num2 = index;
-			obj[num2] += betRange[currentBetRangeIndex];
+			currentBet[index] += betRange[currentBetRangeIndex];
 			BetItemList[index].SetBetValue(BetItemList[index].BetValue + betRange[currentBetRangeIndex]);
 			TopBar.AddMoneyNow(-betRange[currentBetRangeIndex]);
 		}
@@ -451,7 +449,7 @@ public class Shark_BetPanelCtrl : MonoBehaviour
 	{
 		// Fades only when the over-limit message is fully shown (alpha 1, as set by
 		// showOverLimitMsg).
-		if (!(BetMsgLabel.alpha != 1f))
+		if (BetMsgLabel.alpha == 1f)
 		{
 			TweenAlpha.Begin(BetMsgBG.gameObject, 1.2f, 0f);
 			TweenAlpha.Begin(BetMsgLabel.gameObject, 1.2f, 0f);
@@ -471,7 +469,7 @@ public class Shark_BetPanelCtrl : MonoBehaviour
 
 	private bool checkMaxMinGate(bool bShowMsg = true)
 	{
-		if ((long)(ulong)Shark.SharkClient.Instance.m_userClient.money < (long)Shark_GameData.mThemeInfo.mMinGate)
+		if (Shark.SharkClient.Instance.m_userClient.money < Shark_GameData.mThemeInfo.mMinGate)
 		{
 			if (bShowMsg)
 			{
@@ -480,7 +478,7 @@ public class Shark_BetPanelCtrl : MonoBehaviour
 			return false;
 		}
 		// A max gate of 0 means no upper limit; a balance equal to the max already fails.
-		if (Shark_GameData.mThemeInfo.mMaxGate > 0u && (long)(ulong)Shark.SharkClient.Instance.m_userClient.money >= (long)(ulong)Shark_GameData.mThemeInfo.mMaxGate)
+		if (Shark_GameData.mThemeInfo.mMaxGate > 0u && Shark.SharkClient.Instance.m_userClient.money >= Shark_GameData.mThemeInfo.mMaxGate)
 		{
 			if (bShowMsg)
 			{
@@ -505,18 +503,18 @@ public class Shark_BetPanelCtrl : MonoBehaviour
 
 	private int getCurrentTotalBet()
 	{
-		int num = 0;
+		int total = 0;
 		for (int i = 0; i < BetItemList.Count; i++)
 		{
-			num += BetItemList[i].BetValue;
+			total += BetItemList[i].BetValue;
 		}
-		return num;
+		return total;
 	}
 
 	private bool isBetOverLimitOnIndex(int index)
 	{
 		// True when one more step would pass this item's max bet.
-		if ((long)(BetItemList[index].BetValue + betRange[currentBetRangeIndex]) > (long)(ulong)Shark_GameData.mThemeInfo.mVecMaxBet[index])
+		if (BetItemList[index].BetValue + betRange[currentBetRangeIndex] > Shark_GameData.mThemeInfo.mVecMaxBet[index])
 		{
 			return true;
 		}
@@ -526,7 +524,7 @@ public class Shark_BetPanelCtrl : MonoBehaviour
 	private bool isBetUnderLimitOnIndex(int index)
 	{
 		// True when one more step would still be below this item's min bet.
-		if ((long)(BetItemList[index].BetValue + betRange[currentBetRangeIndex]) < (long)(ulong)Shark_GameData.mThemeInfo.mVecMinBet[index])
+		if (BetItemList[index].BetValue + betRange[currentBetRangeIndex] < Shark_GameData.mThemeInfo.mVecMinBet[index])
 		{
 			return true;
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class Shark_MainGame : MonoBehaviour
@@ -31,14 +30,10 @@ public class Shark_MainGame : MonoBehaviour
 		{
 			// Registration happens only on first entry. When the lobby is already joined, the flag
 			// lets WaitJoinLobbyComplete proceed right away.
-			bool flag = !Shark_GameData.bJoinLobbyComplete;
-			if (flag)
+			if (!Shark_GameData.bJoinLobbyComplete)
 			{
 				ClientNetwork.Instance.RegistGameClient(Shark.SharkClient.Instance, this.m_iGameID, this.m_sGameName);
 			}
-		}
-		else
-		{
 		}
 		this.BetPanelCtrl.TopBar.SetAllBtnsDisable(true);
 		this.BetPanelCtrl.TopBar.SetHomeBtnClickedCB(new HomeBtnClickedCB(this.onBtnHomeClick));
@@ -98,18 +93,12 @@ public class Shark_MainGame : MonoBehaviour
 	private void OnEnable()
 	{
 		Shark_GameData.ResetDataValue();
-		Shark.SharkClient instance = Shark.SharkClient.Instance;
-		instance.delegateJoinOK = (Shark.SharkClient.delegateDef)Delegate.Combine(instance.delegateJoinOK, new Shark.SharkClient.delegateDef(this.onRecvJoin));
-		Shark.SharkClient instance2 = Shark.SharkClient.Instance;
-		instance2.dgOnMoneyChange = (Shark.SharkClient.dgMoneyChange)Delegate.Combine(instance2.dgOnMoneyChange, new Shark.SharkClient.dgMoneyChange(this.onMoneyChange));
-		Shark.SharkClient instance3 = Shark.SharkClient.Instance;
-		instance3.dgOnMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Combine(instance3.dgOnMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onMoneyAdded));
-		Shark.SharkClient instance4 = Shark.SharkClient.Instance;
-		instance4.dgOnLiveMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Combine(instance4.dgOnLiveMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onLiveMoneyAdded));
-		Shark.SharkClient instance5 = Shark.SharkClient.Instance;
-		instance5.dgOnReconnectNotify = (Shark.SharkClient.delegateDef)Delegate.Combine(instance5.dgOnReconnectNotify, new Shark.SharkClient.delegateDef(this.onReconnectNotify));
-		Shark.SharkClient instance6 = Shark.SharkClient.Instance;
-		instance6.m_dgExitThemeCB = (Shark.SharkClient.dgExitThemeCB)Delegate.Combine(instance6.m_dgExitThemeCB, new Shark.SharkClient.dgExitThemeCB(this.OnExitThemeCB));
+		Shark.SharkClient.Instance.delegateJoinOK += new Shark.SharkClient.delegateDef(this.onRecvJoin);
+		Shark.SharkClient.Instance.dgOnMoneyChange += new Shark.SharkClient.dgMoneyChange(this.onMoneyChange);
+		Shark.SharkClient.Instance.dgOnMoneyAdded += new Shark.SharkClient.dgMoneyAdd(this.onMoneyAdded);
+		Shark.SharkClient.Instance.dgOnLiveMoneyAdded += new Shark.SharkClient.dgMoneyAdd(this.onLiveMoneyAdded);
+		Shark.SharkClient.Instance.dgOnReconnectNotify += new Shark.SharkClient.delegateDef(this.onReconnectNotify);
+		Shark.SharkClient.Instance.m_dgExitThemeCB += new Shark.SharkClient.dgExitThemeCB(this.OnExitThemeCB);
 		Shark_Join_Recv.Instance.dgUpdateBet += new Shark_Join_Recv.delegateDef(this.onRecvUpdateBet);
 		Shark_Join_Recv.Instance.dgFinalRollAck += new Shark_Join_Recv.delegateDef(this.onRecvFinalRollAck);
 		Shark_Join_Recv.Instance.dgGameBetting += new Shark_Join_Recv.delegateDef(this.onRecvBeginBet);
@@ -120,18 +109,12 @@ public class Shark_MainGame : MonoBehaviour
 	private void OnDisable()
 	{
 		Shark_GameData.ResetDataValue();
-		Shark.SharkClient instance = Shark.SharkClient.Instance;
-		instance.delegateJoinOK = (Shark.SharkClient.delegateDef)Delegate.Remove(instance.delegateJoinOK, new Shark.SharkClient.delegateDef(this.onRecvJoin));
-		Shark.SharkClient instance2 = Shark.SharkClient.Instance;
-		instance2.dgOnMoneyChange = (Shark.SharkClient.dgMoneyChange)Delegate.Remove(instance2.dgOnMoneyChange, new Shark.SharkClient.dgMoneyChange(this.onMoneyChange));
-		Shark.SharkClient instance3 = Shark.SharkClient.Instance;
-		instance3.dgOnMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Remove(instance3.dgOnMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onMoneyAdded));
-		Shark.SharkClient instance4 = Shark.SharkClient.Instance;
-		instance4.dgOnLiveMoneyAdded = (Shark.SharkClient.dgMoneyAdd)Delegate.Remove(instance4.dgOnLiveMoneyAdded, new Shark.SharkClient.dgMoneyAdd(this.onLiveMoneyAdded));
-		Shark.SharkClient instance5 = Shark.SharkClient.Instance;
-		instance5.dgOnReconnectNotify = (Shark.SharkClient.delegateDef)Delegate.Remove(instance5.dgOnReconnectNotify, new Shark.SharkClient.delegateDef(this.onReconnectNotify));
-		Shark.SharkClient instance6 = Shark.SharkClient.Instance;
-		instance6.m_dgExitThemeCB = (Shark.SharkClient.dgExitThemeCB)Delegate.Remove(instance6.m_dgExitThemeCB, new Shark.SharkClient.dgExitThemeCB(this.OnExitThemeCB));
+		Shark.SharkClient.Instance.delegateJoinOK -= new Shark.SharkClient.delegateDef(this.onRecvJoin);
+		Shark.SharkClient.Instance.dgOnMoneyChange -= new Shark.SharkClient.dgMoneyChange(this.onMoneyChange);
+		Shark.SharkClient.Instance.dgOnMoneyAdded -= new Shark.SharkClient.dgMoneyAdd(this.onMoneyAdded);
+		Shark.SharkClient.Instance.dgOnLiveMoneyAdded -= new Shark.SharkClient.dgMoneyAdd(this.onLiveMoneyAdded);
+		Shark.SharkClient.Instance.dgOnReconnectNotify -= new Shark.SharkClient.delegateDef(this.onReconnectNotify);
+		Shark.SharkClient.Instance.m_dgExitThemeCB -= new Shark.SharkClient.dgExitThemeCB(this.OnExitThemeCB);
 		Shark_Join_Recv.Instance.dgUpdateBet -= new Shark_Join_Recv.delegateDef(this.onRecvUpdateBet);
 		Shark_Join_Recv.Instance.dgFinalRollAck -= new Shark_Join_Recv.delegateDef(this.onRecvFinalRollAck);
 		Shark_Join_Recv.Instance.dgGameBetting -= new Shark_Join_Recv.delegateDef(this.onRecvBeginBet);
@@ -141,8 +124,7 @@ public class Shark_MainGame : MonoBehaviour
 	}
 	private void WaitJoinLobbyComplete()
 	{
-		bool flag = Shark_GameData.bJoinLobbyComplete;
-		if (flag)
+		if (Shark_GameData.bJoinLobbyComplete)
 		{
 			Shark_Join_Send.Instance.Send_JoinRoomReq(true, 0u);
 			// Chip values scale by the theme ratio. For example, ratio 10 gives chips 10, 100,
@@ -164,8 +146,7 @@ public class Shark_MainGame : MonoBehaviour
 	}
 	private void WaitJoinRoomComplete()
 	{
-		bool flag = Shark_GameData.bJoinRoomComplete;
-		if (flag)
+		if (Shark_GameData.bJoinRoomComplete)
 		{
 			Shark.SharkClient.Instance.SetLoadingBarReady();
 			this.mStatePrev = this.mStateNow;
@@ -177,8 +158,7 @@ public class Shark_MainGame : MonoBehaviour
 	{
 		// Setup waits for the food objects, because callbacks are attached to each entry in
 		// FoodList.
-		bool generateFin = this.FoodCtrl.GenerateFin;
-		if (generateFin)
+		if (this.FoodCtrl.GenerateFin)
 		{
 			Shark_SoundMgr.Instance.PlayBGM(Shark_SoundMgr.Instance.BGM_Wait, 0.7f);
 			this.EffectCtrl.StartBlackFadeOut(1f);
@@ -200,8 +180,7 @@ public class Shark_MainGame : MonoBehaviour
 	}
 	private void WaitNextRound()
 	{
-		bool flag = this.bRecvGameBeginBet;
-		if (flag)
+		if (this.bRecvGameBeginBet)
 		{
 			// Clears every server flag, including bRecvGameBeginBet itself, so messages from the
 			// last round cannot trigger this one's steps. It runs after onRecvBeginBet has already
@@ -223,8 +202,7 @@ public class Shark_MainGame : MonoBehaviour
 			this.HistoryCtrl.SetHistoryActive(true);
 			// uint.MaxValue marks that no earlier result exists, as on the first round after
 			// joining, so no history entry is added.
-			bool flag2 = Shark_GameData.mResultFish != uint.MaxValue;
-			if (flag2)
+			if (Shark_GameData.mResultFish != uint.MaxValue)
 			{
 				this.HistoryCtrl.UpdateNewHistoryInfo(Shark_GameData.mResultFish, Shark_GameData.mResultShark, 0.5f);
 			}
@@ -239,7 +217,7 @@ public class Shark_MainGame : MonoBehaviour
 				// Example: mFrameNum 100, j 2, mBetTime 20, remainTime 15 gives 100+176+120 = 396,
 				// divided by CutOffNumber to get the path step. A late joiner lands at the same
 				// point in the path as everyone else.
-				int fNum = (int)(Shark_GameData.mFrameNum + j * 88 + (long)((Shark_GameData.mThemeInfo.mBetTime - this.remainTime) * 24u)) % 1800;
+				int fNum = (int)(Shark_GameData.mFrameNum + j * 88 + (Shark_GameData.mThemeInfo.mBetTime - this.remainTime) * 24u) % 1800;
 				this.FoodCtrl.FoodList[j].StartWandering((int)Shark_GameData.mListFishPathNo[j], fNum / this.FoodCtrl.CutOffNumber);
 			}
 			this.EffectCtrl.SetTimerActive(true);
@@ -252,8 +230,7 @@ public class Shark_MainGame : MonoBehaviour
 	{
 		// The betting phase ends on local time-up or on the server's prepare-draw, whichever comes
 		// first. GAME_PREPAREDRAWING then waits for the server message before sending.
-		bool flag = this.bIsTimeUp || this.bRecvGamePrepareDraw;
-		if (flag)
+		if (this.bIsTimeUp || this.bRecvGamePrepareDraw)
 		{
 			this.EffectCtrl.SetTimerActive(false);
 			this.EffectCtrl.SetMinBetMsg(false, 0);
@@ -264,13 +241,11 @@ public class Shark_MainGame : MonoBehaviour
 	}
 	private void GamePrepareDrawing()
 	{
-		bool flag = this.bRecvGamePrepareDraw;
-		if (flag)
+		if (this.bRecvGamePrepareDraw)
 		{
 			// The previous bet is saved only when something was bet, so an empty round keeps the
 			// last real bet.
-			bool flag2 = this.BetPanelCtrl.CurrentTotalBetMoney > 0;
-			if (flag2)
+			if (this.BetPanelCtrl.CurrentTotalBetMoney > 0)
 			{
 				this.BetPanelCtrl.IsBetChange = false;
 				this.BetPanelCtrl.SetBtnState(Shark_BetPanelCtrl.BtnState.DRAW_HAVEBET);
@@ -291,21 +266,18 @@ public class Shark_MainGame : MonoBehaviour
 	}
 	private void WaitRollAck()
 	{
-		bool flag = this.bRecvFinalRollAck;
-		if (flag)
+		if (this.bRecvFinalRollAck)
 		{
 			// The server's confirmed total decides success. A local bet with a zero confirmed
 			// total is taken as rejected, given back on the top bar and cleared.
-			bool flag2 = Shark_GameData.mTotalBet > 0;
-			if (flag2)
+			if (Shark_GameData.mTotalBet > 0)
 			{
 				this.EffectCtrl.SetMsgBoardInfo(Shark_EffectCtrl.MsgType.BET_SENT_SUCCESS);
 				this.msgTrace("★ Roll Ack. (Have Bet)");
 			}
 			else
 			{
-				bool flag3 = this.BetPanelCtrl.CurrentTotalBetMoney > 0;
-				if (flag3)
+				if (this.BetPanelCtrl.CurrentTotalBetMoney > 0)
 				{
 					this.BetPanelCtrl.TopBar.AddMoneyNow(this.BetPanelCtrl.CurrentTotalBetMoney);
 					this.BetPanelCtrl.ClearAllBet();
@@ -332,8 +304,7 @@ public class Shark_MainGame : MonoBehaviour
 		}
 		// A draw arriving before the roll ack means the server never confirmed this round's bet.
 		// The client leaves the room instead of drawing with an unknown bet state.
-		bool flag4 = !this.bRecvFinalRollAck && this.bRecvGameDraw;
-		if (flag4)
+		if (!this.bRecvFinalRollAck && this.bRecvGameDraw)
 		{
 			Shark.SharkClient.Instance.Leave();
 			TopViewModel.Instance().ShowMessageUI(TopViewModel.MessageUI_Priority.Critical, TopViewModel.MessageUI_BtnType.OnlyConfirm, igamingslib.GameErrorCode.instance.GetMsg((uint)igamingslib.GameErrorCode.SERVER_RESPONSE_ERROR), new TopViewModel.TopMenuEventDelegate(Shark.SharkClient.Instance.OnReturnSelectGame), null, 0, null);
@@ -343,8 +314,7 @@ public class Shark_MainGame : MonoBehaviour
 	}
 	private void GameDrawing()
 	{
-		bool flag = this.bRecvGameDraw;
-		if (flag)
+		if (this.bRecvGameDraw)
 		{
 			this.EffectCtrl.UpdateGameDrawInfo();
 			// Indices 11 and 12 are the two shark bet slots whose odds are only known at draw
@@ -363,11 +333,9 @@ public class Shark_MainGame : MonoBehaviour
 	}
 	private void GameSharkPlaying()
 	{
-		bool sharkPlayingFinish = this.SharkCtrl.SharkPlayingFinish;
-		if (sharkPlayingFinish)
+		if (this.SharkCtrl.SharkPlayingFinish)
 		{
-			bool flag = Shark_GameData.mResultShark == 0u;
-			if (flag)
+			if (Shark_GameData.mResultShark == 0u)
 			{
 				Shark_SoundMgr.Instance.PlayBGMAfterDelay(Shark_SoundMgr.Instance.BGM_WinNormal, 0.5f, 0.6f);
 			}
@@ -386,8 +354,7 @@ public class Shark_MainGame : MonoBehaviour
 	}
 	private void GameResulting()
 	{
-		bool flag = this.bRecvGameResult;
-		if (flag)
+		if (this.bRecvGameResult)
 		{
 			this.mStatePrev = this.mStateNow;
 			this.mStateNow = Shark_MainGame.State.WAIT;
@@ -395,8 +362,7 @@ public class Shark_MainGame : MonoBehaviour
 			this.BetPanelCtrl.CloseSharkFlash();
 			// Results 0..3 light item 8 and the others light item 9. onFoodItemEmit splits 8 and 9
 			// on the same boundary.
-			bool flag2 = Shark_GameData.mResultFish < 4u;
-			if (flag2)
+			if (Shark_GameData.mResultFish < 4u)
 			{
 				this.BetPanelCtrl.ShowPrizeEffectOnIndex(8);
 			}
@@ -409,8 +375,7 @@ public class Shark_MainGame : MonoBehaviour
 			Shark_SoundMgr.Instance.PlayWinWord(Shark_GameData.mResultFish, Shark_GameData.mResultShark);
 			// The total win chooses the path: win display, then money roll, then fade (4 s + 4 s +
 			// 1.5 s), or a plain fade after 5.5 s.
-			bool flag3 = Shark_GameData.mTotalWin > 0u;
-			if (flag3)
+			if (Shark_GameData.mTotalWin > 0u)
 			{
 				base.StartCoroutine(this.ieDelayToNextState(4f, Shark_MainGame.State.SHOW_YOU_WIN));
 				this.msgTrace("★ Game Result - ShowYouWin.");
@@ -449,8 +414,7 @@ public class Shark_MainGame : MonoBehaviour
 	{
 		// Waits for the next begin-bet, so the fade-in and reset only happen once a new round
 		// exists. The timer is already running by then.
-		bool flag = this.bRecvGameBeginBet;
-		if (flag)
+		if (this.bRecvGameBeginBet)
 		{
 			this.updateUserMoney(Shark.SharkClient.Instance.m_userClient.money, true);
 			this.WinCtrl.CloseResult();
@@ -483,8 +447,7 @@ public class Shark_MainGame : MonoBehaviour
 			// Bets are re-sent during betting only every third second and only when they changed,
 			// which limits traffic. The final send happens in GamePrepareDrawing with the first
 			// argument true.
-			bool flag = this.remainTime % 3u == 0u && this.BetPanelCtrl.IsBetChange && this.mStateNow == Shark_MainGame.State.GAME_BETTING;
-			if (flag)
+			if (this.remainTime % 3u == 0u && this.BetPanelCtrl.IsBetChange && this.mStateNow == Shark_MainGame.State.GAME_BETTING)
 			{
 				this.BetPanelCtrl.IsBetChange = false;
 				Shark_Join_Send.Instance.Send_RollReq(false, this.BetPanelCtrl.CurrentTotalBetMoney, this.BetPanelCtrl.CurrentBetID, this.BetPanelCtrl.CurrentBetAmount);
@@ -497,8 +460,7 @@ public class Shark_MainGame : MonoBehaviour
 		// The timer is expected to finish while betting or waiting for the ack. Running past into
 		// drawing or resulting means the server's round went on without this client's timing, so
 		// the client leaves.
-		bool flag2 = this.mStateNow == Shark_MainGame.State.GAME_DRAWING || this.mStateNow == Shark_MainGame.State.GAME_RESULTING;
-		if (flag2)
+		if (this.mStateNow == Shark_MainGame.State.GAME_DRAWING || this.mStateNow == Shark_MainGame.State.GAME_RESULTING)
 		{
 			Shark.SharkClient.Instance.Leave();
 			TopViewModel.Instance().ShowMessageUI(TopViewModel.MessageUI_Priority.Critical, TopViewModel.MessageUI_BtnType.OnlyConfirm, igamingslib.GameErrorCode.instance.GetMsg((uint)igamingslib.GameErrorCode.SERVER_RESPONSE_ERROR), new TopViewModel.TopMenuEventDelegate(Shark.SharkClient.Instance.OnReturnSelectGame), null, 0, null);
@@ -521,8 +483,7 @@ public class Shark_MainGame : MonoBehaviour
 	{
 		// Result shark 0 means no shark round. Codes 1, 2/4 and 3/5 flash gates 10, 11 and 12,
 		// each followed by a 2.4 s rush-out wait.
-		bool flag = Shark_GameData.mResultShark == 0u;
-		if (flag)
+		if (Shark_GameData.mResultShark == 0u)
 		{
 			Shark_SoundMgr.Instance.PlayBGM(Shark_SoundMgr.Instance.BGM_Play[Shark_GameData.mBackGroundPicNo], 0.7f);
 		}
@@ -576,8 +537,7 @@ public class Shark_MainGame : MonoBehaviour
 	private void updateUserMoney(int money, bool rightNow)
 	{
 		this.msgTrace("Private: UpdateUserMoney()");
-		bool flag = rightNow;
-		if (flag)
+		if (rightNow)
 		{
 			this.BetPanelCtrl.TopBar.SetMoneyNow(money);
 		}
@@ -608,8 +568,7 @@ public class Shark_MainGame : MonoBehaviour
 	public void onInfoClick()
 	{
 		Shark_SoundMgr.Instance.PlaySE(Shark_SoundMgr.Instance.ClearBtnClick, 0.5f);
-		bool activeSelf = this.InfoPageObj.activeSelf;
-		if (activeSelf)
+		if (this.InfoPageObj.activeSelf)
 		{
 			this.InfoPageObj.SetActive(false);
 		}
@@ -648,8 +607,7 @@ public class Shark_MainGame : MonoBehaviour
 	public void onFoodItemEmit(int index)
 	{
 		this.BetPanelCtrl.BetItemList[index].Reborn();
-		bool flag = (long)index <= 3L;
-		if (flag)
+		if (index <= 3)
 		{
 			this.BetPanelCtrl.BetItemList[8].Reborn();
 		}
@@ -666,8 +624,7 @@ public class Shark_MainGame : MonoBehaviour
 	{
 		// Shared bet totals are applied only during betting or prepare-draw. Every item is zeroed
 		// first, so items missing from the list show no bets.
-		bool flag = this.mStateNow != Shark_MainGame.State.GAME_BETTING && this.mStateNow != Shark_MainGame.State.GAME_PREPAREDRAWING;
-		if (!flag)
+		if (this.mStateNow == Shark_MainGame.State.GAME_BETTING || this.mStateNow == Shark_MainGame.State.GAME_PREPAREDRAWING)
 		{
 			this.bRecvUpdateBet = true;
 			for (int i = 0; i < this.BetPanelCtrl.BetItemList.Count; i++)
@@ -684,8 +641,7 @@ public class Shark_MainGame : MonoBehaviour
 	{
 		// The ack can come before GamePrepareDrawing finishes its frame, so that state is accepted
 		// too.
-		bool flag = this.mStateNow == Shark_MainGame.State.WAIT_ROLL_ACK || this.mStateNow == Shark_MainGame.State.GAME_PREPAREDRAWING;
-		if (flag)
+		if (this.mStateNow == Shark_MainGame.State.WAIT_ROLL_ACK || this.mStateNow == Shark_MainGame.State.GAME_PREPAREDRAWING)
 		{
 			this.bRecvFinalRollAck = true;
 		}
@@ -695,8 +651,7 @@ public class Shark_MainGame : MonoBehaviour
 		// bIsTimeUp starts true and is set true again when the timer ends or the roll ack arrives.
 		// A begin-bet that comes while it is still false overlaps a running round, which is
 		// treated as a server error.
-		bool flag = !this.bIsTimeUp;
-		if (flag)
+		if (!this.bIsTimeUp)
 		{
 			Shark.SharkClient.Instance.Leave();
 			TopViewModel.Instance().ShowMessageUI(TopViewModel.MessageUI_Priority.Critical, TopViewModel.MessageUI_BtnType.OnlyConfirm, igamingslib.GameErrorCode.instance.GetMsg((uint)igamingslib.GameErrorCode.SERVER_RESPONSE_ERROR), new TopViewModel.TopMenuEventDelegate(Shark.SharkClient.Instance.OnReturnSelectGame), null, 0, null);
@@ -713,8 +668,7 @@ public class Shark_MainGame : MonoBehaviour
 	}
 	public void onRecvPrepareDraw()
 	{
-		bool flag = this.mStateNow == Shark_MainGame.State.GAME_PREPAREDRAWING || this.mStateNow == Shark_MainGame.State.GAME_BETTING;
-		if (flag)
+		if (this.mStateNow == Shark_MainGame.State.GAME_PREPAREDRAWING || this.mStateNow == Shark_MainGame.State.GAME_BETTING)
 		{
 			this.bRecvGamePrepareDraw = true;
 		}
