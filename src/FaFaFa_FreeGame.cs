@@ -352,7 +352,7 @@ public class FaFaFa_FreeGame : MonoBehaviour
 
         for(int i = 0; i < FaFaFa_GameData.mMainReelFace.Count; i += 3)
         {
-            if(FaFaFa_GameData.mMainReelFace[i] == 0 && FaFaFa_GameData.mMainReelFace[i+1] == 0)
+            if(FaFaFa_GameData.mMainReelFace[i] == FaFaFa_Protocol.GAME_SYMBOL_FAGOLD && FaFaFa_GameData.mMainReelFace[i+1] == FaFaFa_Protocol.GAME_SYMBOL_FAGOLD)
             {
                 continue;
             }
@@ -414,7 +414,7 @@ public class FaFaFa_FreeGame : MonoBehaviour
                 // animation. i / 3 turns the cell index into the column number 0 to 4.
                 for (int i = 0; i < 15; i += 3)
                 {
-                    if (FaFaFa_GameData.mMainReelFace[i] == 0 && FaFaFa_GameData.mMainReelFace[i + 1] != 0)
+                    if (FaFaFa_GameData.mMainReelFace[i] == FaFaFa_Protocol.GAME_SYMBOL_FAGOLD && FaFaFa_GameData.mMainReelFace[i + 1] != FaFaFa_Protocol.GAME_SYMBOL_FAGOLD)
                     {
                         GlobalResource.ReelCtrl.StartGoldFaSpread(i / 3);
                     }
@@ -746,7 +746,7 @@ public class FaFaFa_FreeGame : MonoBehaviour
 
         for (int i = 0; i < 15; i += 3)
         {
-            if (FaFaFa_GameData.mMainReelFace[i] == 0 && FaFaFa_GameData.mMainReelFace[i + 1] == 0)
+            if (FaFaFa_GameData.mMainReelFace[i] == FaFaFa_Protocol.GAME_SYMBOL_FAGOLD && FaFaFa_GameData.mMainReelFace[i + 1] == FaFaFa_Protocol.GAME_SYMBOL_FAGOLD)
             {
                 isGoldBatSpread = true;
 
@@ -758,9 +758,9 @@ public class FaFaFa_FreeGame : MonoBehaviour
                 FGGoldBatAni[i / 3].ResetToBeginning(false);
                 FGGoldBatAni[i / 3].Play(false, null);
 
-                GlobalResource.ReelCtrl.StopMainSpinOnIndex(i, 0, 1f, false);
-                GlobalResource.ReelCtrl.StopMainSpinOnIndex(i + 1, 0, 1f, false);
-                GlobalResource.ReelCtrl.StopMainSpinOnIndex(i + 2, 0, 1f, false);
+                GlobalResource.ReelCtrl.StopMainSpinOnIndex(i, FaFaFa_Protocol.GAME_SYMBOL_FAGOLD, 1f, false);
+                GlobalResource.ReelCtrl.StopMainSpinOnIndex(i + 1, FaFaFa_Protocol.GAME_SYMBOL_FAGOLD, 1f, false);
+                GlobalResource.ReelCtrl.StopMainSpinOnIndex(i + 2, FaFaFa_Protocol.GAME_SYMBOL_FAGOLD, 1f, false);
             }
         }
         if (isGoldBatSpread)
@@ -781,7 +781,7 @@ public class FaFaFa_FreeGame : MonoBehaviour
     /// </summary>
     IEnumerator iePlayEachLine(float eachLineSecond)
     {
-        for (int i = 0; i < 18; i++)
+        for (int i = 0; i < FaFaFa_GameData.LINE_MAX; i++)
         {
             if (FaFaFa_GameData.mLineWins[i] > 0)
             {

@@ -173,7 +173,7 @@ public class FaFaFa_GameReelController : MonoBehaviour {
   public void StartGoldFaBackToScatter(int index) {
     // Only a cell currently showing the gold Fa, symbol 0, may turn back to scatter; any other
     // cell is skipped.
-    if(RLSprite[index].spriteName != getSymbolNameByID(0)) { return ; }
+    if(RLSprite[index].spriteName != getSymbolNameByID(FaFaFa_Protocol.GAME_SYMBOL_FAGOLD)) { return ; }
     StartCoroutine(ieGoldFaBackToScatter(index));
   }
 
@@ -195,19 +195,19 @@ public class FaFaFa_GameReelController : MonoBehaviour {
 
     // Scatter cells (10) covered by the spread are recorded so they can later be turned back to
     // scatter.
-    if (FaFaFa_GameData.mMainReelFace[columnIndex*3+1] == 10) {
+    if (FaFaFa_GameData.mMainReelFace[columnIndex*3+1] == FaFaFa_Protocol.GAME_SYMBOL_SCATTER) {
       FaFaFa_GameData.mGoldFaToSCIndex.Add(columnIndex*3+1);
     }
-    if (FaFaFa_GameData.mMainReelFace[columnIndex*3+2] == 10) {
+    if (FaFaFa_GameData.mMainReelFace[columnIndex*3+2] == FaFaFa_Protocol.GAME_SYMBOL_SCATTER) {
       FaFaFa_GameData.mGoldFaToSCIndex.Add(columnIndex*3+2);
     }
 
     // Row 0 is not changed; only rows 1 and 2 of the column are written.
-    FaFaFa_GameData.mMainReelFace[columnIndex*3+1] = 0;
-    FaFaFa_GameData.mMainReelFace[columnIndex*3+2] = 0;
+    FaFaFa_GameData.mMainReelFace[columnIndex*3+1] = FaFaFa_Protocol.GAME_SYMBOL_FAGOLD;
+    FaFaFa_GameData.mMainReelFace[columnIndex*3+2] = FaFaFa_Protocol.GAME_SYMBOL_FAGOLD;
 
-    RLSprite[columnIndex*3+1].spriteName = getSymbolNameByID(0);
-    RLSprite[columnIndex*3+2].spriteName = getSymbolNameByID(0);
+    RLSprite[columnIndex*3+1].spriteName = getSymbolNameByID(FaFaFa_Protocol.GAME_SYMBOL_FAGOLD);
+    RLSprite[columnIndex*3+2].spriteName = getSymbolNameByID(FaFaFa_Protocol.GAME_SYMBOL_FAGOLD);
 
     yield return new WaitForSeconds(2.2f);
 
@@ -221,12 +221,12 @@ public class FaFaFa_GameReelController : MonoBehaviour {
 
   private IEnumerator ieGoldFaBackToScatter(int index) {
     // Game data is set to scatter at once, before the 1.6 s animation ends.
-    FaFaFa_GameData.mMainReelFace[index] = 10;
+    FaFaFa_GameData.mMainReelFace[index] = FaFaFa_Protocol.GAME_SYMBOL_SCATTER;
 
     RLUiAni[index].enabled = true;
     RLUiAni[index].m_iStartIndex = 0;
     RLUiAni[index].m_iEndIndex = 0;
-    RLUiAni[index].namePrefix = getSymbolNameByID(0) + "_BackToSC_";
+    RLUiAni[index].namePrefix = getSymbolNameByID(FaFaFa_Protocol.GAME_SYMBOL_FAGOLD) + "_BackToSC_";
     RLUiAni[index].framesPerSecond = 11;
     RLUiAni[index].ResetToBeginning();
     RLUiAni[index].Play(false);
@@ -234,7 +234,7 @@ public class FaFaFa_GameReelController : MonoBehaviour {
     yield return new WaitForSeconds(1.6f);
 
     RLUiAni[index].enabled = false;
-    RLSprite[index].spriteName = getSymbolNameByID(10);
+    RLSprite[index].spriteName = getSymbolNameByID(FaFaFa_Protocol.GAME_SYMBOL_SCATTER);
     
     isGoldFaBackToSCFin = true;
   }
@@ -243,7 +243,7 @@ public class FaFaFa_GameReelController : MonoBehaviour {
     RLUiAni[index].enabled = true;
     RLUiAni[index].m_iStartIndex = 0;
     RLUiAni[index].m_iEndIndex = 0;
-    RLUiAni[index].namePrefix = getSymbolNameByID(10) + "_Prize_";
+    RLUiAni[index].namePrefix = getSymbolNameByID(FaFaFa_Protocol.GAME_SYMBOL_SCATTER) + "_Prize_";
     RLUiAni[index].framesPerSecond = 18;
     RLUiAni[index].ResetToBeginning();
     RLUiAni[index].Play(false);
@@ -251,7 +251,7 @@ public class FaFaFa_GameReelController : MonoBehaviour {
     yield return new WaitForSeconds(1.7f);
 
     RLUiAni[index].enabled = false;
-    RLSprite[index].spriteName = getSymbolNameByID(10);
+    RLSprite[index].spriteName = getSymbolNameByID(FaFaFa_Protocol.GAME_SYMBOL_SCATTER);
     
     isScatterPlayFin = true;
   }
@@ -265,8 +265,8 @@ public class FaFaFa_GameReelController : MonoBehaviour {
     if (bPlayEffect) {
       // Gold Fa (0) and scatter (10) play a 1.2 s landing flash before the cell counts as stopped;
       // other symbols finish after 0.2 s.
-      if (symbolID == 0 || symbolID == 10) {
-        if (symbolID == 10) {
+      if (symbolID == FaFaFa_Protocol.GAME_SYMBOL_FAGOLD || symbolID == FaFaFa_Protocol.GAME_SYMBOL_SCATTER) {
+        if (symbolID == FaFaFa_Protocol.GAME_SYMBOL_SCATTER) {
           mSndMgr.PlaySE(mSndMgr.Reel_ScatterAppear, 0.63f);
         }
 
@@ -314,7 +314,7 @@ public class FaFaFa_GameReelController : MonoBehaviour {
 
       for (int i = 0; i < prizeIndex.Count; ++i) {
         // At most one prize sound per pass, and only when some prize cell holds symbol 0 or 1.
-        if (FaFaFa_GameData.mMainReelFace[prizeIndex[i]] == 0 || FaFaFa_GameData.mMainReelFace[prizeIndex[i]] == 1) {
+        if (FaFaFa_GameData.mMainReelFace[prizeIndex[i]] == FaFaFa_Protocol.GAME_SYMBOL_FAGOLD || FaFaFa_GameData.mMainReelFace[prizeIndex[i]] == FaFaFa_Protocol.GAME_SYMBOL_FASILVER) {
           mSndMgr.PlaySE(mSndMgr.Reel_NormalPrize[0], 0.83f);
           break;
         }

@@ -210,7 +210,7 @@ public class FaFaFa_MainGame : MonoBehaviour
 			FaFaFaClient.Instance.SetLoadingBarReady();
 
 			// [Free Game - Start]
-			if (FaFaFa_GameData.mStatusNow == 2)
+			if (FaFaFa_GameData.mStatusNow == FaFaFa_Protocol.GAME_STU_FREEGAME)
 			{
 				// The total bet is always nine times the per-line bet. Dividing recovers the line
 				// bet, so a total of 90 restores a line bet of 10 when resuming into free game.
@@ -354,7 +354,7 @@ public class FaFaFa_MainGame : MonoBehaviour
 				// that into reel index 0..4. A top symbol ID of 0 starts the spread on that reel.
 				for (int i = 0; i < 5 * 3; i += 3)
 				{
-					if (FaFaFa_GameData.mMainReelFace[i] == 0)
+					if (FaFaFa_GameData.mMainReelFace[i] == FaFaFa_Protocol.GAME_SYMBOL_FAGOLD)
 					{
 						GlobalResource.ReelCtrl.StartGoldFaSpread(i / 3);
 					}
@@ -535,7 +535,7 @@ public class FaFaFa_MainGame : MonoBehaviour
 	IEnumerator iePlayEachLine(float eachLineSecond)
 	{
 		// <Play> [Each LineWin (00 ~ 17)]
-		for (int i = 0; i < 18; i++)
+		for (int i = 0; i < FaFaFa_GameData.LINE_MAX; i++)
 		{
 			if (FaFaFa_GameData.mLineWins[i] > 0)
 			{
