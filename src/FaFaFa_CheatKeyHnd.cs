@@ -124,6 +124,6 @@ public class FaFaFa_CheatKeyHnd : MonoBehaviour
 	public void onCheatBtn(string szCbKey)
 	{
 		// The key must be plain digits that fit in a ushort, otherwise ushort.Parse throws.
-		FaFaFa_Join_Send.Instance.Send_CheatReq((ushort)ushort.Parse(szCbKey));
+		FaFaFa_Join_Send.Instance.Send_CheatReq(ushort.Parse(szCbKey));
 	}
 }

@@ -99,7 +99,7 @@ public class FaFaFa_FreeGame : MonoBehaviour
     }
 
     /// <summary>
-    /// These callbacks are subscribed once and are not removed in the code shown.
+    /// These callbacks are subscribed once and never removed.
     /// </summary>
     void Start()
     {

@@ -463,7 +463,7 @@ public class FaFaFa_MainGame : MonoBehaviour
 		// The win multiple decides the big-win animation. A win of 900 on a bet of 100 gives 9,
 		// which is above 8, so the animation plays. A win of 800 gives exactly 8, which is not
 		// above 8, so it is skipped.
-		float FloatTotalMul = (float)FaFaFa_GameData.mTotalGameWin / (float)FaFaFa_GameData.mTotalBet;
+		float FloatTotalMul = (float)FaFaFa_GameData.mTotalGameWin / FaFaFa_GameData.mTotalBet;
 		if (FloatTotalMul > 8f)
 		{
 			GlobalResource.WinCtrl.ShowYouWin(FloatTotalMul);
@@ -579,7 +579,7 @@ public class FaFaFa_MainGame : MonoBehaviour
 		}
 		
 		// <Show> [Play YouWin Animation Directly]
-		float TotalMul = (float)FaFaFa_GameData.mTotalGameWin / (float)FaFaFa_GameData.mTotalBet;
+		float TotalMul = (float)FaFaFa_GameData.mTotalGameWin / FaFaFa_GameData.mTotalBet;
 		if (TotalMul > 8f)
 		{
 			yield return new WaitForSeconds(1.5f);
