@@ -210,7 +210,7 @@ public class FaFaFa_MainGame : MonoBehaviour
 			FaFaFaClient.Instance.SetLoadingBarReady();
 
 			// [Free Game - Start]
-			if (FaFaFa_GameData.mStatusNow == 2)
+			if (FaFaFa_GameData.mStatusNow == FaFaFa_Protocol.GAME_STU_FREEGAME)
 			{
 				// The total bet is always nine times the per-line bet. Dividing recovers the line
 				// bet, so a total of 90 restores a line bet of 10 when resuming into free game.
@@ -354,7 +354,7 @@ public class FaFaFa_MainGame : MonoBehaviour
 				// that into reel index 0..4. A top symbol ID of 0 starts the spread on that reel.
 				for (int i = 0; i < 5 * 3; i += 3)
 				{
-					if (FaFaFa_GameData.mMainReelFace[i] == 0)
+					if (FaFaFa_GameData.mMainReelFace[i] == FaFaFa_Protocol.GAME_SYMBOL_FAGOLD)
 					{
 						GlobalResource.ReelCtrl.StartGoldFaSpread(i / 3);
 					}
@@ -463,7 +463,7 @@ public class FaFaFa_MainGame : MonoBehaviour
 		// The win multiple decides the big-win animation. A win of 900 on a bet of 100 gives 9,
 		// which is above 8, so the animation plays. A win of 800 gives exactly 8, which is not
 		// above 8, so it is skipped.
-		float FloatTotalMul = (float)FaFaFa_GameData.mTotalGameWin / (float)FaFaFa_GameData.mTotalBet;
+		float FloatTotalMul = (float)FaFaFa_GameData.mTotalGameWin / FaFaFa_GameData.mTotalBet;
 		if (FloatTotalMul > 8f)
 		{
 			GlobalResource.WinCtrl.ShowYouWin(FloatTotalMul);
@@ -535,7 +535,7 @@ public class FaFaFa_MainGame : MonoBehaviour
 	IEnumerator iePlayEachLine(float eachLineSecond)
 	{
 		// <Play> [Each LineWin (00 ~ 17)]
-		for (int i = 0; i < 18; i++)
+		for (int i = 0; i < FaFaFa_GameData.LINE_MAX; i++)
 		{
 			if (FaFaFa_GameData.mLineWins[i] > 0)
 			{
@@ -579,7 +579,7 @@ public class FaFaFa_MainGame : MonoBehaviour
 		}
 		
 		// <Show> [Play YouWin Animation Directly]
-		float TotalMul = (float)FaFaFa_GameData.mTotalGameWin / (float)FaFaFa_GameData.mTotalBet;
+		float TotalMul = (float)FaFaFa_GameData.mTotalGameWin / FaFaFa_GameData.mTotalBet;
 		if (TotalMul > 8f)
 		{
 			yield return new WaitForSeconds(1.5f);
