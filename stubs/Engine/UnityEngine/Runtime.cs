@@ -158,9 +158,7 @@ namespace UnityEngine
             string name = Path.GetFileNameWithoutExtension(file);
             switch (Path.GetExtension(file).ToLowerInvariant())
             {
-                case ".prefab":
-                    GameObject go = PlayerLoop.MakePrefab(new GameObject(name));
-                    return go;
+                case ".prefab": return PlayerLoop.MakePrefab(new GameObject(name));
                 case ".png": case ".jpg": return new Texture2D(2, 2) { name = name };
                 case ".wav": case ".mp3": case ".ogg": return new AudioClip { name = name };
                 default: return new TextAsset(bytes ?? File.ReadAllBytes(file)) { name = name };
