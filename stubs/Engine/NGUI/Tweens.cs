@@ -98,10 +98,9 @@ public abstract class UITweener : MonoBehaviour
             enabled = false;
             if (current == null)
             {
-                UITweener before = current;
                 current = this;
                 EventDelegate.Execute(onFinished);
-                current = before;
+                current = null;
             }
         }
         else Sample(mFactor, false);
@@ -111,8 +110,7 @@ public abstract class UITweener : MonoBehaviour
 
     public void Sample(float factor, bool isFinished)
     {
-        float val = Mathf.Clamp01(factor);
-        OnUpdate(animationCurve.Evaluate(val), isFinished);
+        OnUpdate(animationCurve.Evaluate(Mathf.Clamp01(factor)), isFinished);
     }
 
     public void Play()

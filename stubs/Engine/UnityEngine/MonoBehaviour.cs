@@ -91,7 +91,7 @@ namespace UnityEngine
             Coroutine c = new Coroutine(this, routine, methodName);
             if (!gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 c.m_done = true;
                 return c;
             }
