@@ -41,20 +41,20 @@ public class Shark_DebugKey : MonoBehaviour
 	{
 		// Keys are the strings passed to AddItem; keys 0-5 select a test shark outcome, 6-8 toggle
 		// debug flags.
-		int num = int.Parse(szCbKey);
-		if (num <= 5)
+		int key = int.Parse(szCbKey);
+		if (key <= 5)
 		{
-			Shark_GameData.debugSharkKey = num;
+			Shark_GameData.debugSharkKey = key;
 		}
-		else if (num == 6)
+		else if (key == 6)
 		{
 			Shark_GameData.debugShowInfo = !Shark_GameData.debugShowInfo;
 		}
-		else if (num == 7)
+		else if (key == 7)
 		{
 			Shark_GameData.debugShowRank = !Shark_GameData.debugShowRank;
 		}
-		else if (num == 8)
+		else if (key == 8)
 		{
 			Shark_GameData.debugAutoRebet = !Shark_GameData.debugAutoRebet;
 		}
