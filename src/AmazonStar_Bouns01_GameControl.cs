@@ -388,7 +388,7 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
     {
         m_bounsManager.m_GameManager.GlobalResource.SoundManager.StopMusic();
 
-        m_bounsManager.m_GameManager.GlobalResource.SoundManager.PlayBGM(AmazonStar_SoundMgr.GameType.GAME_TYPE_BOUNS, (int)Constant.BounsGameType_Bouns01);
+        m_bounsManager.m_GameManager.GlobalResource.SoundManager.PlayBGM(AmazonStar_SoundMgr.GameType.GAME_TYPE_BOUNS, Constant.BounsGameType_Bouns01);
     }
 
     void OnDestroy()

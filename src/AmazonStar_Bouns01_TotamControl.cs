@@ -47,14 +47,14 @@ public class AmazonStar_Bouns01_TotamControl : AmazonStar_Bouns_SymbolControlTem
         // next totem; other animations use the normal end callback.
         if (needCallBackWhenEndForSpLoop)
         {
-            m_spriteAnimeTool.ChangePlayInfo(isLoop, (int)loopTime,
+            m_spriteAnimeTool.ChangePlayInfo(isLoop, loopTime,
                 m_bouns01_GameControl.m_bounsManager.m_GameManager.GlobalResource.m_atlasOfBounsGame[animeInfo.m_indexOfAtlasOfAnime], animeInfo.m_strOfAnimePrefix,
                 animeInfo.m_intOfMinOfAnimeFrame, animeInfo.m_intOfMaxOfAnimeFrame, animeInfo.m_spFrame, startFrame, 0,
                 null, CallBackWhenForSpLoop);
         }
         else
         {
-            m_spriteAnimeTool.ChangePlayInfo(isLoop, (int)loopTime,
+            m_spriteAnimeTool.ChangePlayInfo(isLoop, loopTime,
                 m_bouns01_GameControl.m_bounsManager.m_GameManager.GlobalResource.m_atlasOfBounsGame[animeInfo.m_indexOfAtlasOfAnime], animeInfo.m_strOfAnimePrefix,
                 animeInfo.m_intOfMinOfAnimeFrame, animeInfo.m_intOfMaxOfAnimeFrame, animeInfo.m_spFrame, startFrame, 0,
                 null, CallBackWhenAnimeEnd);

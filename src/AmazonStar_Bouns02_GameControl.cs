@@ -462,7 +462,7 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
     public override void PlayBGM()
     {
         m_bounsManager.m_GameManager.GlobalResource.SoundManager.StopMusic();
-        m_bounsManager.m_GameManager.GlobalResource.SoundManager.PlayBGM(AmazonStar_SoundMgr.GameType.GAME_TYPE_BOUNS, (int)Constant.BounsGameType_Bouns02);
+        m_bounsManager.m_GameManager.GlobalResource.SoundManager.PlayBGM(AmazonStar_SoundMgr.GameType.GAME_TYPE_BOUNS, Constant.BounsGameType_Bouns02);
     }
 
     void Destroy()

@@ -89,14 +89,14 @@ public class AmazonStar_Bouns02_StatueControl : AmazonStar_Bouns_SymbolControlTe
 
         if (needCallBackWhenEnd)
         {
-            m_spriteAnimeTool.ChangePlayInfo(isLoop, (int)loopTime,
+            m_spriteAnimeTool.ChangePlayInfo(isLoop, loopTime,
                 m_bouns02_GameControl.m_bounsManager.m_GameManager.GlobalResource.m_atlasOfBounsGame[animeInfo.m_indexOfAtlasOfAnime], animeInfo.m_strOfAnimePrefix,
                 animeInfo.m_intOfMinOfAnimeFrame, animeInfo.m_intOfMaxOfAnimeFrame, animeInfo.m_spFrame, startFrame, 0,
                 null, CallBackWhenAnimeEnd);
         }
         else
         {
-            m_spriteAnimeTool.ChangePlayInfo(isLoop, (int)loopTime,
+            m_spriteAnimeTool.ChangePlayInfo(isLoop, loopTime,
                 m_bouns02_GameControl.m_bounsManager.m_GameManager.GlobalResource.m_atlasOfBounsGame[animeInfo.m_indexOfAtlasOfAnime], animeInfo.m_strOfAnimePrefix,
                 animeInfo.m_intOfMinOfAnimeFrame, animeInfo.m_intOfMaxOfAnimeFrame, animeInfo.m_spFrame, startFrame, 0,
                 null, null);

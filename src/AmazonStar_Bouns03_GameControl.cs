@@ -190,14 +190,14 @@ public class AmazonStar_Bouns03_GameControl : AmazonStar_Bouns_GameControlTempla
                     flagInt = i;
                 }
             }
-            else if (m_listOfResultNow[i] == 36)
+            else if (m_listOfResultNow[i] == (int)Define.SelectAnimalResultList.Result_Monster)
             {
                 tempAnimeInfo = AmazonStar_Define.BounsGame_SymbolAnime[(int)AmazonStar_Define.BounsGame_AnimeIndex.BOUNES_ANIMINDEX_BG_3_STATUE05 + i];
                 m_bouns03_StatueControls[i].PlaySymbolAnime(false, tempAnimeInfo, true, false, 0, 0);
                 m_bouns03_StatueControls[i].ChangeFrame(tempAnimeInfo.m_intOfMaxOfAnimeFrame);
                 m_bouns03_StatueControls[i].GetComponent<UISprite>().color = Color.white;
             }
-            else if (m_listOfResultNow[i] == 32)
+            else if (m_listOfResultNow[i] == (int)Define.SelectAnimalResultList.Result_Statue1)
             {
                 tempAnimeInfo = AmazonStar_Define.BounsGame_SymbolAnime[(int)AmazonStar_Define.BounsGame_AnimeIndex.BOUNES_ANIMINDEX_BG_3_STATUE01 + i];
                 m_bouns03_StatueControls[i].PlaySymbolAnime(false, tempAnimeInfo, true, false, 0, 0);

@@ -84,7 +84,7 @@ public class AmazonStar_SymbolControl : MonoBehaviour
         int symbolID = AmazonStar_Define.SlotGame_SymbolInfo[m_fakeWheel[indexOfNowAnime]].m_SymbolID;
         AmazonStar_SymbolInfo si = AmazonStar_Define.SlotGame_SymbolInfo[m_fakeWheel[indexOfNowAnime]];
         // In the free game, symbol ID 7 is shown as symbol 0 while spinning.
-        if (symbolID ==7 && wheelsControl.m_GameManager.GetGameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
+        if (symbolID == AmazonStar_Define.SYMBOL_SUN && wheelsControl.m_GameManager.GetGameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
         {
             si = AmazonStar_Define.SlotGame_SymbolInfo[0];
         }
